@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CameraResize : MonoBehaviour 
+{
+	public float mFixedWidth = 6.4f;
+
+	public Camera mCamera = Camera.main;
+
+	private Vector2 mLastScreenSize;
+
+	private void Awake() 
+	{
+		// Storing the starting size means Update resizes only after a later screen change.
+		mLastScreenSize = new Vector2(Screen.width, Screen.height);
+	}
+
+	private void Update() 
+	{
+		Vector2 res = new Vector2(Screen.width, Screen.height);
+
+		if (mLastScreenSize != res) 
+		{
+			mLastScreenSize = res;
+			UpdateCameraInfo (mCamera);
+		}
+	}
+	public void UpdateCameraInfo (Camera camera)
+	{
+		float height = Screen.height * 1.0f / Screen.width;
+
+		float size = height * mFixedWidth;
+
+		// orthographicSize is half the visible height; e.g. 1080x1920 gives 1.778 * 6.4 = 11.38,
+		// so 5.69.
+		camera.orthographicSize = size / 2.0f;
+	}
+}

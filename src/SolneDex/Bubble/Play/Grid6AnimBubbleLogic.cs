@@ -1,0 +1,16 @@
+namespace SolneDex.Bubble.Play
+{
+	/// <summary>
+	/// Only the bubble type differs from AnimalBaseBubbleLogic.
+	/// </summary>
+	public class Grid6AnimBubbleLogic : AnimalBaseBubbleLogic
+	{
+		public override BubbleType.Type m_bubbleType
+		{
+			get
+			{
+				return BubbleType.Type.Grid6AnimBubble;
+			}
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WrapChildrenElement : LayoutElement
+{
+	public override void CalculateLayoutInputHorizontal ()
+	{
+        // With no RectTransform children the extents stay at their sentinels and the subtraction
+        // does not yield a real width.
+        float minX = float.MaxValue, maxX = float.MinValue;
+        foreach (var i in transform)
+        {
+            var ii = i as RectTransform;
+            if (ii == null)
+                continue;
+
+            // Left edge from pivot: x 100, width 50, pivot 0.5 gives left 75, right 125.
+            float left = ii.anchoredPosition.x - ii.rect.size.x * ii.pivot.x;
+            float right = left + ii.rect.size.x;
+
+            if (minX > left)
+                minX = left;
+
+            if (maxX < right)
+                maxX = right;
+        }
+
+	    // Width of the box bounding all children; min equals preferred so the layout never shrinks
+	    // it.
+	    preferredWidth = minWidth = maxX - minX;
+	}
+
+    public override void CalculateLayoutInputVertical()
+    {
+        float minY = float.MaxValue, maxY = float.MinValue;
+        foreach (var i in transform)
+        {
+            var ii = i as RectTransform;
+            if (ii == null)
+                continue;
+
+            float bottom = ii.anchoredPosition.y - ii.rect.size.y * ii.pivot.y;
+            float top = bottom + ii.rect.size.y;
+
+            if (minY > bottom)
+                minY = bottom;
+
+            if (maxY < top)
+                maxY = top;
+        }
+
+        preferredHeight = minHeight = maxY - minY;
+    }
+}
