@@ -11,6 +11,11 @@ namespace SolneDex.Bubble.Audio
         private Fabric.SwitchComponent _musicSwitchComponent;
         #endregion
 
+        public static AudioManager Instance
+        {
+            get { return SingletonMonoBehavior<AudioManager>.Instance; }
+        }
+
 
         #region Unity Callbacks
 

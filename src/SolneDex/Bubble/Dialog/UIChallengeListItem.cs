@@ -75,7 +75,7 @@ namespace SolneDex.Bubble.Dialog
             {
                 tAnalyticsManager.ExtraBonus(mItemInfo.rewardNumber,3);
             }
-            else if (mItemInfo.rewardName != InventoryItemType.Name.NONE)
+            else if (mItemInfo.rewardName != InventoryItemType.Name.None)
             {
                 ReplenishmentPropsInfoList tpropsList = SingletonMonoBehavior<ResourceManager>.Instance.getSalePropsInfo();
                 ReplenishmentPropsInfo tPropsItem = tpropsList.getInfoByName(mItemInfo.rewardName);

@@ -1,0 +1,9 @@
+namespace SolneDex.Bubble
+{
+    public enum GamePlayResultType
+    {
+        Win,
+        Lost,
+        Surrender,
+    }
+}

@@ -1,0 +1,89 @@
+// Stand-in for DG.Tweening.Sequence (DOTween): tweens placed on a timeline and played as one tween; the
+// sequence's ease (Linear by default) maps its own time, and a nested tween starts when the timeline reaches it.
+using System;
+using System.Collections.Generic;
+
+namespace DG.Tweening
+{
+    public sealed class Sequence : Tween
+    {
+        readonly List<KeyValuePair<float, Tween>> m_items = new List<KeyValuePair<float, Tween>>();
+        internal float lastInsertTime;
+        float m_position;
+        int m_loop;
+
+        internal Sequence()
+        {
+            easeType = Ease.Linear;
+        }
+
+        internal bool CanAdd(Tween t)
+        {
+            return active && !startupDone && t != null && t != this && t.active && !t.startupDone && t.parent == null;
+        }
+
+        internal void Place(float atPosition, Tween t)
+        {
+            t.parent = this;
+            if (t.loops < 0) t.loops = 1;
+            t.isSpeedBased = false;
+            lastInsertTime = atPosition;
+            float at = atPosition + t.delay;
+            t.delay = 0f;
+            t.delayElapsed = 0f;
+            m_items.Add(new KeyValuePair<float, Tween>(at, t));
+            duration = Math.Max(duration, at + t.FullDuration);
+        }
+
+        internal void AddInterval(float interval)
+        {
+            lastInsertTime = duration;
+            duration += interval;
+        }
+
+        internal override void Startup() { }
+
+        internal override void Apply(float loopTime, int loop)
+        {
+            if (loop != m_loop)
+            {
+                float boundary = loopType == LoopType.Yoyo && m_loop % 2 == 1 ? 0f : duration;
+                Move(m_position, boundary);
+                m_position = boundary;
+                if (loopType != LoopType.Yoyo)
+                {
+                    Move(boundary, 0f);
+                    m_position = 0f;
+                }
+                m_loop = loop;
+            }
+            float t = loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - loopTime : loopTime;
+            float position = t >= duration ? duration : duration > 0f ? EaseFunctions.Evaluate(easeType, t / duration) * duration : 0f;
+            Move(m_position, position);
+            m_position = position;
+            if (active) DOTween.Fire(onUpdate);
+        }
+
+        // Brings every nested tween whose span the move crosses to its local time: forwards in order of insertion,
+        // backwards in reverse order. Tweens not reached yet keep their start values uncaptured.
+        void Move(float from, float to)
+        {
+            bool forward = to >= from;
+            for (int n = 0; n < m_items.Count && active; n++)
+            {
+                KeyValuePair<float, Tween> item = m_items[forward ? n : m_items.Count - 1 - n];
+                Tween t = item.Value;
+                if (!t.active || t.TargetDestroyed) continue;
+                float end = item.Key + t.FullDuration;
+                if (forward && (item.Key > to || (end <= from && t.complete))) continue;
+                if (!forward && (!t.startupDone || item.Key >= from || end < to)) continue;
+                t.Goto(Math.Max(0f, Math.Min(to - item.Key, t.FullDuration)));
+            }
+        }
+
+        internal override void OnKilled()
+        {
+            foreach (KeyValuePair<float, Tween> item in m_items) item.Value.DoKill();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.UI.ILayoutElement and ILayoutIgnorer (Unity engine): what a layout reads from an element.
+namespace UnityEngine.UI
+{
+    public interface ILayoutElement
+    {
+        void CalculateLayoutInputHorizontal();
+        void CalculateLayoutInputVertical();
+        float minWidth { get; }
+        float preferredWidth { get; }
+        float flexibleWidth { get; }
+        float minHeight { get; }
+        float preferredHeight { get; }
+        float flexibleHeight { get; }
+        int layoutPriority { get; }
+    }
+
+    public interface ILayoutIgnorer
+    {
+        bool ignoreLayout { get; }
+    }
+}

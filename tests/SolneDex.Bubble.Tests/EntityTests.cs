@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace SolneDex.Bubble.Tests
+{
+    public class EntityTests : World
+    {
+        // A concrete score entity, as the play scene's score prefabs are.
+        public class ScoreEntity : BubbleScoreEntityBase
+        {
+            public override EntityType.Type entityType { get { return EntityType.Type.BubbleScore; } }
+        }
+
+        readonly Transform m_prefabs;
+        readonly BubbleEntityFactory m_factory;
+
+        public EntityTests()
+        {
+            // Prefabs sit under an inactive holder, so their Awake does not run (as a prefab asset).
+            var holder = new GameObject("Prefabs");
+            holder.SetActive(false);
+            m_prefabs = holder.transform;
+            m_factory = Make<BubbleEntityFactory>("Factory");
+            Set(m_factory, "_prefabs", new List<EntityBase>());
+        }
+
+        T Prefab<T>() where T : EntityBase
+        {
+            T prefab = Make<T>(typeof(T).Name, m_prefabs);
+            ((List<EntityBase>)Get(m_factory, "_prefabs")).Add(prefab);
+            return prefab;
+        }
+
+        ScoreEntity ScorePrefab()
+        {
+            ScoreEntity prefab = Prefab<ScoreEntity>();
+            Set(prefab, "textMesh", Make<TextMeshPro>("Text", prefab.transform));
+            return prefab;
+        }
+
+        [Fact]
+        public void PooledEntityIsResetOnSpawnDespawnedAfterItsDelaysAndReused()
+        {
+            ScoreEntity prefab = ScorePrefab();
+
+            var score = m_factory.SpawnEntity<ScoreEntity>(EntityType.Type.BubbleScore);
+            Assert.NotSame(prefab, score);
+            Assert.True(score.gameObject.activeInHierarchy && score.IsSpawn);
+            TextMeshPro text = score.GetComponentInChildren<TextMeshPro>();
+            score.Score = 30;
+            text.transform.localPosition = new Vector3(0, 1, 0);
+            text.color = new Color(1, 1, 1, 0.2f);
+
+            Assert.True(score.Despawn(0.5f, 0.5f));
+            Run(0.4f);
+            Assert.True(score.gameObject.activeSelf);
+            Run(0.2f);
+            Assert.False(score.gameObject.activeSelf);
+            Assert.True(score.IsSpawn);
+            Assert.Equal(1, m_factory.GetDespawnCount());
+            Run(0.5f);
+            Assert.False(score.IsSpawn);
+            Assert.Equal(0, m_factory.GetDespawnCount());
+
+            var again = m_factory.SpawnEntity<ScoreEntity>(EntityType.Type.BubbleScore);
+            Assert.Same(score, again);
+            Assert.Equal(2, again.InstanceNum);
+            Assert.True(again.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, text.transform.localPosition);
+            Assert.Equal(1f, text.color.a);
+            Assert.NotSame(again, m_factory.SpawnEntity<ScoreEntity>(EntityType.Type.BubbleScore));
+        }
+
+        [Fact]
+        public void DespawnWaitsAFrameRefusesASecondRequestAndUnknownTypesGiveNull()
+        {
+            var particle = Prefab<ParticleEntity>();
+            Set(particle, "type", EntityType.Type.Particle_Ice_Break);
+
+            var entity = m_factory.SpawnEntity<ParticleEntity>(EntityType.Type.Particle_Ice_Break);
+            Assert.True(entity.Despawn());
+            Assert.False(entity.Despawn(5f, 5f));
+            Assert.True(entity.gameObject.activeSelf);
+            Engine.Frame();
+            Assert.False(entity.gameObject.activeSelf || entity.IsSpawn);
+            Assert.True(entity.Despawn(0f, 0f) && entity.despawnInfo.m_willBeDespawn);
+
+            Assert.Null(m_factory.SpawnEntity<ParticleEntity>(EntityType.Type.Particle_Thunder));
+            Assert.Contains("Particle_Thunder", Log.ToString());
+        }
+
+        [Fact]
+        public void AlphaPlaneFadesInStaysFadesOutAndReturnsToThePool()
+        {
+            var camera = Make<Camera>("Camera");
+            camera.gameObject.tag = "MainCamera";
+            camera.transform.position = new Vector3(1, 2, -10);
+            AlphaPlane prefab = Prefab<AlphaPlane>();
+            Set(prefab, "_meshRender", prefab.gameObject.AddComponent<MeshRenderer>());
+            Set(prefab, "_meshFilter", prefab.gameObject.AddComponent<MeshFilter>());
+            Set(prefab, "_material", new Material(Shader.Find("Sprites/Default")));
+
+            var plane = m_factory.SpawnEntity<AlphaPlane>(EntityType.Type.AlphaPlane);
+            var renderer = plane.GetComponent<MeshRenderer>();
+            Assert.False(renderer.enabled);
+            Assert.Equal(new Vector3(1, 2, -4), plane.transform.position);
+            Assert.Equal(10f * camera.aspect, plane.planeWidth, 3);
+
+            plane.PlayAnim();
+            Assert.True(renderer.enabled);
+            Run(0.5f);
+            Assert.InRange(renderer.material.color.a, 0.05f, 0.35f);
+            Run(1f);
+            Assert.Equal(100f / 255, renderer.material.color.a, 3);
+            Run(1f);
+            Assert.InRange(renderer.material.color.a, 0.05f, 0.35f);
+            Assert.True(plane.gameObject.activeSelf);
+            Run(0.6f);
+            Assert.Equal(0f, renderer.material.color.a, 3);
+            Assert.False(plane.gameObject.activeSelf || plane.IsSpawn);
+            Assert.Same(plane, m_factory.SpawnEntity<AlphaPlane>(EntityType.Type.AlphaPlane));
+        }
+
+        [Fact]
+        public void BalloonRisesOnceReleasedAndReturnsAboveItsHeight()
+        {
+            BalloonEntity prefab = Prefab<BalloonEntity>();
+            Set(prefab, "_spriteRender", prefab.gameObject.AddComponent<SpriteRenderer>());
+            Set(prefab, "_rigidBody2d", prefab.gameObject.AddComponent<Rigidbody2D>());
+            Set(prefab, "_constantForce", new Vector2(0, 20));
+
+            var balloon = m_factory.SpawnEntity<BalloonEntity>(EntityType.Type.Balloon);
+            balloon.SetColor(BalloonEntity.Color.Blue);
+            balloon.m_despawnHeight = 2f;
+            Run(0.5f);
+            Assert.Equal(0f, balloon.transform.position.y);
+
+            balloon.ReleaseBalloon();
+            Run(0.3f);
+            Assert.True(balloon.transform.position.y > 0 && balloon.IsSpawn);
+            Run(1f);
+            Assert.True(balloon.transform.position.y > 2f);
+            Assert.False(balloon.gameObject.activeSelf || balloon.IsSpawn);
+            Assert.Null(balloon.GetComponent<SpriteRenderer>().sprite);
+            Assert.Equal(0, m_factory.GetDespawnCount());
+        }
+    }
+}
