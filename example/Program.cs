@@ -1,6 +1,9 @@
 // The host's part of the game (what Unity does): registers the scene builders, builds the start object
-// with the objects the editor's files would hold, runs frames and leaves the log on standard output.
+// and the prefabs with the fields that the editor's files would hold, runs frames and leaves the log on
+// standard output. The builders hold no game logic.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -9,17 +12,26 @@ using SolneDex.Bubble;
 
 public static class Program
 {
+    static Transform s_prefabs;
+
     public static void Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
         Engine.Reset();
 
+        // Prefabs are kept under an inactive holder, as a prefab asset lies outside the scene.
+        GameObject holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(holder);
+        s_prefabs = holder.transform;
+
         SceneManager.RegisterScene("MainMenu", () => MainCamera());
         SceneManager.RegisterScene("Level", () => MainCamera());
-        SceneManager.RegisterScene("GamePlay", () => MainCamera());
+        SceneManager.RegisterScene("GamePlay", BuildGamePlay);
 
         GameObject start = new GameObject("GameLauncher");
         start.SetActive(false);
+        BuildAudio(start.transform);
         Set(start.AddComponent<LoadingSceneService>(), "_loadingUIPrefab", LoadingUIPrefab());
         start.AddComponent<GameLauncher>();
         start.SetActive(true);
@@ -32,41 +44,84 @@ public static class Program
     {
         GameObject go = new GameObject("Main Camera");
         go.tag = "MainCamera";
+        go.transform.position = new Vector3(0, 0, -10);
         Camera camera = go.AddComponent<Camera>();
         camera.orthographic = true;
         go.AddComponent<CameraResize>().mCamera = camera;
         return camera;
     }
 
-    // Prefabs are kept under an inactive holder, as a prefab asset is outside the scene.
-    static GameObject Prefab(string name)
+    // Fabric's audio tree: the music switch and the two sound groups that AudioManager looks up.
+    static void BuildAudio(Transform parent)
     {
-        GameObject holder = GameObject.Find("Prefabs");
-        if (holder == null)
-        {
-            holder = new GameObject("Prefabs");
-            UnityEngine.Object.DontDestroyOnLoad(holder);
-            holder.SetActive(false);
-        }
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(holder.transform, false);
-        return go;
+        GameObject fabric = Child("FabricManager", parent);
+        fabric.AddComponent<Fabric.FabricManager>();
+        GameObject audio = Child("Audio", fabric.transform);
+        GameObject music = Child("Music", audio.transform);
+        music.AddComponent<Fabric.SwitchComponent>().eventName = "Music";
+        Child("Music_Level", music.transform).AddComponent<Fabric.FabricComponentBase>();
+        Child("Music_GamePlay", music.transform).AddComponent<Fabric.FabricComponentBase>();
+        Child("PlaySceneSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
+        Child("DialogSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
+        Child("MainAudioListener", parent).AddComponent<MainAudioListener>();
+    }
+
+    static void BuildGamePlay()
+    {
+        MainCamera();
+        GameObject factory = new GameObject("BubbleEntityFactory");
+        factory.SetActive(false);
+        var prefabs = new List<EntityBase>();
+
+        AlphaPlane plane = Prefab<AlphaPlane>();
+        Set(plane, "_meshRender", plane.gameObject.AddComponent<MeshRenderer>());
+        Set(plane, "_meshFilter", plane.gameObject.AddComponent<MeshFilter>());
+        Set(plane, "_material", new Material(Shader.Find("Sprites/Default")));
+        prefabs.Add(plane);
+
+        BalloonEntity balloon = Prefab<BalloonEntity>();
+        Set(balloon, "_spriteRender", balloon.gameObject.AddComponent<SpriteRenderer>());
+        Set(balloon, "_rigidBody2d", balloon.gameObject.AddComponent<Rigidbody2D>());
+        Set(balloon, "_constantForce", new Vector2(0, 20));
+        prefabs.Add(balloon);
+
+        GameObject grid = Child("EmptyGridEntity", s_prefabs);
+        grid.AddComponent<Rigidbody2D>();
+        grid.AddComponent<CircleCollider2D>();
+        EmptyGridEntity empty = grid.AddComponent<EmptyGridEntity>();
+        Set(empty, "spriteRender", grid.AddComponent<SpriteRenderer>());
+        prefabs.Add(empty);
+
+        prefabs.Add(Prefab<SfxSoundEntity>());
+        Set(factory.AddComponent<BubbleEntityFactory>(), "_prefabs", prefabs);
+        factory.SetActive(true);
+    }
+
+    static T Prefab<T>() where T : Component
+    {
+        return Child(typeof(T).Name, s_prefabs).AddComponent<T>();
     }
 
     static GameObject LoadingUIPrefab()
     {
-        GameObject ui = Prefab("LoadingUI");
-        Image spinner = new GameObject("Spinner").AddComponent<Image>();
-        spinner.transform.SetParent(ui.transform, false);
+        GameObject ui = Child("LoadingUI", s_prefabs);
+        Image spinner = Child("Spinner", ui.transform).AddComponent<Image>();
         Set(ui.AddComponent<SimpleLoadingProgress>(), "_loadingImage", spinner);
         return ui;
+    }
+
+    static GameObject Child(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
     }
 
     static void Set(object target, string field, object value)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
-            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (f != null) { f.SetValue(target, value); return; }
         }
         throw new ArgumentException(field);

@@ -48,6 +48,7 @@ namespace SolneDex
             Events.Publish(new OnLoadSceneEvent { name = type });
             SceneManager.LoadScene(type.ToString());
 
+            Debug.Log("Scene loaded: " + type);
             _currentScene = FindObjectOfType<BaseScene>();
             if (_currentScene != null)
             {

@@ -12,18 +12,9 @@ namespace SolneDex.Bubble.Tests
         readonly SwitchComponent m_music;
         readonly AudioManager m_audio;
 
-        // The Fabric tree of the start scene: Audio/Music switches between the tracks, two sfx groups.
         public AudioTests()
         {
-            var manager = Make<FabricManager>("FabricManager");
-            var root = new GameObject("Audio").transform;
-            root.SetParent(manager.transform, false);
-            m_music = Make<SwitchComponent>("Music", root);
-            m_music.eventName = "Music";
-            Make<FabricComponentBase>("Music_GamePlay", m_music.transform);
-            Make<FabricComponentBase>("Music_Level", m_music.transform);
-            Make<GroupComponent>("PlaySceneSfx", root);
-            Make<GroupComponent>("DialogSfx", root);
+            m_music = AudioTree();
             m_audio = Make<AudioManager>();
         }
 

@@ -38,6 +38,21 @@ namespace SolneDex.Bubble.Tests
             return go.AddComponent<T>();
         }
 
+        // The Fabric tree of the start scene: Audio/Music switches between the tracks, two sfx groups.
+        protected static Fabric.SwitchComponent AudioTree()
+        {
+            var manager = Make<Fabric.FabricManager>("FabricManager");
+            var root = new GameObject("Audio").transform;
+            root.SetParent(manager.transform, false);
+            var music = Make<Fabric.SwitchComponent>("Music", root);
+            music.eventName = "Music";
+            Make<Fabric.FabricComponentBase>("Music_GamePlay", music.transform);
+            Make<Fabric.FabricComponentBase>("Music_Level", music.transform);
+            Make<Fabric.GroupComponent>("PlaySceneSfx", root);
+            Make<Fabric.GroupComponent>("DialogSfx", root);
+            return music;
+        }
+
         // Sets a private or serialized field, as the editor's files would.
         protected static void Set(object target, string field, object value)
         {

@@ -22,11 +22,11 @@ namespace SolneDex.Bubble
             /// </summary>
             NORMAL,
             /// <summary>
-            /// Drop the animals and ghosts, target of them.
+            /// Drop the animals and ghosts.
             /// </summary>
             RESCUE,
             /// <summary>
-            /// Collect target diamonds.
+            /// Collect diamonds.
             /// </summary>
             COLLECTION,
             /// <summary>
@@ -49,7 +49,13 @@ namespace SolneDex.Bubble
         /// 1-based, as the map hands it on.
         /// </summary>
         public int episodeIndex;
+        /// <summary>
+        /// The shots the player has.
+        /// </summary>
         public int queue;
+        /// <summary>
+        /// The animals to drop (RESCUE) or diamonds to collect (COLLECTION); 0 in the other modes.
+        /// </summary>
         public int target;
         public int plotDialogId;
         public int tutorialDialogId;

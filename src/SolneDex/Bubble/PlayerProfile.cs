@@ -30,6 +30,9 @@ namespace SolneDex.Bubble
         /// </summary>
         public readonly int EARLY_LEVELS = 5;
 
+        /// <summary>
+        /// The coins the lucky roll starts from.
+        /// </summary>
         public int m_LuckyRollCoinStart = 100;
 
         /// <summary>
