@@ -46,7 +46,6 @@ public static class Program
         go.tag = "MainCamera";
         go.transform.position = new Vector3(0, 0, -10);
         Camera camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
         go.AddComponent<CameraResize>().mCamera = camera;
         return camera;
     }

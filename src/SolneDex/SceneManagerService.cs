@@ -20,11 +20,6 @@ namespace SolneDex
 
         public bool IsInSceneTransition { get; private set; }
 
-        public BaseScene CurrentScene
-        {
-            get { return _currentScene; }
-        }
-
         public void LoadScene(SceneInfo.Type type, SceneSettings settings, float delay)
         {
             if (IsInSceneTransition)

@@ -8,13 +8,7 @@ namespace SolneDex
     /// </summary>
     public class SystemService : MonoBehaviour
     {
-        private static EventDispatcher _events;
-
-        public static EventDispatcher Events
-        {
-            get { return _events ?? (_events = new EventDispatcher()); }
-            internal set { _events = value; }
-        }
+        public static readonly EventDispatcher Events = new EventDispatcher();
 
         public virtual void OnFinishPreSetup()
         {

@@ -1,10 +1,5 @@
 // Stand-in for ANMiniJSON.Json (MiniJSON): JSON text to Dictionary/List/long/double/string/bool/null and back, over System.Text.Json.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 
@@ -53,47 +48,11 @@ namespace ANMiniJSON
             }
         }
 
+        static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
         public static string Serialize(object obj)
         {
-            using (var stream = new MemoryStream())
-            {
-                using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                    Write(writer, obj);
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
-        static void Write(Utf8JsonWriter w, object value)
-        {
-            switch (value)
-            {
-                case null: w.WriteNullValue(); break;
-                case string s: w.WriteStringValue(s); break;
-                case bool b: w.WriteBooleanValue(b); break;
-                case char c: w.WriteStringValue(c.ToString()); break;
-                case IDictionary dict:
-                    w.WriteStartObject();
-                    foreach (DictionaryEntry entry in dict)
-                    {
-                        w.WritePropertyName(entry.Key.ToString());
-                        Write(w, entry.Value);
-                    }
-                    w.WriteEndObject();
-                    break;
-                case IList list:
-                    w.WriteStartArray();
-                    foreach (object item in list) Write(w, item);
-                    w.WriteEndArray();
-                    break;
-                case float f when !float.IsFinite(f): w.WriteStringValue(f.ToString(CultureInfo.InvariantCulture)); break;
-                case double d when !double.IsFinite(d): w.WriteStringValue(d.ToString(CultureInfo.InvariantCulture)); break;
-                case float f: w.WriteNumberValue(f); break;
-                case double d: w.WriteNumberValue(d); break;
-                case decimal m: w.WriteNumberValue(m); break;
-                case ulong u: w.WriteNumberValue(u); break;
-                case sbyte or byte or short or ushort or int or uint or long: w.WriteNumberValue(Convert.ToInt64(value)); break;
-                default: w.WriteStringValue(value.ToString()); break;
-            }
+            return JsonSerializer.Serialize(obj, s_options);
         }
     }
 }

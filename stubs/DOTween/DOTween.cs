@@ -38,15 +38,14 @@ namespace DG.Tweening
             catch (Exception e) { Engine.LogException(e); }
         }
 
-        // Kills (after completing them, if asked) the playing tweens whose target is the given object.
-        internal static int Kill(object target, bool complete)
+        // Kills the playing tweens whose target is the given object.
+        internal static int Kill(object target)
         {
             int count = 0;
             foreach (Tween t in s_tweens.ToArray())
             {
                 if (!t.active || t.parent != null || !ReferenceEquals(t.target, target)) continue;
                 count++;
-                if (complete) t.DoComplete();
                 t.DoKill();
             }
             return count;

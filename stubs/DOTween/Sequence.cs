@@ -47,18 +47,13 @@ namespace DG.Tweening
         {
             if (loop != m_loop)
             {
-                float boundary = loopType == LoopType.Yoyo && m_loop % 2 == 1 ? 0f : duration;
-                Move(m_position, boundary);
-                m_position = boundary;
-                if (loopType != LoopType.Yoyo)
-                {
-                    Move(boundary, 0f);
-                    m_position = 0f;
-                }
+                // A new loop: finish the previous one, then go back to the start.
+                Move(m_position, duration);
+                Move(duration, 0f);
+                m_position = 0f;
                 m_loop = loop;
             }
-            float t = loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - loopTime : loopTime;
-            float position = t >= duration ? duration : duration > 0f ? EaseFunctions.Evaluate(easeType, t / duration) * duration : 0f;
+            float position = loopTime >= duration ? duration : duration > 0f ? EaseFunctions.Evaluate(easeType, loopTime / duration) * duration : 0f;
             Move(m_position, position);
             m_position = position;
             if (active) DOTween.Fire(onUpdate);

@@ -10,8 +10,7 @@ namespace DG.Tweening
 
         internal override void Apply(float loopTime, int loop)
         {
-            float t = loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - loopTime : loopTime;
-            float e = duration > 0f ? EaseFunctions.Evaluate(easeType, t / duration) : 1f;
+            float e = duration > 0f ? EaseFunctions.Evaluate(easeType, loopTime / duration) : 1f;
             Evaluate(e, loopType == LoopType.Incremental ? loop : 0);
             if (active) DOTween.Fire(onUpdate);
         }

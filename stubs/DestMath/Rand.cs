@@ -1,4 +1,4 @@
-// Stand-in for Dest.Math.Rand (Dest Math library): seedable random numbers (xorshift128), with a shared Instance.
+// Stand-in for Dest.Math.Rand (Dest Math library): random numbers (xorshift128) from a fixed seed, with a shared Instance.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -6,25 +6,16 @@ namespace Dest.Math
 {
     public class Rand
     {
-        const int DefaultSeed = 5489;
+        const uint Seed = 5489;
 
         uint _x, _y, _z, _w;
 
         public static Rand Instance { get; private set; } = new Rand();
 
-        public Rand() : this(DefaultSeed)
-        {
-        }
-
-        public Rand(int seed)
-        {
-            ResetSeed(seed);
-        }
-
-        public void ResetSeed(int seed)
+        public Rand()
         {
             // Spread the seed over the four words; xorshift needs a state that is not all zero.
-            uint s = (uint)seed;
+            uint s = Seed;
             _x = s = 1812433253u * (s ^ (s >> 30)) + 1;
             _y = s = 1812433253u * (s ^ (s >> 30)) + 2;
             _z = s = 1812433253u * (s ^ (s >> 30)) + 3;

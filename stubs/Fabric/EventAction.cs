@@ -4,7 +4,6 @@ namespace Fabric
     public enum EventAction
     {
         PlaySound,
-        StopSound,
         SetSwitch
     }
 }

@@ -71,7 +71,6 @@ namespace Fabric
                 switch (eventAction)
                 {
                     case EventAction.PlaySound: c.Play(); break;
-                    case EventAction.StopSound: c.Stop(); break;
                     case EventAction.SetSwitch:
                         if (c is SwitchComponent s) s.SetSwitch(parameter as string);
                         break;

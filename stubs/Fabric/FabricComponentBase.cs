@@ -14,11 +14,7 @@ namespace Fabric
 
         public bool Mute { get; set; }
 
-        public float Volume
-        {
-            get { return _volume; }
-        }
-
+        // No sound: the volume is only stored.
         public void SetVolume(float volume)
         {
             _volume = volume;

@@ -1,11 +1,7 @@
-// Stand-in for Spine.AtlasPage (Spine runtime): one texture page of an atlas, handed to a TextureLoader.
+// Stand-in for Spine.AtlasPage (Spine runtime): src only names the type (Spine.TextureLoader.Load), so it has no members.
 namespace Spine
 {
     public class AtlasPage
     {
-        public string name;
-        public object rendererObject;
-        public int width;
-        public int height;
     }
 }

@@ -1,16 +1,7 @@
-// Stand-in for Spine.Event (Spine runtime): a key fired by a timeline, with its time and payload values.
+// Stand-in for Spine.Event (Spine runtime): src only names the type (Spine.Timeline.Apply), so it has no members.
 namespace Spine
 {
     public class Event
     {
-        public Event(float time)
-        {
-            Time = time;
-        }
-
-        public float Time { get; private set; }
-        public int Int;
-        public float Float;
-        public string String;
     }
 }

@@ -1,35 +1,12 @@
 // Stand-in for Spine.ExposedList<T> (Spine runtime): a list whose backing array Items is public.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace Spine
 {
-    public class ExposedList<T> : IEnumerable<T>
+    public class ExposedList<T>
     {
-        public T[] Items;
+        public T[] Items = new T[4];
         public int Count;
-
-        public ExposedList() : this(4)
-        {
-        }
-
-        public ExposedList(int capacity)
-        {
-            Items = new T[capacity];
-        }
-
-        public void Add(T item)
-        {
-            if (Count == Items.Length) Array.Resize(ref Items, Math.Max(4, Items.Length * 2));
-            Items[Count++] = item;
-        }
-
-        public void Clear()
-        {
-            Array.Clear(Items, 0, Count);
-            Count = 0;
-        }
 
         public ExposedList<T> Resize(int newSize)
         {
@@ -37,16 +14,6 @@ namespace Spine
             else if (newSize < Count) Array.Clear(Items, newSize, Count - newSize);
             Count = newSize;
             return this;
-        }
-
-        public IEnumerator<T> GetEnumerator()
-        {
-            for (int i = 0; i < Count; i++) yield return Items[i];
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

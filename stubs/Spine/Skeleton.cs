@@ -1,17 +1,7 @@
-// Stand-in for Spine.Skeleton (Spine runtime): no bones; keeps its time and the animations last applied to it.
-using System.Collections.Generic;
-
+// Stand-in for Spine.Skeleton (Spine runtime): src only names the type (Spine.Timeline.Apply), so it has no bones or members.
 namespace Spine
 {
     public class Skeleton
     {
-        internal readonly List<string> posedAnimations = new List<string>();
-
-        public float Time { get; set; }
-
-        public void Update(float delta)
-        {
-            Time += delta;
-        }
     }
 }

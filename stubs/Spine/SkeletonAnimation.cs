@@ -5,19 +5,14 @@ public class SkeletonAnimation : SkeletonRenderer
 {
     [System.NonSerialized] public Spine.AnimationState state;
 
-    public override void Initialize(bool overwrite)
+    public virtual void Awake()
     {
-        if (valid && !overwrite) return;
-        base.Initialize(overwrite);
+        // A copy made by Instantiate gets its own state.
         state = new Spine.AnimationState();
     }
 
     public virtual void Update()
     {
-        if (!valid) return;
-        float delta = Time.deltaTime;
-        skeleton.Update(delta);
-        state.Update(delta);
-        state.Apply(skeleton);
+        state.Update(Time.deltaTime);
     }
 }

@@ -5,12 +5,6 @@ namespace TMPro
 {
     public abstract class TMP_Text : MaskableGraphic
     {
-        protected string m_text = string.Empty;
-
-        public virtual string text
-        {
-            get { return m_text; }
-            set { m_text = value; }
-        }
+        public string text { get; set; } = string.Empty;
     }
 }

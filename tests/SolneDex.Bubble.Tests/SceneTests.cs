@@ -75,7 +75,7 @@ namespace SolneDex.Bubble.Tests
 
             scenes.LoadScene(SceneInfo.Type.Level, settings, 0.5f);
             Assert.True(scenes.IsInSceneTransition);
-            Assert.True(LoadingSceneService.Instance.IsLoading);
+            Assert.NotNull(Get(LoadingSceneService.Instance, "_loadingUI"));
             scenes.LoadScene(SceneInfo.Type.MainMenu, null, 0f);
             Run(0.4f);
             Assert.True(old != null);

@@ -18,11 +18,6 @@ namespace SolneDex.Bubble
             get { return SingletonMonoBehavior<LoadingSceneService>.Instance; }
         }
 
-        public bool IsLoading
-        {
-            get { return _loadingUI != null; }
-        }
-
         public void ShowLoading(float delay)
         {
             if (_loadingUI != null)

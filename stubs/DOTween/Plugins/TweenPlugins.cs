@@ -22,11 +22,6 @@ namespace DG.Tweening.Plugins
         internal static readonly ColorPlugin Color = new ColorPlugin();
         internal static readonly QuaternionPlugin Quaternion = new QuaternionPlugin();
         internal static readonly PathPlugin Path = new PathPlugin();
-
-        internal static float Snap(float v, bool snapping)
-        {
-            return snapping ? (float)Math.Round(v) : v;
-        }
     }
 
     // Axis 1 or 2 (DOMoveX/Y) changes only that component and leaves the others as they are at each step.
@@ -49,12 +44,14 @@ namespace DG.Tweening.Plugins
         internal override void Evaluate(TweenerCore<Vector3, Vector3, VectorOptions> t, float e, int increments)
         {
             Vector3 v = t.startValue + t.changeValue * (e + increments);
-            bool snap = t.plugOptions.snapping;
-            Vector3 result = t.plugOptions.axis == 0 ? v : t.getter();
-            if (t.plugOptions.axis != 2) result.x = TweenPlugins.Snap(v.x, snap);
-            if (t.plugOptions.axis != 1) result.y = TweenPlugins.Snap(v.y, snap);
-            if (t.plugOptions.axis == 0) result.z = TweenPlugins.Snap(v.z, snap);
-            t.setter(result);
+            if (t.plugOptions.axis != 0)
+            {
+                Vector3 current = t.getter();
+                if (t.plugOptions.axis == 1) current.x = v.x;
+                else current.y = v.y;
+                v = current;
+            }
+            t.setter(v);
         }
     }
 
@@ -73,11 +70,11 @@ namespace DG.Tweening.Plugins
 
         internal override void Evaluate(TweenerCore<float, float, FloatOptions> t, float e, int increments)
         {
-            t.setter(TweenPlugins.Snap(t.startValue + t.changeValue * (e + increments), t.plugOptions.snapping));
+            t.setter(t.startValue + t.changeValue * (e + increments));
         }
     }
 
-    // With alphaOnly (DOFade) only the alpha changes; the colour channels stay as they are at each step.
+    // The only Color tween here is DOFade: only the alpha changes; the colour channels stay as they are at each step.
     internal sealed class ColorPlugin : TweenPlugin<Color, Color, ColorOptions>
     {
         internal override void Setup(TweenerCore<Color, Color, ColorOptions> t)
@@ -88,20 +85,13 @@ namespace DG.Tweening.Plugins
 
         internal override float Distance(TweenerCore<Color, Color, ColorOptions> t)
         {
-            Color c = t.changeValue;
-            return t.plugOptions.alphaOnly ? Math.Abs(c.a) : (float)Math.Sqrt(c.r * c.r + c.g * c.g + c.b * c.b + c.a * c.a);
+            return Math.Abs(t.changeValue.a);
         }
 
         internal override void Evaluate(TweenerCore<Color, Color, ColorOptions> t, float e, int increments)
         {
-            Color v = t.startValue + t.changeValue * (e + increments);
-            if (!t.plugOptions.alphaOnly)
-            {
-                t.setter(v);
-                return;
-            }
             Color current = t.getter();
-            current.a = v.a;
+            current.a = t.startValue.a + t.changeValue.a * (e + increments);
             t.setter(current);
         }
     }
@@ -140,8 +130,6 @@ namespace DG.Tweening.Plugins
         internal override void Setup(TweenerCore<Vector3, Path, PathOptions> t)
         {
             t.endValue.Build(t.getter());
-            t.startValue = t.endValue;
-            t.changeValue = t.endValue;
         }
 
         internal override float Distance(TweenerCore<Vector3, Path, PathOptions> t)

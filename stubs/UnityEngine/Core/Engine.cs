@@ -50,7 +50,6 @@ namespace UnityEngine
             Time.s_frameCount++;
             Time.s_unscaledDeltaTime = FrameTime;
             Time.s_deltaTime = FrameTime * Time.timeScale;
-            Time.s_unscaledTime += FrameTime;
             Time.s_time += Time.s_deltaTime;
 
             foreach (MonoBehaviour b in ActiveBehaviours())
@@ -65,7 +64,6 @@ namespace UnityEngine
             while (Time.fixedDeltaTime > 0 && s_fixedAccumulator >= Time.fixedDeltaTime)
             {
                 s_fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.s_inFixedStep = true;
                 try
                 {

@@ -29,7 +29,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy
         {
@@ -132,19 +131,12 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             foreach (MonoBehaviour b in m_components.OfType<MonoBehaviour>().ToList())
                 if (!b.m_destroyed) Engine.Invoke(b, methodName, value == null ? new object[0] : new[] { value });
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.LiveObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.LiveObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();

@@ -66,7 +66,5 @@ namespace UnityEngine
         {
             foreach (Coroutine c in m_coroutines.ToList()) c.Stop();
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -68,20 +68,14 @@ namespace UnityEngine
                 .SelectMany(go => go.GetComponents<T>()).ToArray();
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Clone(original, go => go.transform.SetParent(parent, worldPositionStays));
+            return (T)Clone(original, go => go.transform.SetParent(parent, false));
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, go => { go.transform.SetParent(parent, false); go.transform.position = position; go.transform.rotation = rotation; });
         }
 
         // Copies the original's GameObject hierarchy: objects, components and the fields Unity would serialize

@@ -1,13 +1,11 @@
-// Stand-in for UnityEngine.EventSystems.BaseEventData (Unity engine): event data tied to the event system that sends it.
+// Stand-in for UnityEngine.EventSystems.BaseEventData (Unity engine): event data tied to the event system that sends
+// it; the game reads nothing of that system, so it is not held.
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
-        readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
         }
     }
 }

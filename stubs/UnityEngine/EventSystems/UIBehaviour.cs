@@ -1,35 +1,7 @@
-// Stand-in for UnityEngine.EventSystems.UIBehaviour (Unity engine): base of the UI components, with the overridable messages.
+// Stand-in for UnityEngine.EventSystems.UIBehaviour (Unity engine): base of the UI components.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected UIBehaviour()
-        {
-        }
-
-        protected virtual void Awake()
-        {
-        }
-
-        protected virtual void OnEnable()
-        {
-        }
-
-        protected virtual void Start()
-        {
-        }
-
-        protected virtual void OnDisable()
-        {
-        }
-
-        protected virtual void OnDestroy()
-        {
-        }
-
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 }

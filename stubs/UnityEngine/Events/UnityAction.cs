@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.Events.UnityAction (Unity engine): the zero- and one-argument callback delegates.
+// Stand-in for UnityEngine.Events.UnityAction (Unity engine): the zero-argument callback delegate.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 }

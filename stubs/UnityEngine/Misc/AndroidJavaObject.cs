@@ -19,7 +19,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private static readonly Dictionary<string, Type> s_classes = new Dictionary<string, Type>();
         private static readonly Dictionary<Type, string> s_javaNames = new Dictionary<Type, string>();
@@ -108,15 +108,6 @@ namespace UnityEngine
             }
             Debug.Log("AndroidJavaObject: " + m_className + " has no static field " + fieldName + "; default used");
             return default;
-        }
-
-        public void Dispose()
-        {
-        }
-
-        public override string ToString()
-        {
-            return m_instance != null ? m_instance.ToString() : m_className;
         }
 
         private bool Dispatch(string methodName, object[] args, bool isStatic, out object result)

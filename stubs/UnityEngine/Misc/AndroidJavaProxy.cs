@@ -8,11 +8,9 @@ namespace UnityEngine
 {
     public class AndroidJavaProxy
     {
-        public readonly AndroidJavaClass javaInterface;
-
+        // The Java interface is known to the replacement that calls back, so its name is not needed here.
         public AndroidJavaProxy(string javaInterface)
         {
-            this.javaInterface = new AndroidJavaClass(javaInterface);
         }
 
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)

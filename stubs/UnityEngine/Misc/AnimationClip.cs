@@ -3,16 +3,10 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public AnimationClip()
-        {
-        }
-
         public float length
         {
             get { return 1f; }
         }
-
-        public bool legacy { get; set; }
 
         public void SampleAnimation(GameObject go, float time)
         {

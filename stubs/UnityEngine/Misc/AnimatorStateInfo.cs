@@ -3,40 +3,11 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        private readonly string m_name;
-        private readonly float m_normalizedTime;
-        private readonly float m_speed;
-
-        internal AnimatorStateInfo(string name, float normalizedTime, float speed)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            m_name = name;
-            m_normalizedTime = normalizedTime;
-            m_speed = speed;
+            this.normalizedTime = normalizedTime;
         }
 
-        public float normalizedTime
-        {
-            get { return m_normalizedTime; }
-        }
-
-        public float length
-        {
-            get { return 1f; }
-        }
-
-        public float speed
-        {
-            get { return m_speed; }
-        }
-
-        public bool loop
-        {
-            get { return false; }
-        }
-
-        public bool IsName(string name)
-        {
-            return m_name != null && (name == m_name || name == "Base Layer." + m_name);
-        }
+        public float normalizedTime { get; }
     }
 }

@@ -11,11 +11,6 @@ namespace UnityEngine
             get { return m_playing; }
         }
 
-        public bool isStopped
-        {
-            get { return !m_playing; }
-        }
-
         public void Play(bool withChildren = true)
         {
             Set(withChildren, true);
@@ -24,11 +19,6 @@ namespace UnityEngine
         public void Stop(bool withChildren = true)
         {
             Set(withChildren, false);
-        }
-
-        public void Clear(bool withChildren = true)
-        {
-            // No particles are simulated, so there are none to remove.
         }
 
         private void Set(bool withChildren, bool playing)

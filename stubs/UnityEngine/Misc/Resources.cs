@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources (Unity engine): TextAsset from the files of src/Resources copied next to the
-// assembly (Resources/<path>.json|.txt|.bytes|.csv or no extension); Sprite -> a blank 1x1-unit placeholder named
-// after the path's last part (null for a folder path). Repeated loads give the same object until the world is reset.
+// assembly (Resources/<path>.json or .txt); Sprite -> a blank 1x1-unit placeholder named after the path's last part
+// (null for a folder path). Repeated loads give the same object until the world is reset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,43 +9,33 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_textExtensions = { ".json", ".txt", ".bytes", ".csv", "" };
+        private static readonly string[] s_textExtensions = { ".json", ".txt" };
         private static readonly Dictionary<(Type, string), Object> s_loaded = new Dictionary<(Type, string), Object>();
 
         public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
-        public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null)
             {
                 return null;
             }
-            if (s_loaded.TryGetValue((systemTypeInstance, path), out Object cached) && cached != null)
+            if (s_loaded.TryGetValue((typeof(T), path), out Object cached) && cached != null)
             {
-                return cached;
+                return (T)cached;
             }
             Object asset = null;
-            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+            if (typeof(T) == typeof(TextAsset))
             {
                 asset = LoadText(path);
             }
-            if (asset == null && systemTypeInstance == typeof(Sprite))
+            else if (typeof(T) == typeof(Sprite))
             {
                 asset = BlankSprite(path);
             }
             if (asset != null)
             {
-                s_loaded[(systemTypeInstance, path)] = asset;
+                s_loaded[(typeof(T), path)] = asset;
             }
-            return asset;
+            return asset as T;
         }
 
         private static TextAsset LoadText(string path)
@@ -56,7 +46,7 @@ namespace UnityEngine
                 string file = Path.Combine(root, path + ext);
                 if (File.Exists(file))
                 {
-                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+                    return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
                 }
             }
             return null;
@@ -69,8 +59,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            Texture2D texture = new Texture2D(100, 100) { name = name };
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100f);
+            Sprite sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100f);
             sprite.name = name;
             return sprite;
         }

@@ -4,18 +4,12 @@ namespace UnityEngine
 {
     public class BoxCollider2D : Collider2D
     {
-        private Vector2 m_Size = new Vector2(1f, 1f);
-
-        public Vector2 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
+        public Vector2 size { get; set; } = new Vector2(1f, 1f);
 
         internal override void WorldAabb(out Vector2 min, out Vector2 max)
         {
             Vector2 o = offset;
-            float hx = m_Size.x * 0.5f, hy = m_Size.y * 0.5f;
+            float hx = size.x * 0.5f, hy = size.y * 0.5f;
             min = new Vector2(float.PositiveInfinity, float.PositiveInfinity);
             max = new Vector2(float.NegativeInfinity, float.NegativeInfinity);
             for (int i = 0; i < 4; i++)

@@ -6,13 +6,7 @@ namespace UnityEngine
 {
     public class CircleCollider2D : Collider2D
     {
-        private float m_Radius = 0.5f;
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
+        public float radius { get; set; } = 0.5f;
 
         internal Vector2 WorldCenter { get { return transform.TransformPoint(offset); } }
 
@@ -21,7 +15,7 @@ namespace UnityEngine
             get
             {
                 Vector3 s = transform.lossyScale;
-                return m_Radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+                return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
             }
         }
 

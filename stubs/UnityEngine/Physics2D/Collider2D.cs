@@ -4,22 +4,8 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        private Vector2 m_Offset;
-        private bool m_IsTrigger;
-
-        public Vector2 offset
-        {
-            get { return m_Offset; }
-            set { m_Offset = value; }
-        }
-
-        public bool isTrigger
-        {
-            get { return m_IsTrigger; }
-            set { m_IsTrigger = value; }
-        }
-
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+        public Vector2 offset { get; set; }
+        public bool isTrigger { get; set; }
 
         public Bounds bounds
         {
@@ -45,17 +31,18 @@ namespace UnityEngine
             return IsLive(out body);
         }
 
+        // body: the Rigidbody2D the collider is attached to (on its object or a parent), or null.
         internal bool IsLive(out Rigidbody2D body)
         {
             body = null;
             if (!isActiveAndEnabled) return false;
-            body = attachedRigidbody;
+            body = GetComponentInParent<Rigidbody2D>();
             return body == null || body.simulated;
         }
 
         internal virtual void WorldAabb(out Vector2 min, out Vector2 max)
         {
-            min = max = (Vector2)transform.TransformPoint(m_Offset);
+            min = max = (Vector2)transform.TransformPoint(offset);
         }
 
         // Distance from p to the shape (0 inside it) and the nearest point of the shape (p itself inside).

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public enum CollisionDetectionMode2D
     {
-        None = 0,
-        Discrete = 0,
-        Continuous = 1
+        None = 0
     }
 }

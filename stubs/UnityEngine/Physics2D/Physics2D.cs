@@ -8,40 +8,31 @@ namespace UnityEngine
 {
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
         internal const float Epsilon = 1e-5f;
 
-        private static readonly Vector2 s_DefaultGravity = new Vector2(0f, -9.81f);
-        private static Vector2 s_Gravity = s_DefaultGravity;
         private static HashSet<(int, int)> s_Contacts = new HashSet<(int, int)>();
 
+        // Unity's default gravity (Project Settings), which the game does not change.
         public static Vector2 gravity
         {
-            get { return s_Gravity; }
-            set { s_Gravity = value; }
+            get { return new Vector2(0f, -9.81f); }
         }
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Hook()
         {
             Engine.PhysicsStep += Step;
-            Engine.ResetWorld += () =>
-            {
-                s_Gravity = s_DefaultGravity;
-                s_Contacts.Clear();
-            };
+            Engine.ResetWorld += () => s_Contacts.Clear();
         }
 
         public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results,
-            float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
-            float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
+            float distance, int layerMask)
         {
             float len = direction.magnitude;
             Vector2 d = len > 0f ? direction / len : Vector2.zero;
             float reach = len > 0f ? Math.Max(distance, 0f) : 0f;
             var hits = new List<RaycastHit2D>();
-            foreach (Collider2D c in Candidates(layerMask, minDepth, maxDepth))
+            foreach (Collider2D c in Candidates(layerMask))
             {
                 Vector2 closest;
                 float t;
@@ -55,17 +46,15 @@ namespace UnityEngine
                 Vector2 centroid = origin + d * t;
                 float gap = c.DistanceTo(centroid, out closest);
                 Vector2 normal = gap > Epsilon ? (centroid - closest) / gap : c.FallbackNormal(centroid, d);
-                float fraction = reach > 0f && !float.IsInfinity(reach) ? t / reach : 0f;
-                hits.Add(new RaycastHit2D(c, closest, normal, centroid, t, fraction));
+                hits.Add(new RaycastHit2D(c, closest, normal, centroid, t));
             }
             return Fill(hits.OrderBy(h => h.distance), results);
         }
 
-        public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results,
-            int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
+        public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask)
         {
             var found = new List<KeyValuePair<float, Collider2D>>();
-            foreach (Collider2D c in Candidates(layerMask, minDepth, maxDepth))
+            foreach (Collider2D c in Candidates(layerMask))
             {
                 Vector2 closest;
                 float dist = c.DistanceTo(point, out closest);
@@ -85,16 +74,9 @@ namespace UnityEngine
             return n;
         }
 
-        private static List<Collider2D> Candidates(int layerMask, float minDepth, float maxDepth)
+        private static IEnumerable<Collider2D> Candidates(int layerMask)
         {
-            var list = new List<Collider2D>();
-            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-            {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.IsLive()) continue;
-                float z = c.transform.position.z;
-                if (z >= minDepth && z <= maxDepth) list.Add(c);
-            }
-            return list;
+            return Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.IsLive());
         }
 
         // The physics step: bodies move, then every collider on a simulated body is checked against the other
@@ -152,7 +134,7 @@ namespace UnityEngine
         {
             if (self == null || other == null) return;
             string message = trigger ? "OnTriggerEnter2D" : enter ? "OnCollisionEnter2D" : "OnCollisionStay2D";
-            object arg = trigger ? (object)other : new Collision2D(other, self, otherBody, selfBody);
+            object arg = trigger ? (object)other : new Collision2D(other, otherBody);
             self.gameObject.SendMessage(message, arg);
             if (selfBody != null && selfBody.gameObject != self.gameObject && other != null) selfBody.gameObject.SendMessage(message, arg);
         }

@@ -1,28 +1,9 @@
-// Stand-in for UnityEngine.CanvasGroup (Unity engine): alpha and interaction flags for a UI subtree (data only).
+// Stand-in for UnityEngine.CanvasGroup (Unity engine): alpha and interaction flag for a UI subtree (data only).
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        [SerializeField] float m_Alpha = 1f;
-        [SerializeField] bool m_Interactable = true;
-        [SerializeField] bool m_BlocksRaycasts = true;
-
-        public float alpha
-        {
-            get { return m_Alpha; }
-            set { m_Alpha = value; }
-        }
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
-        }
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
     }
 }

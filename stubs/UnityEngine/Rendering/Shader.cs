@@ -5,23 +5,16 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
         static readonly Dictionary<string, int> s_PropertyIds = new Dictionary<string, int>();
 
         Shader()
         {
         }
 
-        // There are no shader assets: every name finds one shader object of that name.
+        // There are no shader assets: any name finds a shader of that name.
         public static Shader Find(string name)
         {
-            if (!s_Shaders.TryGetValue(name, out Shader shader))
-            {
-                shader = new Shader();
-                shader.name = name;
-                s_Shaders[name] = shader;
-            }
-            return shader;
+            return new Shader { name = name };
         }
 
         // The same id for the same name for the whole run.

@@ -3,21 +3,11 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        protected int m_Width;
-        protected int m_Height;
-
         protected Texture()
         {
         }
 
-        public virtual int width
-        {
-            get { return m_Width; }
-        }
-
-        public virtual int height
-        {
-            get { return m_Height; }
-        }
+        public int width { get; protected set; }
+        public int height { get; protected set; }
     }
 }

@@ -5,8 +5,8 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height)
         {
-            m_Width = width;
-            m_Height = height;
+            this.width = width;
+            this.height = height;
         }
     }
 }

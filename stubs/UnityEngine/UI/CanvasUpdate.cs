@@ -1,13 +1,8 @@
-// Stand-in for UnityEngine.UI.CanvasUpdate (Unity engine): the stages of a canvas rebuild.
+// Stand-in for UnityEngine.UI.CanvasUpdate (Unity engine): the stage of a canvas rebuild that the game checks.
 namespace UnityEngine.UI
 {
     public enum CanvasUpdate
     {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
-        PreRender = 3,
-        LatePreRender = 4,
-        MaxUpdateValue = 5
+        PostLayout = 2
     }
 }

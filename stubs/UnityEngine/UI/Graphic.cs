@@ -3,17 +3,10 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    [DisallowMultipleComponent]
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] Color m_Color = Color.white;
-
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
+        public Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform
         {

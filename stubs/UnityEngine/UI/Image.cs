@@ -5,21 +5,15 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        [SerializeField] Sprite m_Sprite;
         [NonSerialized] Sprite m_OverrideSprite;
-        [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] bool m_FillClockwise = true;
+        float m_FillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
+        public Sprite sprite { get; set; }
 
         // Reads back the sprite shown: the override when one is set, else sprite.
         public Sprite overrideSprite
         {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
+            get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; }
             set { m_OverrideSprite = value; }
         }
 
@@ -29,10 +23,6 @@ namespace UnityEngine.UI
             set { m_FillAmount = Math.Clamp(value, 0f, 1f); }
         }
 
-        public bool fillClockwise
-        {
-            get { return m_FillClockwise; }
-            set { m_FillClockwise = value; }
-        }
+        public bool fillClockwise { get; set; } = true;
     }
 }

@@ -3,9 +3,9 @@ namespace UnityEngine.UI
 {
     public class Text : MaskableGraphic
     {
-        [SerializeField] string m_Text = string.Empty;
+        string m_Text = string.Empty;
 
-        public virtual string text
+        public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? string.Empty; }

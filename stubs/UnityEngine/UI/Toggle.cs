@@ -3,12 +3,6 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable
     {
-        [SerializeField] bool m_IsOn;
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { m_IsOn = value; }
-        }
+        public bool isOn { get; set; }
     }
 }

@@ -7,14 +7,10 @@ namespace UnityEngine
 
         private static uint s0, s1, s2, s3;
 
-        static Random()
-        {
-            InitState(DefaultSeed);
-        }
-
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void RegisterReset()
         {
+            InitState(DefaultSeed);
             Engine.ResetWorld += () => InitState(DefaultSeed);
         }
 
@@ -61,16 +57,6 @@ namespace UnityEngine
                 return (int)(minInclusive - (long)(NextUInt() % (uint)((long)minInclusive - maxExclusive)));
             }
             return minInclusive;
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = value * Mathf.PI * 2f;
-                float radius = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-            }
         }
     }
 }

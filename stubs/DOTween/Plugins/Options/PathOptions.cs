@@ -3,6 +3,5 @@ namespace DG.Tweening.Plugins.Options
 {
     public struct PathOptions
     {
-        internal PathMode mode;
     }
 }

@@ -4,6 +4,5 @@ namespace DG.Tweening.Plugins.Options
     public struct VectorOptions
     {
         internal int axis;
-        internal bool snapping;
     }
 }
