@@ -37,6 +37,8 @@ public static class Program
         start.SetActive(true);
 
         Engine.Frames(frames);
+        // Closing the game: the quit message, and the prefs are written.
+        Engine.ApplicationQuit();
         Console.Out.WriteLine("Ran " + frames + " frames; scene " + SceneManager.GetActiveScene().name + ".");
     }
 

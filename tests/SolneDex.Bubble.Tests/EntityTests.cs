@@ -74,7 +74,7 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
-        public void DespawnWaitsAFrameRefusesASecondRequestAndUnknownTypesGiveNull()
+        public void DespawnWaitsAFrameRefusesASecondOrLateRequestAndUnknownTypesGiveNull()
         {
             var particle = Prefab<ParticleEntity>();
             Set(particle, "type", EntityType.Type.Particle_Ice_Break);
@@ -85,7 +85,11 @@ namespace SolneDex.Bubble.Tests
             Assert.True(entity.gameObject.activeSelf);
             Engine.Frame();
             Assert.False(entity.gameObject.activeSelf || entity.IsSpawn);
-            Assert.True(entity.Despawn(0f, 0f) && entity.despawnInfo.m_willBeDespawn);
+            Engine.Frame();
+            // Back in the pool: a late request (a sound's end after its timer) is refused, so it is pooled once.
+            Assert.False(entity.Despawn(0f, 0f));
+            Assert.Same(entity, m_factory.SpawnEntity<ParticleEntity>(EntityType.Type.Particle_Ice_Break));
+            Assert.NotSame(entity, m_factory.SpawnEntity<ParticleEntity>(EntityType.Type.Particle_Ice_Break));
 
             Assert.Null(m_factory.SpawnEntity<ParticleEntity>(EntityType.Type.Particle_Thunder));
             Assert.Contains("Particle_Thunder", Log.ToString());

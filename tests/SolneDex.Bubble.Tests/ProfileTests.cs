@@ -37,7 +37,7 @@ namespace SolneDex.Bubble.Tests
             player.SaveReceivedChallengeStar(6);
             player.SaveReceivedChallengeStar(12);
             player.m_inventory.AddItem(InventoryItemType.Name.Coin, 50);
-            PlayerPrefs.Save();
+            Engine.ApplicationQuit();
             Engine.Reset();
 
             player = Player;
@@ -47,6 +47,29 @@ namespace SolneDex.Bubble.Tests
             Assert.True(player.IsReceivedChallengeStar(12));
             Assert.Equal("6,12", PlayerPrefs.GetString("ReceivedChallengeStars"));
             Assert.Equal(250, player.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+        }
+
+        // Start the game, change the mutes and the coins, quit, start again: both are read back.
+        [Fact]
+        public void MutesAndCoinsAreKeptAcrossAQuitAndANewStart()
+        {
+            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
+            for (int start = 0; start < 2; start++)
+            {
+                Fabric.SwitchComponent music = AudioTree();
+                Make<GameLauncher>();
+                Engine.Frames(2);
+                if (start == 1)
+                {
+                    Assert.True(music.Mute);
+                    Assert.Equal(230, Player.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+                    break;
+                }
+                Audio.AudioManager.Instance.SetMusicMute(true);
+                Player.m_inventory.AddItem(InventoryItemType.Name.Coin, 30);
+                Engine.ApplicationQuit();
+                Engine.Reset();
+            }
         }
 
         [Fact]

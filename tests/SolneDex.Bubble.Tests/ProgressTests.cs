@@ -19,10 +19,10 @@ namespace SolneDex.Bubble.Tests
             File.Delete(m_prefs);
         }
 
-        // Saves the prefs and clears the world, as quitting and starting the game again would.
+        // Quits (the prefs are written) and clears the world, as starting the game again would.
         void NewStart()
         {
-            PlayerPrefs.Save();
+            Engine.ApplicationQuit();
             Engine.Reset();
             Engine.FrameTime = 1f;
         }

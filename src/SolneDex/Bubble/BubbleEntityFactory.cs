@@ -50,12 +50,13 @@ namespace SolneDex.Bubble
         }
 
         /// <summary>
-        /// Returns false when the entity already waits for its despawn, so only the first request counts.
+        /// Returns false when the entity already waits for its despawn or is back in the pool, so only the
+        /// first request counts.
         /// </summary>
         public bool DespawnEntity(EntityBase entity, float disableTime, float despawnTime)
         {
             EntityBase.DespawnInfo info = entity.despawnInfo;
-            if (info.m_willBeDespawn)
+            if (info.m_willBeDespawn || !entity.IsSpawn)
                 return false;
 
             info.m_willBeDespawn = true;

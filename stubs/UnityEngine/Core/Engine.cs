@@ -100,7 +100,8 @@ namespace UnityEngine
         // Sends OnApplicationFocus / OnApplicationPause / OnApplicationQuit to every active behaviour.
         public static void ApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
         public static void ApplicationPause(bool pause) { Broadcast("OnApplicationPause", pause); }
-        public static void ApplicationQuit() { Broadcast("OnApplicationQuit"); }
+        // On quit, as Unity does, the prefs are written.
+        public static void ApplicationQuit() { Broadcast("OnApplicationQuit"); PlayerPrefs.Save(); }
 
         static void Broadcast(string message, params object[] args)
         {

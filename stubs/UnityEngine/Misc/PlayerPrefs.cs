@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity engine): in memory; Save writes them as JSON to the file named by the
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): in memory; Save (and the quit) writes them as JSON to the file named by the
 // environment variable BUBBLE_PREFS and they are read from it at first use (nothing on disk when it is unset).
 using System;
 using System.Collections.Generic;
