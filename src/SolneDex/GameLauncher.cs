@@ -24,6 +24,7 @@ namespace SolneDex
             AddService<SceneManagerService>();
             AddService<LoadingSceneService>();
             AddService<AudioManager>();
+            AddService<Advertisement.AdvertisementManager>();
             AddService<UserProfileManager>();
             AddService<LevelManagerService>();
             AddService<ResourceManager>();

@@ -53,7 +53,7 @@ namespace SolneDex.Bubble.Tests
             Make<GameLauncher>();
             Engine.Frames(2);
 
-            Assert.Equal(10, announced);
+            Assert.Equal(11, announced);
             Assert.Contains("System service loaded: LevelManagerService", Log.ToString());
             Assert.Contains("Scene loaded: Level", Log.ToString());
             Assert.Equal("Level", SceneManager.GetActiveScene().name);

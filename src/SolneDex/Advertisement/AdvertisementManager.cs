@@ -17,6 +17,19 @@ namespace SolneDex.Advertisement
     {
         #region property and constant
         public static readonly string ADVSDK_CLASS_NAME = Utils.ADLIB_PKG_NAME + ".AdvSDK";
+
+        /// <summary>
+        /// How a cut scene asks for an interstitial: IntForOverTimes is the ad before its dialog (order 0).
+        /// </summary>
+        public enum PlayType
+        {
+            IntForOverTimes = 0
+        }
+
+        public static AdvertisementManager Instance
+        {
+            get { return SingletonMonoBehavior<AdvertisementManager>.Instance; }
+        }
         #endregion
 
         #region public method
@@ -35,6 +48,8 @@ namespace SolneDex.Advertisement
             storeTestUmengConfig = testUmengCfg;
 			LocalConfiguration.SetupInstallTimestamp();
 			UmengOnlineConfig.InitUmengData();
+			mUmengOnlineBridge = IOnlineConfigAgentBridge.getInstance();
+			mUmengOnlineBridge.UpdateOnlineConfig();
 			InitAdv ();
 
 			SetNativeAdType (AdsNativeType.SQUARE);
@@ -286,6 +301,19 @@ namespace SolneDex.Advertisement
                 // Order 1 always clears the counter, whether or not it showed an ad.
                 LocalConfiguration.SetNgsTimes(0);
             }
+        }
+
+        public void ShowGameAd(PlayType type)
+        {
+            ShowGameAd((int)type);
+        }
+
+        /// <summary>
+        /// The ad after a cut scene's dialog (order 1).
+        /// </summary>
+        public void ShowGameAd()
+        {
+            ShowGameAd(1);
         }
 
         // 300x250广告加载标记
