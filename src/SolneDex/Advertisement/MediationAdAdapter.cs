@@ -543,7 +543,7 @@ namespace SolneDex.Advertisement
 			int rand = totalWeight != 0 ? UnityEngine.Random.Range (0, totalWeight) : 0;
 			string selectedName = null;
 			for (int j = 0; j < threeWeight.Length; j++) {
-				if (threeWeight[j] >= rand) {
+				if (threeWeight[j] > rand) {
 					selectedName = reallyItem [j].name;
 					break;
 				}
@@ -691,7 +691,7 @@ namespace SolneDex.Advertisement
 					}
 				}
 
-				if (_VedioPos[_PlayCount] == AdvertisersPlatform.Name.vungle) {
+				if (Utils.TryGetValue (_VedioPos, _PlayCount) == AdvertisersPlatform.Name.vungle) {
 					if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.vungle)) {
 
 						if (Advertisement.Instance (AdvertisersPlatform.Name.vungle).IsVideoAdAvailable ()) {
@@ -707,7 +707,7 @@ namespace SolneDex.Advertisement
 						return;
 					}
 
-				} else if (_VedioPos[_PlayCount] == AdvertisersPlatform.Name.unity) {
+				} else if (Utils.TryGetValue (_VedioPos, _PlayCount) == AdvertisersPlatform.Name.unity) {
 					if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.unity)) {
 						if (Advertisement.Instance (AdvertisersPlatform.Name.unity).IsVideoAdAvailable ()) {
 							Advertisement.Instance (AdvertisersPlatform.Name.unity).PlayVideoAd (isReward);
@@ -755,7 +755,7 @@ namespace SolneDex.Advertisement
 					int curWeigh = VUNGLE + UNITY;
 
 					int random = UnityEngine.Random.Range (0, curWeigh);
-					if (random > VUNGLE) {
+					if (random >= VUNGLE) {
 						Advertisement.Instance (AdvertisersPlatform.Name.unity).PlayVideoAd (isReward);
 					} else {
 						Advertisement.Instance (AdvertisersPlatform.Name.vungle).PlayVideoAd (isReward);

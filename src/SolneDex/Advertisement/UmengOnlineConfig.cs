@@ -414,16 +414,16 @@ namespace SolneDex.Advertisement
 		}
 		
 		/// <summary>
-		/// Same selection rule as GetBannerParams, also driven by cn_b_set, choosing between
+		/// Same selection rule as GetBannerParams, driven by cn_ngs_set, choosing between
 		/// ngs_ctrl and cn_ngs_ctrl.
 		/// </summary>
 		public static Dictionary<string,string> GetGameAdParams ()
 		{
 			AdCtrDebug.Log ("get game ad service params banner set =" + cn_b_set + " ischina=" + Utils.IsChinaRange () + " googleEnable=" + LocalConfiguration.GooglePlayEnable (), AdCtrDebug.AD_DEBUG);
-			if (cn_b_set.ToLower () == "0") {
+			if (cn_ngs_set.ToLower () == "0") {
 				return UmengJsonParser.getMainParamsByKey ("ngs_ctrl");
 			}
-			if (cn_b_set.ToLower () == "2") {
+			if (cn_ngs_set.ToLower () == "2") {
 				if (Utils.IsChinaRange ()) {
 					return UmengJsonParser.getMainParamsByKey ("cn_ngs_ctrl");
 				} else {

@@ -31,6 +31,7 @@ namespace SolneDex.Advertisement.Admob {
         
         //显示ad
         public override void Show(Hashtable args = null) {
+            _isLoaded = false;
             m_view.Show ();
         }
         

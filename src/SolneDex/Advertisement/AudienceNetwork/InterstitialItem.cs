@@ -48,6 +48,7 @@ namespace SolneDex.Advertisement.AudienceNetwork {
         //显示
         public override void Show(Hashtable args = null) {
             DebugPrintf("facebookAd:facebook InterstitialItem Show called");
+            _isLoaded = false;
             m_view.Show();
         }
 

@@ -63,7 +63,6 @@ namespace SolneDex.Advertisement.Inmobi
 
             //游戏间广告
             _ngsAd = new InterstitialItem();
-            _ngsAd.Init(AdsType.Interstitial, GetPlacementId(AdsType.Interstitial), this);
             // The dismiss callback is wired only for the interstitial; banner and native views
             // never raise mOnDismissScreen.
             _ngsAd.didCloseEvent = delegate()
@@ -75,6 +74,7 @@ namespace SolneDex.Advertisement.Inmobi
                     mOnDismissScreen();
                 }
             };
+            _ngsAd.Init(AdsType.Interstitial, GetPlacementId(AdsType.Interstitial), this);
 
             AdCtrDebug.Log("InmobiAdvertisement:init============>", AdCtrDebug.NATIVE_DEBUG);
             //原生广告
