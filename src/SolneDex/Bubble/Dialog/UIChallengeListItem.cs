@@ -90,6 +90,7 @@ namespace SolneDex.Bubble.Dialog
                 tAnalyticsManager.ExtraBonus(InventoryItemType.TypeToName(mItemInfo.rewardName), mItemInfo.rewardNumber, tPrice, 3);
             }
 
+            mItemInfo = null;
             // The row removes itself only after the animation, so it stays visible during the
             // flight.
             doReceivedAnim();

@@ -1016,11 +1016,11 @@ namespace SolneDex.Bubble.Widget
         {
             idx = System.Math.Max(idx, 0); 
             // The cell position is the start position plus idx page sizes, with the current
-            // content position added; it uses only the x slot, even for vertical paging.
+            // content position added, on the paging axis.
             Vector2 pos = new Vector2(_contentStartPos.x + idx * pageCellSizeForIndex(idx).x, 0); 
             if (getDirection() == Direction.VERTICAL)
             {
-                pos = new Vector2(_contentStartPos.y + idx * pageCellSizeForIndex(idx).y, 0); 
+                pos = new Vector2(0, _contentStartPos.y + idx * pageCellSizeForIndex(idx).y); 
             }
             return pos + getContentPos();
         }

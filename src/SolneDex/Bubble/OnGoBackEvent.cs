@@ -1,0 +1,9 @@
+namespace SolneDex.Bubble
+{
+    /// <summary>
+    /// The status bar's back button was pressed.
+    /// </summary>
+    public struct OnGoBackEvent
+    {
+    }
+}
