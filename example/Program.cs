@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using SolneDex;
 using SolneDex.Bubble;
 
-public static class Program
+public static partial class Program
 {
     static Transform s_prefabs;
 
@@ -26,7 +26,7 @@ public static class Program
         s_prefabs = holder.transform;
 
         SceneManager.RegisterScene("MainMenu", () => MainCamera());
-        SceneManager.RegisterScene("Level", () => MainCamera());
+        SceneManager.RegisterScene("Level", BuildLevel);
         SceneManager.RegisterScene("GamePlay", BuildGamePlay);
 
         GameObject start = new GameObject("GameLauncher");

@@ -74,6 +74,11 @@ namespace SolneDex.Bubble
             return PlayerPrefs.GetInt(RATED_KEY, 0) == 1;
         }
 
+        public void MarkPlayerRated()
+        {
+            PlayerPrefs.SetInt(RATED_KEY, 1);
+        }
+
         /// <summary>
         /// The rating dialog is asked for after every fifth level, until the player has rated.
         /// </summary>
