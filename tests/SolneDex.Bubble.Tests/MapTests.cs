@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.NetworkInformation;
 using SolneDex.Bubble.Dialog;
 using SolneDex.Bubble.Widget;
 using UnityEngine;
@@ -152,8 +151,7 @@ namespace SolneDex.Bubble.Tests
             CloseDialogs();
             SceneManagerService.Instance.LoadScene(SceneInfo.Type.Level, null, 0f);
             Run(1f);
-            SimpleDialog login = Shown<SimpleDialog>();
-            Assert.Equal(NetworkInterface.GetIsNetworkAvailable(), login != null && login.dialogType == DialogType.Type.LoginFacebook);
+            Assert.Equal(DialogType.Type.LoginFacebook, Shown<SimpleDialog>().dialogType);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.Net.NetworkInformation;
 using SolneDex.Core;
 using UnityEngine;
 
@@ -22,7 +21,7 @@ namespace SolneDex.Bubble
 
         public static bool IsConnectToNet()
         {
-            return NetworkInterface.GetIsNetworkAvailable();
+            return Application.internetReachability != NetworkReachability.NotReachable;
         }
     }
 }
