@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SolneDex.Bubble.Play;
 using UnityEngine;
 
 namespace SolneDex.Bubble
@@ -16,6 +17,9 @@ namespace SolneDex.Bubble
         private List<EntityBase> _prefabs = new List<EntityBase>();
 
         private readonly Dictionary<EntityType.Type, Stack<EntityBase>> _pools = new Dictionary<EntityType.Type, Stack<EntityBase>>();
+        // Bubble renders and bubble logics share one entity type each, so they are pooled by bubble type.
+        private readonly Dictionary<BubbleType.Type, Stack<EntityBase>> _renderPools = new Dictionary<BubbleType.Type, Stack<EntityBase>>();
+        private readonly Dictionary<BubbleType.Type, Stack<EntityBase>> _logicPools = new Dictionary<BubbleType.Type, Stack<EntityBase>>();
         private readonly LinkedList<EntityBase> _disableList = new LinkedList<EntityBase>();
         private readonly LinkedList<EntityBase> _despawnList = new LinkedList<EntityBase>();
 
@@ -26,27 +30,48 @@ namespace SolneDex.Bubble
 
         public T SpawnEntity<T>(EntityType.Type type) where T : EntityBase
         {
+            return Spawn(_pools, type, p => p.entityType == type, type.ToString()) as T;
+        }
+
+        /// <summary>
+        /// The render of the bubble type, from the render prefab of that type.
+        /// </summary>
+        public BubbleRender SpawnBubbleRender(BubbleType.Type type)
+        {
+            return Spawn(_renderPools, type, p => p is BubbleRender && ((BubbleRender)p).bubbleType == type, "render " + type) as BubbleRender;
+        }
+
+        /// <summary>
+        /// The logic of the bubble type, from the logic prefab of that type.
+        /// </summary>
+        public BubbleLogicEntity SpawnBubbleLogic(BubbleType.Type type)
+        {
+            return Spawn(_logicPools, type, p => p is BubbleLogicEntity && ((BubbleLogicEntity)p).m_bubbleType == type, "logic " + type) as BubbleLogicEntity;
+        }
+
+        private EntityBase Spawn<K>(Dictionary<K, Stack<EntityBase>> pools, K key, System.Predicate<EntityBase> isPrefab, string name)
+        {
             EntityBase entity = null;
             Stack<EntityBase> pool;
             // Pooled instances destroyed with a parent are skipped.
-            if (_pools.TryGetValue(type, out pool))
+            if (pools.TryGetValue(key, out pool))
             {
                 while (entity == null && pool.Count > 0)
                     entity = pool.Pop();
             }
             if (entity == null)
             {
-                EntityBase prefab = _prefabs.Find(p => p != null && p.entityType == type);
+                EntityBase prefab = _prefabs.Find(p => p != null && isPrefab(p));
                 if (prefab == null)
                 {
-                    Debug.LogError("No prefab for entity type " + type);
+                    Debug.LogError("No prefab for entity type " + name);
                     return null;
                 }
                 entity = Instantiate(prefab, transform);
             }
             entity.gameObject.SetActive(true);
             entity.OnSpawn();
-            return entity as T;
+            return entity;
         }
 
         /// <summary>
@@ -72,6 +97,28 @@ namespace SolneDex.Bubble
         public int GetDespawnCount()
         {
             return _disableList.Count + _despawnList.Count;
+        }
+
+        private Stack<EntityBase> PoolOf(EntityBase entity)
+        {
+            Stack<EntityBase> pool;
+            if (entity is BubbleRender)
+            {
+                BubbleType.Type type = ((BubbleRender)entity).bubbleType;
+                if (!_renderPools.TryGetValue(type, out pool))
+                    _renderPools[type] = pool = new Stack<EntityBase>();
+            }
+            else if (entity is BubbleLogicEntity)
+            {
+                BubbleType.Type type = ((BubbleLogicEntity)entity).m_bubbleType;
+                if (!_logicPools.TryGetValue(type, out pool))
+                    _logicPools[type] = pool = new Stack<EntityBase>();
+            }
+            else if (!_pools.TryGetValue(entity.entityType, out pool))
+            {
+                _pools[entity.entityType] = pool = new Stack<EntityBase>();
+            }
+            return pool;
         }
 
         void Update()
@@ -102,10 +149,7 @@ namespace SolneDex.Bubble
                 // Free instances are kept under the factory, out of the objects they were used in.
                 entity.transform.SetParent(transform, false);
                 entity.OnDespawn();
-                Stack<EntityBase> pool;
-                if (!_pools.TryGetValue(entity.entityType, out pool))
-                    _pools[entity.entityType] = pool = new Stack<EntityBase>();
-                pool.Push(entity);
+                PoolOf(entity).Push(entity);
             }
         }
     }

@@ -130,7 +130,7 @@ namespace SolneDex.Bubble.Play
              
                 // Death is deferred by delayToDie through the scene timer rather than happening
                 // immediately.
-                logicDef.m_playScene.bubbleTimerManager.AddTimer(logicDef.m_deathTimerInfo, delayToDie);
+                logicDef.m_playScene.bubbleTimerManager.AddTimer(logicDef.m_deathTimerInfo, delayToDie, 0);
             }
 
             return (prevHealth != logicDef.m_health);

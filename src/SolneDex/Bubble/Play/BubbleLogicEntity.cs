@@ -215,10 +215,10 @@ namespace SolneDex.Bubble.Play
         
 		void InitState()
 		{
-			// The arrays are indexed by the state value, so every state below Max needs a slot. A
+			// The arrays are indexed by the state value, so every state below Count needs a slot. A
 			// null slot means that state has no enter or exit work.
-			m_stateEnterAction = new System.Action[(int)BubbleState.Max];
-			m_stateExitAction = new System.Action[(int)BubbleState.Max];
+			m_stateEnterAction = new System.Action[(int)BubbleState.Count];
+			m_stateExitAction = new System.Action[(int)BubbleState.Count];
 
 			m_stateEnterAction[(int)BubbleState.Ammo] = Ammo_OnEnter;
 			m_stateExitAction[(int)BubbleState.Ammo] = Ammo_OnExit;

@@ -35,7 +35,7 @@ namespace SolneDex.Bubble.Play
 
         void OnPlayResultChanged (OnPlayResultChangedEvent e)
         {
-            if (e.result == GamePlayResult.Playing) {
+            if (e.result == GameState.Playing) {
                 _rotater.transform.DOLocalRotate(Vector3.zero, 0.2f);
             }
         }

@@ -1,0 +1,9 @@
+namespace SolneDex.Bubble.Play
+{
+    /// <summary>
+    /// The player leaves the level.
+    /// </summary>
+    public struct OnGameExitEvent
+    {
+    }
+}
