@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using SolneDex;
 using SolneDex.Bubble;
 
-public static class Program
+public static partial class Program
 {
     static Transform s_prefabs;
 
@@ -63,37 +63,6 @@ public static class Program
         Child("PlaySceneSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
         Child("DialogSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
         Child("MainAudioListener", parent).AddComponent<MainAudioListener>();
-    }
-
-    static void BuildGamePlay()
-    {
-        MainCamera();
-        GameObject factory = new GameObject("BubbleEntityFactory");
-        factory.SetActive(false);
-        var prefabs = new List<EntityBase>();
-
-        AlphaPlane plane = Prefab<AlphaPlane>();
-        Set(plane, "_meshRender", plane.gameObject.AddComponent<MeshRenderer>());
-        Set(plane, "_meshFilter", plane.gameObject.AddComponent<MeshFilter>());
-        Set(plane, "_material", new Material(Shader.Find("Sprites/Default")));
-        prefabs.Add(plane);
-
-        BalloonEntity balloon = Prefab<BalloonEntity>();
-        Set(balloon, "_spriteRender", balloon.gameObject.AddComponent<SpriteRenderer>());
-        Set(balloon, "_rigidBody2d", balloon.gameObject.AddComponent<Rigidbody2D>());
-        Set(balloon, "_constantForce", new Vector2(0, 20));
-        prefabs.Add(balloon);
-
-        GameObject grid = Child("EmptyGridEntity", s_prefabs);
-        grid.AddComponent<Rigidbody2D>();
-        grid.AddComponent<CircleCollider2D>();
-        EmptyGridEntity empty = grid.AddComponent<EmptyGridEntity>();
-        Set(empty, "spriteRender", grid.AddComponent<SpriteRenderer>());
-        prefabs.Add(empty);
-
-        prefabs.Add(Prefab<SfxSoundEntity>());
-        Set(factory.AddComponent<BubbleEntityFactory>(), "_prefabs", prefabs);
-        factory.SetActive(true);
     }
 
     static T Prefab<T>() where T : Component

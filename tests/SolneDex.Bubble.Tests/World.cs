@@ -8,7 +8,7 @@ using Xunit;
 namespace SolneDex.Bubble.Tests
 {
     // Shared set-up: every test starts from a cleared world (objects, time, in-memory prefs).
-    public abstract class World : IDisposable
+    public abstract partial class World : IDisposable
     {
         protected readonly StringWriter Log = new StringWriter();
         readonly TextWriter m_console = Console.Out;

@@ -88,11 +88,11 @@ namespace UnityEngine
             if (source == null)
             {
                 Object asset = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, asset, original.GetType(), new Dictionary<object, object>());
+                CopyFields(original, asset, original.GetType(), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
                 asset.name = original.name + "(Clone)";
                 return asset;
             }
-            var map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyHierarchy(source, null, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToList())

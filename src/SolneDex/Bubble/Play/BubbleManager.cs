@@ -73,7 +73,6 @@ namespace SolneDex.Bubble.Play
         /// </summary>
         HexPoint? FindAttachCell(BubbleLogicEntity shot, HexPoint target, BubbleLogicEntity hitBubble)
         {
-            var levelData = PlayScene.gameLevel.levelData;
             if (IsFreeCell(target) && (hitBubble == null || IsNextTo(target, hitBubble)))
                 return target;
             var cells = ListPool<HexPoint>.Get();
@@ -209,8 +208,8 @@ namespace SolneDex.Bubble.Play
         {
             var level = PlayScene.gameLevel;
             float rowHeight = Mathf.Sqrt(3f) * level.cellRadius;
-            float top = level.m_playArea.yMax - level.cellRadius - PlayScene.levelTransform.bubblesObjectTr.position.y;
-            m_curTopVisibleHeight = Mathf.Min(0, (int)System.Math.Floor(top / rowHeight + 0.01f));
+            float scrolled = PlayScene.levelTransform.bubblesObjectTr.localPosition.y;
+            m_curTopVisibleHeight = Mathf.Min(0, (int)System.Math.Floor(-scrolled / rowHeight + 0.01f));
             var grid = level.levelData.gridList;
             for (int row = 0; row < grid.RowCount; row++)
             {

@@ -8,8 +8,9 @@ namespace SolneDex.Bubble.Play
     /// The level on its hex grid. Cells are pointy-top hexes of cellRadius: row Y lies
     /// sqrt(3)*cellRadius above row Y-1 and the roof row is Y 0, so the rows below have negative Y.
     /// In the bubbles object's space the cell (X,Y) sits at x = cellRadius*(2X+Y) from the left
-    /// column, y = sqrt(3)*cellRadius*Y. The level file's row r, column c is the cell
-    /// (c + (r+1)/2, -r). The object's transform is the world's, so m_playArea is in both.
+    /// column and sqrt(3)*cellRadius*Y from the roof row, which lies one cell radius under the top of
+    /// the play area. The level file's row r, column c is the cell (c + (r+1)/2, -r). The object's
+    /// transform is the world's, so m_playArea is in both.
     /// </summary>
     public class GameLevel : MonoBehaviour
     {
@@ -38,12 +39,12 @@ namespace SolneDex.Bubble.Play
         /// </summary>
         public float RoofHeightInBubbleObject
         {
-            get { return 0f; }
+            get { return m_playArea.yMax - cellRadius; }
         }
 
         public Vector2 CubicToBubblesObjectPosition(HexPoint point)
         {
-            return new Vector2(m_playArea.xMin + cellRadius + cellRadius * (2 * point.X + point.Y), RowHeight * point.Y);
+            return new Vector2(m_playArea.xMin + cellRadius + cellRadius * (2 * point.X + point.Y), RoofHeightInBubbleObject + RowHeight * point.Y);
         }
 
         public Vector3 CubicToWorldPosition(HexPoint point)
@@ -58,7 +59,7 @@ namespace SolneDex.Bubble.Play
         public HexPoint WorldPositionToCubic(Vector3 pos)
         {
             Vector3 local = PlayScene.levelTransform.bubblesObjectTr.InverseTransformPoint(pos);
-            float y = local.y / RowHeight;
+            float y = (local.y - RoofHeightInBubbleObject) / RowHeight;
             float x = ((local.x - m_playArea.xMin - cellRadius) / cellRadius - y) * 0.5f;
             float z = -x - y;
             float rx = (float)Math.Round(x), ry = (float)Math.Round(y), rz = (float)Math.Round(z);

@@ -4,10 +4,10 @@ using UnityEngine;
 namespace SolneDex.Bubble.Play
 {
     /// <summary>
-    /// Moves the bubbles object up and down so the level's lowest row stays within
-    /// _maxVisibleRows of the roof's place at the top of the play area; the roof never comes
-    /// below that place (roofLimitedHeight). A move shows the rows that come into the play area
-    /// and hides those that leave it.
+    /// Moves the bubbles object up so the level's lowest row stays within _maxVisibleRows of the
+    /// roof's place at the top of the play area (roofLimitedHeight); the roof never comes below
+    /// that place. A move shows the rows that come into the play area and hides those that leave
+    /// it.
     /// </summary>
     public class LevelScroll : MonoBehaviour
     {
@@ -34,10 +34,9 @@ namespace SolneDex.Bubble.Play
         /// </summary>
         internal void SetupScroll()
         {
-            var level = PlayScene.gameLevel;
-            roofLimitedHeight = level.m_playArea.yMax - level.cellRadius;
-            var pos = BubblesObject.position;
-            BubblesObject.position = new Vector3(pos.x, roofLimitedHeight, pos.z);
+            roofLimitedHeight = PlayScene.gameLevel.RoofHeightInBubbleObject;
+            var pos = BubblesObject.localPosition;
+            BubblesObject.localPosition = new Vector3(pos.x, 0f, pos.z);
         }
 
         float TargetHeight()
@@ -45,8 +44,7 @@ namespace SolneDex.Bubble.Play
             var level = PlayScene.gameLevel;
             float rowHeight = Mathf.Sqrt(3f) * level.cellRadius;
             int lowestRow = level.levelData.gridList.RowCount - 1;
-            float lowestAllowed = roofLimitedHeight - (_maxVisibleRows - 1) * rowHeight;
-            return Mathf.Max(roofLimitedHeight, lowestAllowed + lowestRow * rowHeight);
+            return Mathf.Max(0f, (lowestRow - (_maxVisibleRows - 1)) * rowHeight);
         }
 
         /// <summary>
@@ -65,14 +63,14 @@ namespace SolneDex.Bubble.Play
         void ScrollTo(float height)
         {
             var tr = BubblesObject;
-            if (Mathf.Abs(tr.position.y - height) < 0.001f)
+            if (Mathf.Abs(tr.localPosition.y - height) < 0.001f)
             {
                 PlayScene.bubbleMananger.UpdateVisibleRows();
                 return;
             }
             isScrolling = true;
             tr.DOKill();
-            tr.DOMove(new Vector3(tr.position.x, height, tr.position.z), _scrollSpeed).SetSpeedBased().OnComplete(() =>
+            tr.DOLocalMove(new Vector3(tr.localPosition.x, height, tr.localPosition.z), _scrollSpeed).SetSpeedBased().OnComplete(() =>
             {
                 isScrolling = false;
                 PlayScene.bubbleMananger.UpdateVisibleRows();
