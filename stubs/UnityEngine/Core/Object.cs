@@ -143,9 +143,19 @@ namespace UnityEngine
                     if (f.IsInitOnly || f.IsNotSerialized) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!engine && typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    // Fields of a class type Unity cannot serialize keep what the new object's initialisers gave them.
+                    if (!engine && !SerializedType(f.FieldType)) continue;
                     f.SetValue(to, CloneValue(f.GetValue(from), map));
                 }
             }
+        }
+
+        static bool SerializedType(Type t)
+        {
+            if (t.IsArray) return SerializedType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializedType(t.GetGenericArguments()[0]);
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsSerializable || EngineType(t)
+                || t.IsInterface || t.IsAbstract || t == typeof(object);
         }
 
         static object CloneValue(object value, Dictionary<object, object> map)

@@ -357,7 +357,7 @@ namespace SolneDex.Bubble.Play
 
         private void FixedUpdate()
         {
-            if (this._bubbleLogic == null || !this.gameObject.activeSelf)
+            if (this._bubbleLogic == null || !this.gameObject.activeSelf || this.despawnInfo.m_willBeDespawn)
             {
                 return;
             }
@@ -372,7 +372,7 @@ namespace SolneDex.Bubble.Play
                 UpdateBubbleMove(tmpDeltaTime);
                 // A substep may finish the shot and despawn it; the second substep must not run
                 // then.
-                if (this._bubbleLogic == null || !this.gameObject.activeSelf)
+                if (this._bubbleLogic == null || !this.gameObject.activeSelf || this.despawnInfo.m_willBeDespawn)
                 {   // object might be destroied
                     break;
                 }
