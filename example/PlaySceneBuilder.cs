@@ -138,6 +138,11 @@ public static partial class Program
             prefabs.Add(particle.GetComponent<ParticleEntity>());
         }
 
+        PointForceEntity force = Prefab<PointForceEntity>();
+        Set(force, "_maskAttached", (LayerMask)(1 << AttachedLayer));
+        Set(force, "_maskHanged", (LayerMask)(1 << 10));
+        prefabs.Add(force);
+
         BucketScoreEntity score = Prefab<BucketScoreEntity>();
         Set(score, "textMesh", Child("Text", score.transform).AddComponent<TextMeshPro>());
         Set(score, "scaleAnimation", score.gameObject.AddComponent<Animation>());
@@ -308,7 +313,7 @@ public static partial class Program
         escape.transform.position = new Vector3(0, -1.5f, 0);
         BoxCollider2D escapeBox = escape.AddComponent<BoxCollider2D>();
         escapeBox.isTrigger = true;
-        escapeBox.size = new Vector2(20f, 1f);
+        escapeBox.size = new Vector2(5.4f, 1f);
         escape.AddComponent<CollectEscapeBubble>();
         go.SetActive(true);
         return buckets;

@@ -42,10 +42,42 @@ namespace SolneDex.Bubble.Tests
             return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
         }
 
+        // A level of the given rows (as in the level files), red and blue, 20 shots.
+        static LevelDefinition Level(params string[] rows)
+        {
+            var def = new LevelDefinition { queue = 20 };
+            def.colors.Add(BubbleColor.Color.Red);
+            def.colors.Add(BubbleColor.Color.Blue);
+            for (int row = 0; row < rows.Length; row++)
+            {
+                var tokens = rows[row].Split(' ');
+                for (int col = 0; col < tokens.Length; col++)
+                {
+                    if (tokens[col] != ".")
+                        def.cells.Add(new LevelDefinition.Cell { row = row, col = col, type = BubbleType.Type.RegularBubble,
+                            color = tokens[col] == "R" ? BubbleColor.Color.Red : tokens[col] == "B" ? BubbleColor.Color.Blue : BubbleColor.Color.Yellow, attr = "" });
+                }
+            }
+            return def;
+        }
+
+        static BubbleLogicEntity At(GamePlayScene scene, int x, int y)
+        {
+            var item = scene.gameLevel.levelData.GetLevelItemInfo(new HexPoint(x, y));
+            return item == null ? null : item.m_bubbleLogic;
+        }
+
+        static BubbleLogicEntity Loaded(GamePlayScene scene, BubbleColor.Color color)
+        {
+            var bubble = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+            bubble.SetColor(color);
+            return bubble;
+        }
+
         [Fact]
         public void AimClampsTheAngleAndFiringMovesTheSlots()
         {
-            var scene = PlayLevel(1, 2f);
+            var scene = PlayLevel(1);
             var turret = Turret(scene);
             var slot = FirstSlot(scene);
             var first = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
@@ -74,6 +106,63 @@ namespace SolneDex.Bubble.Tests
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             Assert.Equal(count - 1, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.Equal(count - 1, ((UIBubbleQueueCount)Get(scene.bubbleShooter, "_uiQueueCount")).m_count);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void TheShotBouncesOffTheWallAndAttachesNextToTheBubbleItHits()
+        {
+            var scene = PlayLevel(1);
+            var shot = Loaded(scene, BubbleColor.Color.Green);
+            Shoot(scene, FirstSlot(scene) + new Vector2(-2f, 1.2f));
+            var shootable = shot.GetComponentInChildren<BubbleShootable>();
+            bool bounced = false;
+            for (int i = 0; i < 120 && shootable.IsSpawn; i++)
+            {
+                Engine.Frame();
+                bounced |= shootable.m_velocity.x > 0f;
+            }
+            Run(1f);
+            Assert.True(bounced);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+            var cell = shot.m_bubbleDef.hexPoint;
+            Assert.Same(shot, At(scene, cell.X, cell.Y));
+            var neighbors = new List<BubbleLogicEntity>();
+            scene.bubbleFinder.GetNeighborItem(shot, neighbors, true, true);
+            Assert.NotEmpty(neighbors);
+            Assert.True(Vector2.Distance(shot.transform.position, scene.gameLevel.CubicToWorldPosition(cell)) < 0.05f);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void AShotThroughAGapStopsAtTheRoof()
+        {
+            var scene = PlayLevel(0, Level("B B B . . B B B"));
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 3f));
+            Run(2f);
+            Assert.Equal(0, shot.m_bubbleDef.hexPoint.Y);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+        }
+
+        [Fact]
+        public void ThreeOfAColourPopAndScoreAndWhatHangsFallsIntoTheBuckets()
+        {
+            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var yellow = At(scene, 6, -2);
+            foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
+                bucket.baseScore = 20;
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-0.35f, 8.24f));
+            Run(0.8f);
+            Assert.Null(At(scene, 4, -1));
+            Assert.Null(At(scene, 5, -1));
+            Assert.Equal(BubbleState.Hang, yellow.m_currectState);
+            Assert.Equal(30, scene.scoreManager.Score);
+            Run(3f);
+            Assert.Equal(70, scene.scoreManager.Score);
+            Assert.False(yellow.IsSpawn);
+            Assert.Equal(8, scene.bubbleTracker.stockBubbleCount);
             Assert.True(Errors() == "", Errors());
         }
     }

@@ -18,7 +18,7 @@ public abstract partial class World
     static Transform s_prefabs;
 
     // Registers the GamePlay builder and starts the level as the map's play dialog does.
-    protected static GamePlayScene PlayLevel(int level, float seconds = 1f)
+    protected static GamePlayScene PlayLevel(int level, LevelDefinition definition = null, float seconds = 2f)
     {
         AudioTree();
         GameObject holder = new GameObject("Prefabs");
@@ -26,7 +26,7 @@ public abstract partial class World
         UnityEngine.Object.DontDestroyOnLoad(holder);
         s_prefabs = holder.transform;
         SceneManager.RegisterScene("GamePlay", BuildGamePlay);
-        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = LevelDefinition.Load(level) };
+        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition ?? LevelDefinition.Load(level) };
         SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
         Run(seconds);
         return GamePlayScene.Instance;
@@ -137,6 +137,11 @@ public abstract partial class World
             particle.AddComponent<ParticleEntity>().type = type;
             prefabs.Add(particle.GetComponent<ParticleEntity>());
         }
+
+        PointForceEntity force = Prefab<PointForceEntity>();
+        Set(force, "_maskAttached", (LayerMask)(1 << AttachedLayer));
+        Set(force, "_maskHanged", (LayerMask)(1 << 10));
+        prefabs.Add(force);
 
         BucketScoreEntity score = Prefab<BucketScoreEntity>();
         Set(score, "textMesh", Child("Text", score.transform).AddComponent<TextMeshPro>());
@@ -295,7 +300,7 @@ public abstract partial class World
         escape.transform.position = new Vector3(0, -1.5f, 0);
         BoxCollider2D escapeBox = escape.AddComponent<BoxCollider2D>();
         escapeBox.isTrigger = true;
-        escapeBox.size = new Vector2(20f, 1f);
+        escapeBox.size = new Vector2(5.4f, 1f);
         escape.AddComponent<CollectEscapeBubble>();
         go.SetActive(true);
         return buckets;
