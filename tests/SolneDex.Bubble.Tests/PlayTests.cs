@@ -165,5 +165,169 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(8, scene.bubbleTracker.stockBubbleCount);
             Assert.True(Errors() == "", Errors());
         }
+
+        [Fact]
+        public void ABubbleTakesDamageDiesByItsReasonAfterItsTimerAndShowsOrHides()
+        {
+            var scene = PlayLevel(1);
+            var bubble = At(scene, 2, -3);
+            bubble.UpdateVisibility(Visibility.Invisible, true);
+            Assert.Equal(BubbleState.Invisible, bubble.m_currectState);
+            Assert.Null(bubble.m_bubbleActor);
+            Assert.Same(scene.bubbleMananger.m_disableBubbleHolderTr, bubble.transform.parent);
+            bubble.UpdateVisibility(Visibility.Visible);
+            Assert.Equal(BubbleState.Attached, bubble.m_currectState);
+            Assert.Same(scene.levelTransform.bubblesObjectTr, bubble.transform.parent);
+
+            bubble.m_health = 2;
+            Assert.True(bubble.m_killable.takeDamage(null, BubbleHitType.HitByTouch));
+            Assert.True(bubble.m_isAlive);
+            bubble.m_killable.kill(BubbleHitType.HitByMatch3, 0.5f);
+            Run(0.3f);
+            Assert.True(bubble.m_isAttachedToGrid && bubble.m_killable.isDying);
+            Run(0.5f);
+            Assert.Null(At(scene, 2, -3));
+            Assert.Equal(10, scene.scoreManager.Score);
+            Run(0.5f);
+            Assert.False(bubble.IsSpawn);
+            Assert.Equal(BubbleState.None, bubble.m_currectState);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void GridBubblesSpringBackAndAPointForcePushesThem()
+        {
+            var scene = PlayLevel(1);
+            var bubble = At(scene, 4, -3);
+            var cell = scene.gameLevel.CubicToWorldPosition(bubble.m_bubbleDef.hexPoint);
+            bubble.transform.position = cell + new Vector3(0.2f, 0f, 0f);
+            bubble.m_bubbleActor.m_bubbleAnchor.m_velocity = Vector2.zero;
+            Run(1.5f);
+            Assert.True(Vector2.Distance(bubble.transform.position, cell) < 0.01f);
+
+            var force = scene.prefabFactory.SpawnEntity<PointForceEntity>(EntityType.Type.PointForce);
+            force.transform.position = cell + new Vector3(-0.7f, 0f, 0f);
+            force.SetRadius(1.5f);
+            force.ApplyForce(100f, 0.2f);
+            float moved = 0f;
+            for (int i = 0; i < 12; i++)
+            {
+                Engine.Frame();
+                moved = Mathf.Max(moved, bubble.transform.position.x - cell.x);
+            }
+            Assert.True(moved > 0.01f);
+            Run(2f);
+            Assert.True(Vector2.Distance(bubble.transform.position, cell) < 0.01f);
+            Assert.False(force.IsSpawn);
+        }
+
+        [Fact]
+        public void TheTurretSwapsTheGuideTakesTheColourAndAColourOffTheBoardLeavesTheAmmo()
+        {
+            var scene = PlayLevel(0, Level("R R B B R R B B"));
+            var first = Loaded(scene, BubbleColor.Color.Blue);
+            var second = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
+            second.SetColor(BubbleColor.Color.Red);
+            var turret = Turret(scene);
+            turret.OnPointerDown(Touch(turret.transform.position));
+            turret.OnPointerUp(Touch(turret.transform.position));
+            Run(1f);
+            Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.Same(first, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
+            var guide = (ShooterIndicator)Get(scene.bubbleShooter, "shooterIndicator");
+            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), guide.m_color);
+
+            foreach (var x in new[] { 2, 3, 6, 7 })
+                At(scene, x, 0).m_killable.kill(BubbleHitType.HitByMatch3);
+            Run(0.5f);
+            Assert.False(scene.bubbleAmmoManager.HasTypeColor(new BubbleTypeColor(BubbleType.Type.RegularBubble, BubbleColor.Color.Blue)));
+            Assert.Equal(BubbleColor.Color.Red, first.m_bubbleColor);
+            Assert.Equal(BubbleColor.Color.Red, scene.bubbleAmmoManager.PeekAmmo(0).color);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void SixCombosStartSuperModeWhichDoublesTheScoreThatCountsUp()
+        {
+            var scene = PlayLevel(0, Level("R R B B B B B B"));
+            var events = new List<OnSuperModeEvent>();
+            scene.OnEvent<OnSuperModeEvent>().Subscribe(e => events.Add(e));
+            for (int i = 0; i < 5; i++)
+                scene.comboTracker.AddCombo();
+            Assert.False(scene.comboTracker.m_isSuperMode);
+            Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-2.1f, 8.84f));
+            Run(1f);
+            Assert.Equal(6, scene.comboTracker.ComboCount);
+            Assert.True(scene.comboTracker.m_isSuperMode);
+            Assert.True(events.Single().IsSuper);
+            Assert.Equal("40", scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>()[1].IndicatorScore.text);
+            Assert.Equal(60, scene.scoreManager.Score);
+            var text = (TMPro.TextMeshProUGUI)Get(scene.playSceneUI.uiScore, "scoreText");
+            Assert.NotEqual("60", text.text);
+            Run(1f);
+            Assert.Equal("60", text.text);
+        }
+
+        [Fact]
+        public void TwoOfAColourDoNotPopAndBreakTheCombo()
+        {
+            var scene = PlayLevel(0, Level("R B B B B B B B"));
+            scene.comboTracker.AddCombo();
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-2.1f, 8.84f));
+            Run(1f);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+            Assert.NotNull(At(scene, 0, 0));
+            Assert.Equal(0, scene.comboTracker.ComboCount);
+            Assert.Equal(0, scene.scoreManager.Score);
+        }
+
+        [Fact]
+        public void WithoutBucketsAFallingBubbleLeavesThroughTheEscapeTrigger()
+        {
+            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var yellow = At(scene, 6, -2);
+            scene.bubbleCollector.gameObject.SetActive(false);
+            Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-0.35f, 8.24f));
+            Run(4f);
+            Assert.False(yellow.IsSpawn);
+            Assert.Equal(30, scene.scoreManager.Score);
+            Assert.Contains("CollectEscapeBubble", Log.ToString());
+        }
+
+        [Fact]
+        public void TheWallsRoofAndTriggersAreLaidOutForThePlayArea()
+        {
+            var scene = PlayLevel(1);
+            var env = scene.envCollider;
+            var area = scene.gameLevel.m_playArea;
+            Assert.Equal(area.xMin, env.leftWall.transform.position.x, 3);
+            Assert.Equal(area.xMax, env.rightWall.transform.position.x, 3);
+            Assert.Equal(area.yMax, env.topWall.transform.position.y, 3);
+            Assert.False(env.topWall.m_canBounce || env.leftTrigger.enabled || env.bottomTrigger.enabled);
+            Assert.True(env.leftWall.m_canBounce && env.enableCollision);
+            Assert.Equal(area.yMin - 1f, env.levelBottomTrigger.transform.position.y, 3);
+
+            var wheel = PlayLevel(7);
+            Assert.True(wheel.envCollider.topWall.m_canBounce && wheel.envCollider.leftTrigger.enabled);
+        }
+
+        [Fact]
+        public void EveryCellsCentreMapsBackToItsCell()
+        {
+            var scene = PlayLevel(1);
+            for (int y = -6; y <= 0; y++)
+                for (int x = -2; x < 10; x++)
+                {
+                    var point = new HexPoint(x, y);
+                    var centre = scene.gameLevel.CubicToWorldPosition(point);
+                    Assert.Equal(point, scene.gameLevel.WorldPositionToCubic(centre));
+                    Assert.Equal(point, scene.gameLevel.WorldPositionToCubic(centre + new Vector3(0.3f, 0.15f, 0f)));
+                }
+            Assert.Equal(new HexPoint(3, -3), GameLevel.LevelCellToCubic(3, 1));
+            Assert.Equal(HexPoint.NorthEast + HexPoint.SouthWest, HexPoint.Zero);
+        }
     }
 }
