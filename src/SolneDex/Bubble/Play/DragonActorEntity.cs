@@ -146,7 +146,7 @@ namespace SolneDex.Bubble.Play
                 return;
             }
             // The bubble is released only if it still points at this dragon.
-            if(_targetBubble != null && _targetBubble.m_dragonActor == this)
+            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
             {
                 _targetBubble.OnDragonFlyAway();
                 _targetBubble = null;
@@ -157,7 +157,7 @@ namespace SolneDex.Bubble.Play
 
         internal void Recyle()
         {
-            if(_targetBubble != null && _targetBubble.m_dragonActor == this)
+            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
             {
                 _targetBubble.OnDragonFlyAway();
                 _targetBubble = null;
@@ -174,7 +174,7 @@ namespace SolneDex.Bubble.Play
                 return;
             }
             //when go Another position
-            if(_targetBubble != null && _targetBubble.m_dragonActor == this)
+            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
             {
                 // The previous bubble is released before _targetBubble is replaced.
                 _targetBubble.OnDragonFlyAway();

@@ -153,7 +153,7 @@ namespace SolneDex.Bubble.Play
         public void DestroyAllBubbles()
         {
             var scene = PlayScene;
-            foreach (var logic in scene.objectRoot.GetComponentsInChildren<BubbleLogicEntity>(true))
+            foreach (var logic in scene.GetComponentsInChildren<BubbleLogicEntity>(true))
             {
                 if (!logic.IsSpawn || logic.despawnInfo.m_willBeDespawn)
                     continue;

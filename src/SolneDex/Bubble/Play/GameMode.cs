@@ -12,6 +12,7 @@ namespace SolneDex.Bubble.Play
     public class GameMode : BaseGameService
     {
         public GamePlayTarget m_gamePlayTarget;
+        // Not Playing until the game starts.
         public GameState m_curGameState = GameState.Lose;
         public bool m_roofCanBounce;
         public LevelDefinition.GameMode mode;

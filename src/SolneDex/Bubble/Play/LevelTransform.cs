@@ -19,7 +19,6 @@ namespace SolneDex.Bubble.Play
         /// </summary>
         public bool EnableCollision
         {
-            get { return bubblesObjectTr.GetComponent<Rigidbody2D>().simulated; }
             set { bubblesObjectTr.GetComponent<Rigidbody2D>().simulated = value; }
         }
     }
