@@ -327,7 +327,10 @@ namespace SolneDex.Bubble.Tests
                     Assert.Equal(point, scene.gameLevel.WorldPositionToCubic(centre + new Vector3(0.3f, 0.15f, 0f)));
                 }
             Assert.Equal(new HexPoint(3, -3), GameLevel.LevelCellToCubic(3, 1));
-            Assert.Equal(HexPoint.NorthEast + HexPoint.SouthWest, HexPoint.Zero);
+            // The six neighbours touch the cell: their centres are two cell radii away.
+            var origin = scene.gameLevel.CubicToWorldPosition(new HexPoint(3, -2));
+            foreach (var dir in new[] { HexPoint.East, HexPoint.West, HexPoint.NorthEast, HexPoint.NorthWest, HexPoint.SouthEast, HexPoint.SouthWest })
+                Assert.Equal(0.7f, Vector3.Distance(origin, scene.gameLevel.CubicToWorldPosition(new HexPoint(3, -2) + dir)), 3);
         }
     }
 }

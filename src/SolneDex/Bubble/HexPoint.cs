@@ -2,8 +2,9 @@ namespace SolneDex.Bubble
 {
     /// <summary>
     /// A cell of the hex grid in axial coordinates: rows are horizontal (pointy-top hexes), X runs
-    /// to the east along a row and Y grows toward the roof. The third cube axis is -X-Y, so a
-    /// neighbour's offset is the same from every cell.
+    /// to the east along a row and Y grows toward the roof, a row up lying half a cell to the east
+    /// (the north-east neighbour is (0,1)). The third cube axis is -X-Y, so a neighbour's offset is
+    /// the same from every cell.
     /// </summary>
     public struct HexPoint
     {
@@ -13,10 +14,10 @@ namespace SolneDex.Bubble
         public static readonly HexPoint Zero = new HexPoint(0, 0);
         public static readonly HexPoint East = new HexPoint(1, 0);
         public static readonly HexPoint West = new HexPoint(-1, 0);
-        public static readonly HexPoint NorthEast = new HexPoint(1, 1);
-        public static readonly HexPoint NorthWest = new HexPoint(0, 1);
-        public static readonly HexPoint SouthEast = new HexPoint(0, -1);
-        public static readonly HexPoint SouthWest = new HexPoint(-1, -1);
+        public static readonly HexPoint NorthEast = new HexPoint(0, 1);
+        public static readonly HexPoint NorthWest = new HexPoint(-1, 1);
+        public static readonly HexPoint SouthEast = new HexPoint(1, -1);
+        public static readonly HexPoint SouthWest = new HexPoint(0, -1);
 
         /// <summary>
         /// East first, then round the cell counter-clockwise.

@@ -102,9 +102,15 @@ namespace SolneDex.Bubble.Play
             return best;
         }
 
+        /// <summary>
+        /// Empty, not above the roof row and between the walls.
+        /// </summary>
         bool IsFreeCell(HexPoint point)
         {
-            return point.Y <= 0 && PlayScene.gameLevel.levelData.GetLevelItemInfo(point) == null;
+            var level = PlayScene.gameLevel;
+            float x = level.CubicToBubblesObjectPosition(point).x;
+            bool inside = x > level.m_playArea.xMin + level.cellRadius * 0.9f && x < level.m_playArea.xMax - level.cellRadius * 0.9f;
+            return point.Y <= 0 && inside && level.levelData.GetLevelItemInfo(point) == null;
         }
 
         static void AddCellsOf(BubbleItem item, List<HexPoint> cells)

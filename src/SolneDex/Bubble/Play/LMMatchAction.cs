@@ -6,7 +6,8 @@ namespace SolneDex.Bubble.Play
     /// <summary>
     /// The shot's colour group: the shot and the bubbles of its colour joined to it through each
     /// other. With m_matchRequiredNum or more they are all killed (HitByMatch3), the combo rises
-    /// and the loose bubbles hang; with fewer, nothing is killed and the combo breaks. A rainbow
+    /// and the loose bubbles hang; with fewer, nothing is killed and the combo breaks. Either way
+    /// the level then scrolls to its bubbles. A rainbow
     /// shot takes the group of each colour next to it (HitByRainbow). Covered bubbles never match.
     /// </summary>
     public class LMMatchAction : LevelModifyAction
@@ -54,6 +55,7 @@ namespace SolneDex.Bubble.Play
                 OnPreMatchEvent();
 
             IsSuccess = HasMatch;
+            levelModifyManager.RequestUpdateLevelScroll(0.5f);
             if (!HasMatch)
             {
                 bubbleGame.comboTracker.ResetCombo();
@@ -64,7 +66,6 @@ namespace SolneDex.Bubble.Play
                 bubble.m_killable.kill(reason);
             bubbleGame.comboTracker.AddCombo();
             levelModifyManager.RequestUpdateHangBubble(0f);
-            levelModifyManager.RequestUpdateLevelScroll(0.5f);
         }
 
         internal static bool CanMatch(BubbleLogicEntity bubble, BubbleColor.Color color)
