@@ -100,15 +100,14 @@ public static partial class Program
         prefabs.Add(Prefab<SfxSoundEntity>());
 
         // The bubbles of the levels, a logic and a render for each type that has its render class.
+        // The light and award bubbles get their logic with their visual effects' prefabs.
         prefabs.Add(Logic<RegularBubbleLogic>());
         prefabs.Add(Render<RegularBubbleRender>());
         prefabs.Add(Logic<ChameleonBubbleLogic>());
         prefabs.Add(Render<ChameleonBubbleRender>());
         prefabs.Add(Logic<ExplosiveSmallBubbleLogic>("m_targetMask", (LayerMask)(1 << AttachedLayer)));
         prefabs.Add(Render<ExplosiveSmallBubbleRender>());
-        prefabs.Add(Logic<LightBubbleLogic>());
         prefabs.Add(Render<LightBubbleRender>());
-        prefabs.Add(Logic<Award3BubbleLogic>());
         prefabs.Add(Render<Award3BubbleRender>());
         prefabs.Add(Logic<FrogBubbleLogic>());
         prefabs.Add(Render<FrogBubbleRender>());
