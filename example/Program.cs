@@ -67,37 +67,6 @@ public static partial class Program
         Child("MainAudioListener", parent).AddComponent<MainAudioListener>();
     }
 
-    static void BuildGamePlay()
-    {
-        MainCamera();
-        GameObject factory = new GameObject("BubbleEntityFactory");
-        factory.SetActive(false);
-        var prefabs = new List<EntityBase>();
-
-        AlphaPlane plane = Prefab<AlphaPlane>();
-        Set(plane, "_meshRender", plane.gameObject.AddComponent<MeshRenderer>());
-        Set(plane, "_meshFilter", plane.gameObject.AddComponent<MeshFilter>());
-        Set(plane, "_material", new Material(Shader.Find("Sprites/Default")));
-        prefabs.Add(plane);
-
-        BalloonEntity balloon = Prefab<BalloonEntity>();
-        Set(balloon, "_spriteRender", balloon.gameObject.AddComponent<SpriteRenderer>());
-        Set(balloon, "_rigidBody2d", balloon.gameObject.AddComponent<Rigidbody2D>());
-        Set(balloon, "_constantForce", new Vector2(0, 20));
-        prefabs.Add(balloon);
-
-        GameObject grid = Child("EmptyGridEntity", s_prefabs);
-        grid.AddComponent<Rigidbody2D>();
-        grid.AddComponent<CircleCollider2D>();
-        EmptyGridEntity empty = grid.AddComponent<EmptyGridEntity>();
-        Set(empty, "spriteRender", grid.AddComponent<SpriteRenderer>());
-        prefabs.Add(empty);
-
-        prefabs.Add(Prefab<SfxSoundEntity>());
-        Set(factory.AddComponent<BubbleEntityFactory>(), "_prefabs", prefabs);
-        factory.SetActive(true);
-    }
-
     static T Prefab<T>() where T : Component
     {
         return Child(typeof(T).Name, s_prefabs).AddComponent<T>();

@@ -1,0 +1,336 @@
+using System.Collections.Generic;
+using System.Linq;
+using SolneDex.Bubble.Play;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace SolneDex.Bubble.Tests
+{
+    public class PlayTests : World
+    {
+        // A touch on the turret at a world point, as the scene's event trigger hands it on.
+        static PointerEventData Touch(Vector2 world, bool dragging = false)
+        {
+            var screen = GamePlayScene.Instance.mainCamera.WorldToScreenPoint(world);
+            return new PointerEventData(null) { position = screen, dragging = dragging };
+        }
+
+        static BubbleTurret Turret(GamePlayScene scene)
+        {
+            return (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+        }
+
+        static Vector2 FirstSlot(GamePlayScene scene)
+        {
+            return scene.bubbleShooter.GetFirstSlotPosition();
+        }
+
+        // Drags from the first slot toward the world point and lets go there.
+        static BubbleLogicEntity Shoot(GamePlayScene scene, Vector2 target)
+        {
+            var turret = Turret(scene);
+            var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+            turret.OnPointerDown(Touch(target));
+            turret.OnPointerMove(Touch(target, true));
+            turret.OnPointerUp(Touch(target, true));
+            return shot;
+        }
+
+        static string Errors()
+        {
+            return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
+        }
+
+        // A level of the given rows (as in the level files), red and blue, 20 shots.
+        static LevelDefinition Level(params string[] rows)
+        {
+            var def = new LevelDefinition { queue = 20 };
+            def.colors.Add(BubbleColor.Color.Red);
+            def.colors.Add(BubbleColor.Color.Blue);
+            for (int row = 0; row < rows.Length; row++)
+            {
+                var tokens = rows[row].Split(' ');
+                for (int col = 0; col < tokens.Length; col++)
+                {
+                    if (tokens[col] != ".")
+                        def.cells.Add(new LevelDefinition.Cell { row = row, col = col, type = BubbleType.Type.RegularBubble,
+                            color = tokens[col] == "R" ? BubbleColor.Color.Red : tokens[col] == "B" ? BubbleColor.Color.Blue : BubbleColor.Color.Yellow, attr = "" });
+                }
+            }
+            return def;
+        }
+
+        static BubbleLogicEntity At(GamePlayScene scene, int x, int y)
+        {
+            var item = scene.gameLevel.levelData.GetLevelItemInfo(new HexPoint(x, y));
+            return item == null ? null : item.m_bubbleLogic;
+        }
+
+        static BubbleLogicEntity Loaded(GamePlayScene scene, BubbleColor.Color color)
+        {
+            var bubble = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+            bubble.SetColor(color);
+            return bubble;
+        }
+
+        [Fact]
+        public void AimClampsTheAngleAndFiringMovesTheSlots()
+        {
+            var scene = PlayLevel(1);
+            var turret = Turret(scene);
+            var slot = FirstSlot(scene);
+            var first = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+            var second = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
+            int count = scene.bubbleShooter.GetBubbleQueueCount();
+            Assert.Equal(25, count);
+
+            turret.OnPointerDown(Touch(slot + new Vector2(-1f, 3f)));
+            Assert.True(turret.m_isValidDrag);
+            Assert.InRange(turret.m_shooterAngle, 18f, 19f);
+            // Nearly level to the right: past the 80 degree clamp, so the drag is invalid.
+            turret.OnPointerMove(Touch(slot + new Vector2(3f, 0.1f), true));
+            Assert.False(turret.m_isValidDrag);
+            Assert.Equal(280f, turret.m_shooterAngle);
+            // Below the bottom of the screen.
+            turret.OnPointerMove(Touch(new Vector2(0f, -0.5f), true));
+            Assert.False(turret.m_isValidDrag);
+            turret.OnPointerMove(Touch(slot + new Vector2(0.5f, 3f), true));
+            turret.OnPointerUp(Touch(slot + new Vector2(0.5f, 3f), true));
+
+            Assert.Null(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.Equal(BubbleState.Ammo, first.m_currectState);
+            Assert.NotNull(first.GetComponentInChildren<BubbleShootable>());
+            Run(1f);
+            Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
+            Assert.Equal(count - 1, scene.bubbleShooter.GetBubbleQueueCount());
+            Assert.Equal(count - 1, ((UIBubbleQueueCount)Get(scene.bubbleShooter, "_uiQueueCount")).m_count);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void TheShotBouncesOffTheWallAndAttachesNextToTheBubbleItHits()
+        {
+            var scene = PlayLevel(1);
+            var shot = Loaded(scene, BubbleColor.Color.Green);
+            Shoot(scene, FirstSlot(scene) + new Vector2(-2f, 1.2f));
+            var shootable = shot.GetComponentInChildren<BubbleShootable>();
+            bool bounced = false;
+            for (int i = 0; i < 120 && shootable.IsSpawn; i++)
+            {
+                Engine.Frame();
+                bounced |= shootable.m_velocity.x > 0f;
+            }
+            Run(1f);
+            Assert.True(bounced);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+            var cell = shot.m_bubbleDef.hexPoint;
+            Assert.Same(shot, At(scene, cell.X, cell.Y));
+            var neighbors = new List<BubbleLogicEntity>();
+            scene.bubbleFinder.GetNeighborItem(shot, neighbors, true, true);
+            Assert.NotEmpty(neighbors);
+            Assert.True(Vector2.Distance(shot.transform.position, scene.gameLevel.CubicToWorldPosition(cell)) < 0.05f);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void AShotThroughAGapStopsAtTheRoof()
+        {
+            var scene = PlayLevel(0, Level("B B B . . B B B"));
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 3f));
+            Run(2f);
+            Assert.Equal(0, shot.m_bubbleDef.hexPoint.Y);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+        }
+
+        [Fact]
+        public void ThreeOfAColourPopAndScoreAndWhatHangsFallsIntoTheBuckets()
+        {
+            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var yellow = At(scene, 6, -2);
+            foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
+                bucket.baseScore = 20;
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-0.35f, 8.24f));
+            Run(0.8f);
+            Assert.Null(At(scene, 4, -1));
+            Assert.Null(At(scene, 5, -1));
+            Assert.Equal(BubbleState.Hang, yellow.m_currectState);
+            Assert.Equal(30, scene.scoreManager.Score);
+            Run(3f);
+            Assert.Equal(70, scene.scoreManager.Score);
+            Assert.False(yellow.IsSpawn);
+            Assert.Equal(8, scene.bubbleTracker.stockBubbleCount);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void ABubbleTakesDamageDiesByItsReasonAfterItsTimerAndShowsOrHides()
+        {
+            var scene = PlayLevel(1);
+            var bubble = At(scene, 2, -3);
+            bubble.UpdateVisibility(Visibility.Invisible, true);
+            Assert.Equal(BubbleState.Invisible, bubble.m_currectState);
+            Assert.Null(bubble.m_bubbleActor);
+            Assert.Same(scene.bubbleMananger.m_disableBubbleHolderTr, bubble.transform.parent);
+            bubble.UpdateVisibility(Visibility.Visible);
+            Assert.Equal(BubbleState.Attached, bubble.m_currectState);
+            Assert.Same(scene.levelTransform.bubblesObjectTr, bubble.transform.parent);
+
+            bubble.m_health = 2;
+            Assert.True(bubble.m_killable.takeDamage(null, BubbleHitType.HitByTouch));
+            Assert.True(bubble.m_isAlive);
+            bubble.m_killable.kill(BubbleHitType.HitByMatch3, 0.5f);
+            Run(0.3f);
+            Assert.True(bubble.m_isAttachedToGrid && bubble.m_killable.isDying);
+            Run(0.5f);
+            Assert.Null(At(scene, 2, -3));
+            Assert.Equal(10, scene.scoreManager.Score);
+            Run(0.5f);
+            Assert.False(bubble.IsSpawn);
+            Assert.Equal(BubbleState.None, bubble.m_currectState);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void GridBubblesSpringBackAndAPointForcePushesThem()
+        {
+            var scene = PlayLevel(1);
+            var bubble = At(scene, 4, -3);
+            var cell = scene.gameLevel.CubicToWorldPosition(bubble.m_bubbleDef.hexPoint);
+            bubble.transform.position = cell + new Vector3(0.2f, 0f, 0f);
+            bubble.m_bubbleActor.m_bubbleAnchor.m_velocity = Vector2.zero;
+            Run(1.5f);
+            Assert.True(Vector2.Distance(bubble.transform.position, cell) < 0.01f);
+
+            var force = scene.prefabFactory.SpawnEntity<PointForceEntity>(EntityType.Type.PointForce);
+            force.transform.position = cell + new Vector3(-0.7f, 0f, 0f);
+            force.SetRadius(1.5f);
+            force.ApplyForce(100f, 0.2f);
+            float moved = 0f;
+            for (int i = 0; i < 12; i++)
+            {
+                Engine.Frame();
+                moved = Mathf.Max(moved, bubble.transform.position.x - cell.x);
+            }
+            Assert.True(moved > 0.01f);
+            Run(2f);
+            Assert.True(Vector2.Distance(bubble.transform.position, cell) < 0.01f);
+            Assert.False(force.IsSpawn);
+        }
+
+        [Fact]
+        public void TheTurretSwapsTheGuideTakesTheColourAndAColourOffTheBoardLeavesTheAmmo()
+        {
+            var scene = PlayLevel(0, Level("R R B B R R B B"));
+            var first = Loaded(scene, BubbleColor.Color.Blue);
+            var second = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
+            second.SetColor(BubbleColor.Color.Red);
+            var turret = Turret(scene);
+            turret.OnPointerDown(Touch(turret.transform.position));
+            turret.OnPointerUp(Touch(turret.transform.position));
+            Run(1f);
+            Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.Same(first, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
+            var guide = (ShooterIndicator)Get(scene.bubbleShooter, "shooterIndicator");
+            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), guide.m_color);
+
+            foreach (var x in new[] { 2, 3, 6, 7 })
+                At(scene, x, 0).m_killable.kill(BubbleHitType.HitByMatch3);
+            Run(0.5f);
+            Assert.False(scene.bubbleAmmoManager.HasTypeColor(new BubbleTypeColor(BubbleType.Type.RegularBubble, BubbleColor.Color.Blue)));
+            Assert.Equal(BubbleColor.Color.Red, first.m_bubbleColor);
+            Assert.Equal(BubbleColor.Color.Red, scene.bubbleAmmoManager.PeekAmmo(0).color);
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void SixCombosStartSuperModeWhichDoublesTheScoreThatCountsUp()
+        {
+            var scene = PlayLevel(0, Level("R R B B B B B B"));
+            var events = new List<OnSuperModeEvent>();
+            scene.OnEvent<OnSuperModeEvent>().Subscribe(e => events.Add(e));
+            for (int i = 0; i < 5; i++)
+                scene.comboTracker.AddCombo();
+            Assert.False(scene.comboTracker.m_isSuperMode);
+            Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-2.1f, 8.84f));
+            Run(1f);
+            Assert.Equal(6, scene.comboTracker.ComboCount);
+            Assert.True(scene.comboTracker.m_isSuperMode);
+            Assert.True(events.Single().IsSuper);
+            Assert.Equal("40", scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>()[1].IndicatorScore.text);
+            Assert.Equal(60, scene.scoreManager.Score);
+            var text = (TMPro.TextMeshProUGUI)Get(scene.playSceneUI.uiScore, "scoreText");
+            Assert.NotEqual("60", text.text);
+            Run(1f);
+            Assert.Equal("60", text.text);
+        }
+
+        [Fact]
+        public void TwoOfAColourDoNotPopAndBreakTheCombo()
+        {
+            var scene = PlayLevel(0, Level("R B B B B B B B"));
+            scene.comboTracker.AddCombo();
+            var shot = Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-2.1f, 8.84f));
+            Run(1f);
+            Assert.Equal(BubbleState.Attached, shot.m_currectState);
+            Assert.NotNull(At(scene, 0, 0));
+            Assert.Equal(0, scene.comboTracker.ComboCount);
+            Assert.Equal(0, scene.scoreManager.Score);
+        }
+
+        [Fact]
+        public void WithoutBucketsAFallingBubbleLeavesThroughTheEscapeTrigger()
+        {
+            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var yellow = At(scene, 6, -2);
+            scene.bubbleCollector.gameObject.SetActive(false);
+            Loaded(scene, BubbleColor.Color.Red);
+            Shoot(scene, new Vector2(-0.35f, 8.24f));
+            Run(4f);
+            Assert.False(yellow.IsSpawn);
+            Assert.Equal(30, scene.scoreManager.Score);
+            Assert.Contains("CollectEscapeBubble", Log.ToString());
+        }
+
+        [Fact]
+        public void TheWallsRoofAndTriggersAreLaidOutForThePlayArea()
+        {
+            var scene = PlayLevel(1);
+            var env = scene.envCollider;
+            var area = scene.gameLevel.m_playArea;
+            Assert.Equal(area.xMin, env.leftWall.transform.position.x, 3);
+            Assert.Equal(area.xMax, env.rightWall.transform.position.x, 3);
+            Assert.Equal(area.yMax, env.topWall.transform.position.y, 3);
+            Assert.False(env.topWall.m_canBounce || env.leftTrigger.enabled || env.bottomTrigger.enabled);
+            Assert.True(env.leftWall.m_canBounce && env.enableCollision);
+            Assert.Equal(area.yMin - 1f, env.levelBottomTrigger.transform.position.y, 3);
+
+            var wheel = PlayLevel(7);
+            Assert.True(wheel.envCollider.topWall.m_canBounce && wheel.envCollider.leftTrigger.enabled);
+        }
+
+        [Fact]
+        public void EveryCellsCentreMapsBackToItsCell()
+        {
+            var scene = PlayLevel(1);
+            for (int y = -6; y <= 0; y++)
+                for (int x = -2; x < 10; x++)
+                {
+                    var point = new HexPoint(x, y);
+                    var centre = scene.gameLevel.CubicToWorldPosition(point);
+                    Assert.Equal(point, scene.gameLevel.WorldPositionToCubic(centre));
+                    Assert.Equal(point, scene.gameLevel.WorldPositionToCubic(centre + new Vector3(0.3f, 0.15f, 0f)));
+                }
+            Assert.Equal(new HexPoint(3, -3), GameLevel.LevelCellToCubic(3, 1));
+            // The six neighbours touch the cell: their centres are two cell radii away.
+            var origin = scene.gameLevel.CubicToWorldPosition(new HexPoint(3, -2));
+            foreach (var dir in new[] { HexPoint.East, HexPoint.West, HexPoint.NorthEast, HexPoint.NorthWest, HexPoint.SouthEast, HexPoint.SouthWest })
+                Assert.Equal(0.7f, Vector3.Distance(origin, scene.gameLevel.CubicToWorldPosition(new HexPoint(3, -2) + dir)), 3);
+        }
+    }
+}
