@@ -1,13 +1,15 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SolneDex.Bubble.Play
 {
     /// <summary>
     /// The rules of the level being played: its mode and target, and the game's state. When the
-    /// player may play, the game starts: the level scrolls into place, the shooter loads and the
-    /// level's collisions turn on. Once the last shot is fired and has finished, a game still
-    /// playing is lost.
+    /// player may play, the game starts with the start cut scene. The game is won once the target is
+    /// acquired (the bubbles still on the board then drop) and lost when the last shot has finished
+    /// and the board has settled without it; each outcome runs its cut scene. The status bar's back
+    /// button during play runs the surrender cut scene.
     /// </summary>
     public class GameMode : BaseGameService
     {
@@ -18,6 +20,9 @@ namespace SolneDex.Bubble.Play
         public float m_startTime;
         public int m_playerReviveCount;
 
+        [SerializeField]
+        private PlaySceneCutSceneManager _cutSceneManager;
+
         private bool _outOfAmmo;
 
         public override void OnFinishSetup()
@@ -25,34 +30,56 @@ namespace SolneDex.Bubble.Play
             base.OnFinishSetup();
             OnEvent<OnPlayerCanPlayEvent>().Subscribe(OnPlayerCanPlay);
             OnEvent<OnShootBubbleEvent>().Subscribe(OnShootBubble);
+            OnEvent<OnGoBackEvent>().Subscribe(OnGoBack);
         }
 
         void OnPlayerCanPlay(OnPlayerCanPlayEvent e)
         {
-            StartCoroutine(StartGame());
+            StartGame(false);
         }
 
-        IEnumerator StartGame()
+        void StartGame(bool isRestart)
         {
-            var scene = GamePlayScene.Instance;
             m_startTime = Time.time;
             _outOfAmmo = false;
-            Publish(new OnGameStartEvent { isRestart = false });
-            SetGameState(GameState.Playing);
-
-            scene.levelTransform.EnableCollision = false;
-            scene.levelScroll.ScrollLevelOnGameStart();
-            while (scene.levelScroll.isScrolling)
-                yield return null;
-            scene.bubbleShooter.ShowShooter();
-            scene.levelTransform.EnableCollision = true;
-            scene.envCollider.enableCollision = true;
+            Publish(new OnGameStartEvent { isRestart = isRestart });
+            SetGameState(GameState.Playing, false);
+            _cutSceneManager.RunCutScene(PlaySceneCutSceneManager.CutSceneType.OnGameStart);
         }
 
-        void SetGameState(GameState state)
+        void SetGameState(GameState state, bool isRevive)
         {
             m_curGameState = state;
-            Publish(new OnPlayResultChangedEvent { result = state });
+            Publish(new OnPlayResultChangedEvent { result = state, isRevive = isRevive });
+        }
+
+        void Update()
+        {
+            if (m_curGameState == GameState.Playing && m_gamePlayTarget.isTargetAcquired)
+            {
+                SetGameState(GameState.Win, false);
+                DropAllBubbles();
+                _cutSceneManager.RunCutScene(PlaySceneCutSceneManager.CutSceneType.OnGameWin);
+            }
+        }
+
+        /// <summary>
+        /// The bubbles left on the board fall, so the win cut scene finds it cleared.
+        /// </summary>
+        void DropAllBubbles()
+        {
+            var gridList = GamePlayScene.Instance.gameLevel.levelData.gridList;
+            var bubbles = new List<BubbleLogicEntity>();
+            for (int row = 0; row < gridList.RowCount; row++)
+            {
+                foreach (var item in gridList.Row(row))
+                {
+                    if (item.head == null && item.m_bubbleLogic != null && item.m_bubbleLogic.m_isAlive)
+                        bubbles.Add(item.m_bubbleLogic);
+                }
+            }
+            foreach (var bubble in bubbles)
+                bubble.Hang();
         }
 
         public void OnOutOfBubbleAmmo()
@@ -63,7 +90,49 @@ namespace SolneDex.Bubble.Play
         void OnShootBubble(OnShootBubbleEvent e)
         {
             if (e.isFinished && _outOfAmmo && m_curGameState == GameState.Playing)
-                SetGameState(GameState.Lose);
+                StartCoroutine(CheckOutOfAmmo());
+        }
+
+        /// <summary>
+        /// The last shot's matches and drops run out first: a target they reach wins instead.
+        /// </summary>
+        IEnumerator CheckOutOfAmmo()
+        {
+            Transform hangRoot = GamePlayScene.Instance.levelTransform.hangRoot.transform;
+            yield return new WaitForSeconds(0.5f);
+            while (hangRoot.childCount > 0)
+                yield return null;
+            if (_outOfAmmo && m_curGameState == GameState.Playing)
+            {
+                SetGameState(GameState.Lose, false);
+                _cutSceneManager.RunCutScene(PlaySceneCutSceneManager.CutSceneType.OnGameLose);
+            }
+        }
+
+        void OnGoBack(OnGoBackEvent e)
+        {
+            if (m_curGameState == GameState.Playing && !_cutSceneManager.IsCutSceneRuning)
+                _cutSceneManager.RunCutScene(PlaySceneCutSceneManager.CutSceneType.OnGameSurrender);
+        }
+
+        public void OnGameSurrender()
+        {
+            SetGameState(GameState.Surrender, false);
+        }
+
+        /// <summary>
+        /// Replenishment goes on with the shots given; Restart plays the reloaded level from its start.
+        /// </summary>
+        public void OnRevive(ReviveReason reason)
+        {
+            if (reason == ReviveReason.Restart)
+            {
+                StartGame(true);
+                return;
+            }
+            m_playerReviveCount++;
+            _outOfAmmo = false;
+            SetGameState(GameState.Playing, true);
         }
     }
 }

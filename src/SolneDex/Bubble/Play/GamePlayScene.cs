@@ -34,6 +34,8 @@ namespace SolneDex.Bubble.Play
         public BubbleCollectorManagerBase bubbleCollector;
         public EnvColliderManager envCollider;
         public PlaySceneUI playSceneUI;
+        public PlaySceneInventory inventoryBar;
+        public BubbleFountain bubbleFountain;
 
         public override SceneInfo.Type SceneType
         {

@@ -4,7 +4,7 @@ namespace SolneDex.Bubble.Play
 {
     /// <summary>
     /// What the level asks for: the animals or ghosts to drop (RESCUE) or the diamonds to collect
-    /// (COLLECTION). A level with a target of 0 has none to reach this way.
+    /// (COLLECTION). A level with a target of 0 is won by clearing the board: no row holds a bubble.
     /// </summary>
     public class GamePlayTarget : MonoBehaviour
     {
@@ -13,7 +13,13 @@ namespace SolneDex.Bubble.Play
 
         public bool isTargetAcquired
         {
-            get { return m_targetCount > 0 && m_dropCount >= m_targetCount; }
+            get
+            {
+                if (m_targetCount > 0)
+                    return m_dropCount >= m_targetCount;
+                var gridList = GamePlayScene.Instance.gameLevel.levelData.gridList;
+                return gridList.RowCount == 0 || (gridList.RowCount == 1 && gridList.FirstRow.Count == 0);
+            }
         }
 
         public void SetTarget(int count)
