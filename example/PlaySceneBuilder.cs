@@ -70,6 +70,7 @@ public static partial class Program
         scene.playSceneUI = BuildPlayUI(root.transform);
         scene.bubbleCollector = BuildBuckets(root.transform);
         scene.bubbleShooter = BuildShooter(root.transform);
+        BuildPlayFlow(scene);
         root.SetActive(true);
     }
 

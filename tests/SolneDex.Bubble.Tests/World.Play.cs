@@ -37,20 +37,6 @@ public abstract partial class World
         return Child(typeof(T).Name, s_prefabs).AddComponent<T>();
     }
 
-    static GameObject Child(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static Camera MainCamera()
-    {
-        GameObject go = new GameObject("Main Camera");
-        go.tag = "MainCamera";
-        return go.AddComponent<Camera>();
-    }
-
     const int AttachedLayer = 8, WallLayer = 11, UILayer = 5;
     static readonly Rect PlayArea = new Rect(-2.8f, 2.4f, 5.6f, 7.4f);
 
@@ -109,6 +95,7 @@ public abstract partial class World
         scene.playSceneUI = BuildPlayUI(root.transform);
         scene.bubbleCollector = BuildBuckets(root.transform);
         scene.bubbleShooter = BuildShooter(root.transform);
+        BuildPlayFlow(scene);
         root.SetActive(true);
     }
 
