@@ -92,20 +92,32 @@ public abstract partial class World
         AlphaPlane plane = Prefab<AlphaPlane>();
         Set(plane, "_meshRender", plane.gameObject.AddComponent<MeshRenderer>());
         Set(plane, "_meshFilter", plane.gameObject.AddComponent<MeshFilter>());
-        prefabs.AddRange(new EntityBase[] { award10, piece, plane });
+        Set(plane, "_material", new Material(Shader.Find("Sprites/Default")));
+        prefabs.AddRange(new EntityBase[] { award10, piece, plane, Logic<LavaBubbleLogic>(), Logic<FireBubbleLogic>() });
+        foreach (var type in new[] { BubbleType.Type.LavaBubble, BubbleType.Type.FireBubble })
+        {
+            BoosterRender render = Render<BoosterRender>();
+            render.type = type;
+            prefabs.Add(render);
+        }
     }
 
-    // Starts the level as the map's play dialog does, its definition changed first; the map is there to go
-    // back to.
+    // The booster shots' render for the tests; their own render comes with the special bubbles' part.
+    public class BoosterRender : TroubledBaseBubbleRender
+    {
+        public BubbleType.Type type;
+        public override BubbleType.Type bubbleType { get { return type; } }
+    }
+
+    // The start, with the map, then the level as the map's play dialog starts it, its definition changed first.
     protected static GamePlayScene StartLevel(int level, Action<LevelDefinition> change = null, params PreGameBoosterType[] boosters)
     {
-        AudioTree();
+        LaunchMap();
         GameObject holder = new GameObject("Prefabs");
         holder.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(holder);
         s_prefabs = holder.transform;
         SceneManager.RegisterScene("GamePlay", BuildGamePlay);
-        SceneManager.RegisterScene("Level", BuildLevel);
         var definition = LevelDefinition.Load(level);
         if (change != null)
             change(definition);

@@ -1,0 +1,127 @@
+using System.Linq;
+using SolneDex.Bubble.Dialog;
+using SolneDex.Bubble.Play;
+using UnityEngine;
+using Xunit;
+
+namespace SolneDex.Bubble.Tests
+{
+    public class FlowTests : World
+    {
+        static string Errors()
+        {
+            return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
+        }
+
+        // Level 1 with one shot: fired up into the board, the level is lost.
+        static GamePlayScene LoseWithOneShot()
+        {
+            var scene = StartLevel(1, d => d.queue = 1);
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Run(5f);
+            return scene;
+        }
+
+        [Fact]
+        public void TheStartScrollsInShowsTheShooterGivesTenShotsUnlocksAndShowsTheTutorial()
+        {
+            var scene = StartLevel(1, null, PreGameBoosterType.Add_10_Bubble);
+            Run(3f);
+
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.Equal(35, scene.bubbleShooter.GetBubbleQueueCount());
+            Assert.False(scene.sceneSettings.HasBooster(PreGameBoosterType.Add_10_Bubble));
+            Assert.True(scene.levelTransform.EnableCollision);
+            Assert.True(scene.inventoryBar.GetComponent<CanvasGroup>().interactable);
+            var tutorial = (FirstStartTutorial)TutorialManager.Instance.m_curTutorial;
+            Assert.True(tutorial.m_running && tutorial.gameObject.activeSelf);
+
+            Input.SetTouchCount(1);
+            Run(0.5f);
+            Input.SetTouchCount(0);
+            Assert.False(tutorial.m_running);
+            Assert.Null(TutorialManager.Instance.m_curTutorial);
+            Assert.True(Errors() == "", Errors());
+        }
+    
+        [Fact]
+        public void AWinSpoutsTheShotsLeftRecordsPaysDoubleCoinsAndItsDialogTakesTheResultToTheMap()
+        {
+            var scene = StartLevel(1, null, PreGameBoosterType.DoubleCoins);
+            int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
+            foreach (var bubble in scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>())
+                bubble.Hang();
+            Run(2f);
+            Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
+            Assert.True(scene.bubbleFountain.IsRunning);
+            Run(20f);
+
+            var dialog = (SimpleDialog)TopDialog();
+            var info = (WinDialogInfo)dialog.dialogInfo;
+            Assert.Equal(DialogType.Type.Win, dialog.dialogType);
+            Assert.Equal(0, scene.bubbleShooter.GetBubbleQueueCount());
+            Assert.Equal(3, info.stars);
+            Assert.Equal(Profile.GetWinRewardCoins(3, true), info.rewardCoins);
+            Assert.Equal(coins + info.rewardCoins, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+            Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Victory, 3, CombatHistory.ResultType.None));
+            Assert.DoesNotContain("ShowGameAd", Log.ToString());
+
+            dialog.OnOkClicked();
+            Run(3f);
+            Assert.NotNull(LevelScene.Instance);
+            var status = LevelManagerService.Instance.getLevelStatus(1);
+            Assert.Equal(3, status.stars);
+            Assert.Equal(info.score, status.score);
+            Assert.False(LevelManagerService.Instance.getLevelStatus(2).isLocked);
+            Assert.True(Errors() == "", Errors());
+        }
+    
+        [Fact]
+        public void ALossOffersMoreShotsWhichBoughtReviveWithOneLavaAndFourBubbles()
+        {
+            var scene = LoseWithOneShot();
+            Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);
+            var offer = (ReplenishmentDialog)TopDialog();
+            Assert.Equal(DialogType.Type.LoseReplenishment, offer.dialogType);
+
+            offer.OnOkClicked();
+            Run(1f);
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.Equal(1, scene.gameMode.m_playerReviveCount);
+            Assert.Equal(50, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+            Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
+            Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
+        public void TheLoseDialogsRetryCostsAHeartAndReloadsAndItsQuitRecordsTheLossAndLoadsTheMap()
+        {
+            var scene = LoseWithOneShot();
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(1f);
+            var lose = (SimpleDialog)TopDialog();
+            Assert.Equal(DialogType.Type.Lose, lose.dialogType);
+            Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
+
+            lose.OnOkClicked();
+            Run(3f);
+            Assert.Equal(4, Profile.GetHealthCount());
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.Equal(30, scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Count(b => b.m_isAttachedToGrid));
+            Assert.Equal(1, scene.bubbleShooter.GetBubbleQueueCount());
+
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Run(5f);
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(1f);
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(3f);
+            Assert.NotNull(LevelScene.Instance);
+            Assert.Equal(2, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
+            Assert.Contains("Analytics: fail", Log.ToString());
+            Assert.True(Errors() == "", Errors());
+        }
+    }
+}
