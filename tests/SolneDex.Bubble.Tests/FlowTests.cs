@@ -2,6 +2,7 @@ using System.Linq;
 using SolneDex.Bubble.Dialog;
 using SolneDex.Bubble.Play;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace SolneDex.Bubble.Tests
@@ -121,6 +122,103 @@ namespace SolneDex.Bubble.Tests
             Assert.NotNull(LevelScene.Instance);
             Assert.Equal(2, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
             Assert.Contains("Analytics: fail", Log.ToString());
+            Assert.True(Errors() == "", Errors());
+        }
+    
+        [Fact]
+        public void SurrenderAsksToQuitShowsAnInterstitialEveryThirdQuitThenTheLoseDialogsQuitGoesToTheMap()
+        {
+            PlayerPrefs.SetString("Level_6", "{\"isLocked\":false,\"stars\":0}");
+            PlayerPrefs.SetInt("QuitCount", 2);
+            var scene = StartLevel(1);
+            var back = scene.GetComponentInChildren<MenuButton>(true);
+            back.OnBackBtnClick();
+            Run(0.5f);
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(0.5f);
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+
+            back.OnBackBtnClick();
+            Run(0.5f);
+            Assert.Equal(DialogType.Type.QuitLevel, TopDialog().dialogType);
+            ((SimpleDialog)TopDialog()).OnOkClicked();
+            Run(1f);
+            Assert.Equal(GameState.Surrender, scene.gameMode.m_curGameState);
+            Assert.False(PlayerPrefs.HasKey("QuitCount"));
+            Assert.Contains("has3Quit = True\nShow Ad", Log.ToString().Replace("\r", ""));
+            var lose = (SimpleDialog)TopDialog();
+            Assert.Equal(DialogType.Type.Lose, lose.dialogType);
+
+            lose.OnCloseClicked();
+            Run(4f);
+            Assert.NotNull(LevelScene.Instance);
+            Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Surrent, 1, CombatHistory.ResultType.None));
+            Assert.True(Errors() == "", Errors());
+        }
+    
+        [Fact]
+        public void ATappedBoosterLoadsItsBubbleWhichFiredIsConsumedAndAtZeroTheTapOffersMore()
+        {
+            PlayerPrefs.SetInt("Inventory.LavaBubble", 1);
+            var scene = StartLevel(3);
+            var tutorial = (InventoryTutorial)TutorialManager.Instance.m_curTutorial;
+            Assert.True(tutorial.m_running);
+            var lava = scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Single();
+            Assert.Equal("1", ((Text)Get(lava, "_countText")).text);
+
+            lava.GetComponent<Button>().onClick.Invoke();
+            Run(0.5f);
+            Assert.False(tutorial.m_running);
+            Assert.Equal(2, scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Length);
+            var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+            Assert.Equal(BubbleType.Type.LavaBubble, shot.m_bubbleType);
+            Assert.Equal(BubbleSpawnReason.Tutorials, shot.m_spawnReason);
+
+            // The tutorial's shot is free; the next one is the player's.
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Run(1f);
+            Assert.Equal(1, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
+            lava.OnClick();
+            Run(0.5f);
+            Assert.Equal(BubbleSpawnReason.Inventory, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_spawnReason);
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f));
+            Run(0.5f);
+            Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
+            Assert.Equal("0", ((Text)Get(lava, "_countText")).text);
+            lava.OnClick();
+            Assert.Equal(DialogType.Type.Replenishment, TopDialog().dialogType);
+            Assert.True(Errors() == "", Errors());
+        }
+    
+        [Fact]
+        public void AfterLossesTheFreeVideoIsOfferedAndAFinishedVideoRevives()
+        {
+            OnlineConfig("{'video_ctrl': {'unity': 1, 'unity_pos': '1'}}");
+            var scene = StartLevel(1, d => d.queue = 1);
+            for (int i = 0; i < 3; i++)
+                Profile.m_combatHistory.AddCombatInfo(1, CombatHistory.ResultType.Lose, 1000);
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Run(5f);
+            var offer = (SimpleDialog)TopDialog();
+            Assert.Equal(DialogType.Type.FreeVideoAds, offer.dialogType);
+
+            offer.OnOkClicked();
+            Run(2f);
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
+            Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
+            Assert.True(Errors() == "", Errors());
+            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
+        }
+
+        [Fact]
+        public void AReachedTargetWinsWithBubblesLeftWhichDrop()
+        {
+            var scene = StartLevel(1, d => d.target = 1);
+            scene.gameMode.m_gamePlayTarget.OnDropToTarget();
+            Run(1f);
+            Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
+            Assert.Empty(scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Where(b => b.m_isAttachedToGrid));
             Assert.True(Errors() == "", Errors());
         }
     }

@@ -93,16 +93,20 @@ public abstract partial class World
         Set(plane, "_meshRender", plane.gameObject.AddComponent<MeshRenderer>());
         Set(plane, "_meshFilter", plane.gameObject.AddComponent<MeshFilter>());
         Set(plane, "_material", new Material(Shader.Find("Sprites/Default")));
-        prefabs.AddRange(new EntityBase[] { award10, piece, plane, Logic<LavaBubbleLogic>(), Logic<FireBubbleLogic>() });
-        foreach (var type in new[] { BubbleType.Type.LavaBubble, BubbleType.Type.FireBubble })
-        {
-            BoosterRender render = Render<BoosterRender>();
-            render.type = type;
-            prefabs.Add(render);
-        }
+        LavaEffectEntity lava = Prefab<LavaEffectEntity>();
+        lava.gameObject.AddComponent<MeshFilter>();
+        Set(lava, "lavaTexList", new List<Texture2D> { new Texture2D(70, 70), new Texture2D(70, 70) });
+        Set(lava, "_material", new Material(Shader.Find("Sprites/Default")));
+        Set(lava, "_meshRender", lava.gameObject.AddComponent<MeshRenderer>());
+        Set(lava, "_phsicsBody", lava.gameObject.AddComponent<Rigidbody2D>());
+        Set(lava, "_duration", 0.5f);
+        prefabs.AddRange(new EntityBase[] { award10, piece, plane, lava, Logic<LavaBubbleLogic>() });
+        BoosterRender render = Render<BoosterRender>();
+        render.type = BubbleType.Type.LavaBubble;
+        prefabs.Add(render);
     }
 
-    // The booster shots' render for the tests; their own render comes with the special bubbles' part.
+    // The lava shot's render for the tests; the special shots' own render comes with the special bubbles' part.
     public class BoosterRender : TroubledBaseBubbleRender
     {
         public BubbleType.Type type;
