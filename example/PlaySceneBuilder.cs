@@ -101,15 +101,14 @@ public static partial class Program
         prefabs.Add(Prefab<SfxSoundEntity>());
 
         // The bubbles of the levels, a logic and a render for each type that has its render class.
+        // The light and award bubbles get their logic with their visual effects' prefabs.
         prefabs.Add(Logic<RegularBubbleLogic>());
         prefabs.Add(Render<RegularBubbleRender>());
         prefabs.Add(Logic<ChameleonBubbleLogic>());
         prefabs.Add(Render<ChameleonBubbleRender>());
         prefabs.Add(Logic<ExplosiveSmallBubbleLogic>("m_targetMask", (LayerMask)(1 << AttachedLayer)));
         prefabs.Add(Render<ExplosiveSmallBubbleRender>());
-        prefabs.Add(Logic<LightBubbleLogic>());
         prefabs.Add(Render<LightBubbleRender>());
-        prefabs.Add(Logic<Award3BubbleLogic>());
         prefabs.Add(Render<Award3BubbleRender>());
         prefabs.Add(Logic<FrogBubbleLogic>());
         prefabs.Add(Render<FrogBubbleRender>());
@@ -138,6 +137,11 @@ public static partial class Program
             particle.AddComponent<ParticleEntity>().type = type;
             prefabs.Add(particle.GetComponent<ParticleEntity>());
         }
+
+        PointForceEntity force = Prefab<PointForceEntity>();
+        Set(force, "_maskAttached", (LayerMask)(1 << AttachedLayer));
+        Set(force, "_maskHanged", (LayerMask)(1 << 10));
+        prefabs.Add(force);
 
         BucketScoreEntity score = Prefab<BucketScoreEntity>();
         Set(score, "textMesh", Child("Text", score.transform).AddComponent<TextMeshPro>());
@@ -309,7 +313,7 @@ public static partial class Program
         escape.transform.position = new Vector3(0, -1.5f, 0);
         BoxCollider2D escapeBox = escape.AddComponent<BoxCollider2D>();
         escapeBox.isTrigger = true;
-        escapeBox.size = new Vector2(20f, 1f);
+        escapeBox.size = new Vector2(5.4f, 1f);
         escape.AddComponent<CollectEscapeBubble>();
         go.SetActive(true);
         return buckets;
