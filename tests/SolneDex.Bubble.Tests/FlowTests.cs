@@ -33,7 +33,7 @@ namespace SolneDex.Bubble.Tests
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Equal(35, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.False(scene.sceneSettings.HasBooster(PreGameBoosterType.Add_10_Bubble));
-            Assert.True(scene.levelTransform.EnableCollision);
+            Assert.True(scene.levelTransform.bubblesObjectTr.GetComponent<Rigidbody2D>().simulated);
             Assert.True(scene.inventoryBar.GetComponent<CanvasGroup>().interactable);
             var tutorial = (FirstStartTutorial)TutorialManager.Instance.m_curTutorial;
             Assert.True(tutorial.m_running && tutorial.gameObject.activeSelf);
@@ -52,7 +52,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, null, PreGameBoosterType.DoubleCoins);
             int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
             foreach (var bubble in scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>())
-                bubble.Hang();
+                bubble.m_killable.kill(BubbleHitType.HitByMatch3);
             Run(2f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
             Assert.True(scene.bubbleFountain.IsRunning);
@@ -218,7 +218,7 @@ namespace SolneDex.Bubble.Tests
             scene.gameMode.m_gamePlayTarget.OnDropToTarget();
             Run(1f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
-            Assert.Empty(scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Where(b => b.m_isAttachedToGrid));
+            Assert.DoesNotContain(scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>(), b => b.m_isAttachedToGrid);
             Assert.True(Errors() == "", Errors());
         }
     }

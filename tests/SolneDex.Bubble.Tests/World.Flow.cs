@@ -28,6 +28,7 @@ public abstract partial class World
         Child("GameSurrender", cutScenes.transform).AddComponent<GameSurrenderCutScene>();
         Set(scene.gameMode, "_cutSceneManager", manager);
         scene.bubbleFountain = Child("BubbleFountain", root).AddComponent<BubbleFountain>();
+        scene.bubbleFountain.transform.position = new Vector3(0f, 0.2f, 0f);
 
         Transform canvas = UI("PlayCanvas", root).transform;
         canvas.gameObject.AddComponent<Canvas>();

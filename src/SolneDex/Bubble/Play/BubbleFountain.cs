@@ -5,8 +5,9 @@ using UnityEngine;
 namespace SolneDex.Bubble.Play
 {
     /// <summary>
-    /// The shots left when a level is won spout up from the shooter one after another and fall into the
-    /// buckets, which score them. It runs until the shooter holds no bubble and its queue is empty.
+    /// The shots left when a level is won spout up from the fountain's place one after another and fall
+    /// into the buckets, which score them. It runs until the shooter holds no bubble and its queue is
+    /// empty.
     /// </summary>
     public class BubbleFountain : MonoBehaviour
     {
@@ -15,7 +16,7 @@ namespace SolneDex.Bubble.Play
         [SerializeField]
         private float _upSpeed = 9f;
         [SerializeField]
-        private float _sideSpeed = 2f;
+        private float _sideSpeed = 1.2f;
 
         public bool IsRunning { get; private set; }
 
@@ -41,6 +42,7 @@ namespace SolneDex.Bubble.Play
                     continue;
                 }
                 bubble.transform.DOKill();
+                bubble.transform.position = transform.position;
                 bubble.TriggerState(BubbleState.Hang);
                 bubble.m_rigidBody2d.velocity = new Vector2(Random.Range(-_sideSpeed, _sideSpeed), _upSpeed);
                 shooter.UpdateQueueCountLabel();
