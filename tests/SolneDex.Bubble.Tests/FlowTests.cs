@@ -221,5 +221,28 @@ namespace SolneDex.Bubble.Tests
             Assert.DoesNotContain(scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>(), b => b.m_isAttachedToGrid);
             Assert.True(Errors() == "", Errors());
         }
+    
+        [Fact]
+        public void WithoutCoinsTheOffersReportTheOtherCodeAndARetryWithoutHeartsLeavesTheLevel()
+        {
+            var scene = StartLevel(1, d => d.queue = 1);
+            Profile.m_inventory.SetItem(InventoryItemType.Name.Coin, 0);
+            Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
+            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Run(5f);
+            ((ReplenishmentDialog)TopDialog()).OnOkClicked();
+            Run(1f);
+            Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);
+            ((SimpleDialog)TopDialog()).OnOkClicked();
+            Run(0.5f);
+            var hearts = (ReplenishmentDialog)TopDialog();
+            Assert.Equal(InventoryItemType.Name.Heart, ((ReplenishmentDialogInfo)hearts.dialogInfo).propsInfo.name);
+
+            hearts.OnOkClicked();
+            Run(3f);
+            Assert.NotNull(LevelScene.Instance);
+            Assert.Equal(0, Profile.GetHealthCount());
+            Assert.True(Errors() == "", Errors());
+        }
     }
 }
