@@ -95,6 +95,7 @@ public abstract partial class World
         scene.playSceneUI = BuildPlayUI(root.transform);
         scene.bubbleCollector = BuildBuckets(root.transform);
         scene.bubbleShooter = BuildShooter(root.transform);
+        BuildPlayFlow(scene);
         root.SetActive(true);
     }
 
