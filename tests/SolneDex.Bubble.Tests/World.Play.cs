@@ -287,7 +287,8 @@ public abstract partial class World
         escape.transform.position = new Vector3(0, -1.5f, 0);
         BoxCollider2D escapeBox = escape.AddComponent<BoxCollider2D>();
         escapeBox.isTrigger = true;
-        escapeBox.size = new Vector2(5.4f, 1f);
+        // As wide as the screen and more: with no physics solver here the side walls don't hold a falling bubble.
+        escapeBox.size = new Vector2(20f, 1f);
         escape.AddComponent<CollectEscapeBubble>();
         go.SetActive(true);
         return buckets;
