@@ -11,7 +11,8 @@ namespace SolneDex.Bubble
     /// Resources/Levels/level{n}. Its "rows" are rows of cells from the top (the roof) down, cells
     /// apart by spaces, odd rows half a cell to the right: "." is empty (also the body cells of a
     /// bubble of several cells), a colour letter (R, B, Y, G, P) is a regular bubble, otherwise a
-    /// BubbleType name with an optional ":colour letter"; "+Ice" or "+Cloud" adds that cover.
+    /// BubbleType name with an optional ":colour letter"; "+Ice" or "+Cloud" adds that cover. "diamonds" (optional) lists
+    /// the cells, as "row col", that hide a diamond.
     /// </summary>
     public class LevelDefinition
     {
@@ -62,6 +63,10 @@ namespace SolneDex.Bubble
         public List<BubbleColor.Color> colors = new List<BubbleColor.Color>();
         public List<BubbleType.Type> ammo = new List<BubbleType.Type>();
         public List<Cell> cells = new List<Cell>();
+        /// <summary>
+        /// The cells with a diamond behind their bubble (COLLECTION), from "diamonds": ["row col", ...].
+        /// </summary>
+        public List<Cell> diamonds = new List<Cell>();
 
         /// <summary>
         /// A new definition of the level each time (the map and the play scene change it in place), or
@@ -94,6 +99,14 @@ namespace SolneDex.Bubble
                 {
                     if (tokens[col] != ".")
                         def.cells.Add(ParseCell(row, col, tokens[col]));
+                }
+            }
+            if (data.ContainsKey("diamonds"))
+            {
+                foreach (string cell in (List<object>)data["diamonds"])
+                {
+                    string[] rowCol = cell.Split(' ');
+                    def.diamonds.Add(new Cell { row = int.Parse(rowCol[0]), col = int.Parse(rowCol[1]) });
                 }
             }
             return def;

@@ -61,6 +61,15 @@ namespace SolneDex.Bubble.Play
 
                 var hasMatch = matchAction.m_matchList.Count >= matchAction.m_matchRequiredNum;
 
+                // A match sweeps the three rows round the bubble.
+                if (hasMatch)
+                {
+                    var effect = this.m_playScene.prefabFactory.SpawnEntity<AssimilateVisualEffect>(EntityType.Type.VisualEffect_Assimilate);
+                    effect.transform.SetParent(this.m_playScene.levelTransform.effectRoot.transform, false);
+                    effect.m_fromTopRow = m_bubbleDef.hexPoint.Y + 1;
+                    effect.TriggerEffect();
+                }
+
                 this.m_playScene.Publish(new OnPlayerBubblePostMatchEvent
                 {
                     bubble = this,

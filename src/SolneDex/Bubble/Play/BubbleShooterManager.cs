@@ -669,7 +669,7 @@ namespace SolneDex.Bubble.Play
 				return;
 			}
 			{
-				m_thirdSlotIsLocked = true;
+				m_thirdSlotIsLocked = false;
 			}
 		}
 

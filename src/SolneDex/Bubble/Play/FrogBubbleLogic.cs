@@ -63,8 +63,31 @@ namespace SolneDex.Bubble.Play
 			this.m_playScene.bubbleTracker.RemoveFrogBubble(this);
 		}
 
-		private void SpawnRandomNewBubble()
+		/// <summary>
+		/// Puts a bubble of a random colour in a free cell beside the frog, picked at random; with
+		/// no free cell, nothing spawns.
+		/// </summary>
+		internal void SpawnRandomNewBubble()
 		{
+			GameLevel gameLevel = this.m_playScene.gameLevel;
+			List<HexPoint> cells = ListPool<HexPoint>.Get();
+			foreach (HexPoint direction in HexPoint.Directions)
+			{
+				HexPoint point = this.m_bubbleDef.hexPoint + direction;
+				float x = gameLevel.CubicToBubblesObjectPosition(point).x;
+				if (point.Y <= 0 && x > gameLevel.m_playArea.xMin && x < gameLevel.m_playArea.xMax && gameLevel.levelData.GetLevelItemInfo(point) == null)
+				{
+					cells.Add(point);
+				}
+			}
+			if (cells.Count > 0)
+			{
+				HexPoint cell = cells[UnityEngine.Random.Range(0, cells.Count)];
+				BubbleLogicEntity bubble = gameLevel.SpawnBubble(BubbleType.Type.RegularBubble, this.m_playScene.randomBubbleManager.getRandomColor(), cell);
+				bubble.OnSpawnReason(BubbleSpawnReason.BubbleGenerator);
+			}
+			cells.Clear();
+			ListPool<HexPoint>.Release(cells);
 		}
 
 		/// <summary>

@@ -7,12 +7,14 @@ namespace SolneDex.Bubble.Play
             get { return BubbleType.Type.BubbleGenerator; }
         }
 
+        static readonly BubbleColor.Color[] SkinColors = { BubbleColor.Color.Blue, BubbleColor.Color.Green, BubbleColor.Color.Purple };
+
         /// <summary>
-        /// Shows the frog in the colour its logic has now.
+        /// Shows the frog in the colour of its logic's state: blue, green, then purple.
         /// </summary>
         public void UpdateNewSkin()
         {
-            OnSetColor(m_logicDef.m_bubbleColor);
+            OnSetColor(SkinColors[(int)((FrogBubbleLogic)m_logicDef).curState]);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace SolneDex.Bubble.Play
             get { return m_targetCount > 0 && m_dropCount >= m_targetCount; }
         }
 
-        public void SetTarget(int count)
+        public virtual void SetTarget(int count)
         {
             m_targetCount = count;
             m_dropCount = 0;

@@ -1,13 +1,16 @@
+using SolneDex.Bubble.Widget;
 using UnityEngine;
 
 namespace SolneDex.Bubble.Play
 {
     /// <summary>
-    /// The score bar with its stars: a star is reached when the score comes to its mark.
+    /// The score bar with its stars: a star is reached when the score comes to its mark, and a star
+    /// then flies from the score display to it and lights it.
     /// </summary>
     public class UIProgressBar : MonoBehaviour
     {
         public int[] starScores = new int[0];
+        public StarProgressBarStar[] stars = new StarProgressBarStar[0];
 
         public int GetNumStarReached()
         {
@@ -19,6 +22,31 @@ namespace SolneDex.Bubble.Play
                     stars++;
             }
             return stars;
+        }
+
+        void Update()
+        {
+            var scene = GamePlayScene.Instance;
+            int reached = GetNumStarReached();
+            for (int i = 0; i < stars.Length; i++)
+            {
+                var star = stars[i];
+                if (star.m_isReached == i < reached)
+                    continue;
+                star.SetReached(i < reached);
+                if (!star.m_isReached)
+                {
+                    // A new game starts with the stars off.
+                    star.SetStarImageOn(false);
+                    continue;
+                }
+                var effect = scene.prefabFactory.SpawnEntity<GetStarBubbleVisualEffect>(EntityType.Type.VisualEffect_Get_Star);
+                effect.transform.SetParent(scene.objectRoot.transform, false);
+                effect.m_fromPosition = scene.playSceneUI.uiScore.transform.position;
+                effect.m_targetPosition = star.transform.position;
+                effect.m_targetStar = star;
+                effect.TriggerEffect();
+            }
         }
     }
 }
