@@ -27,7 +27,7 @@ public static partial class Program
 
         SceneManager.RegisterScene("MainMenu", () => MainCamera());
         SceneManager.RegisterScene("Level", BuildLevel);
-        SceneManager.RegisterScene("GamePlay", BuildGamePlay);
+        SceneManager.RegisterScene("GamePlay", () => { BuildGamePlay(); BuildSpecials(); });
 
         GameObject start = new GameObject("GameLauncher");
         start.SetActive(false);

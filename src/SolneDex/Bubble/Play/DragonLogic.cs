@@ -77,7 +77,7 @@ namespace SolneDex.Bubble.Play
 	        {
 	            dragonPointList =_playScene.bubbleTracker.GetBubbleListByType(new BubbleTypeColor(BubbleType.Type.DragonShieldBubble));
 	        }
-	        if(dragonPointList.Count == 0)
+	        if(dragonPointList == null || dragonPointList.Count == 0)
 	        {
 	            return null;
 	        }
