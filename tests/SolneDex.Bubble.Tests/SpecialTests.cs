@@ -12,12 +12,42 @@ namespace SolneDex.Bubble.Tests
             return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
         }
 
+        static void NoErrors()
+        {
+            Assert.True(Engine.Exceptions.Count == 0, Errors());
+        }
+
         [Fact]
         public void SmallBombExplodesItsRadius()
         {
             var scene = PlaySpecials(3);
-            Assert.True(Engine.Exceptions.Count == 0, Errors());
-            Assert.Equal(BubbleType.Type.SmallBombBubble, At(scene, 2, 4).m_bubbleType);
+            Load(scene, BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 2, 5));
+            NoErrors();
+            Assert.Null(At(scene, 2, 5));
+            Assert.Null(At(scene, 2, 4));
+            Assert.Null(At(scene, 2, 6));
+            Assert.NotNull(At(scene, 2, 7));
+        }
+
+        [Fact]
+        public void LightningStrikesItsRowAndTheBrickStandsUntilLava()
+        {
+            var scene = PlaySpecials(3);
+            Load(scene, BubbleColor.Color.Yellow);
+            ShootAt(scene, CellPosition(scene, 2, 3));
+            NoErrors();
+            Assert.Null(At(scene, 2, 0));
+            Assert.Null(At(scene, 2, 7));
+            Assert.NotNull(At(scene, 1, 0));
+            var brick = At(scene, 2, 2);
+            Assert.Equal(BubbleType.Type.BrickBubble, brick.m_bubbleType);
+
+            Load(scene, BubbleColor.Color.None, BubbleType.Type.LavaBubble);
+            ShootAt(scene, CellPosition(scene, 2, 2));
+            NoErrors();
+            Assert.Null(At(scene, 2, 2));
+            Assert.Equal(BubbleHitType.HitByLava, brick.m_killable.killedReason);
         }
     }
 }

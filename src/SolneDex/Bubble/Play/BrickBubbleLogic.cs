@@ -24,5 +24,14 @@ namespace SolneDex.Bubble.Play
             RegistDeathActionCallback(BubbleHitType.KillByBurnSkill, OnKilledByBurnSkill);
             RegistDeathActionCallback(BubbleHitType.KillByIceSkill, OnKilledByIceSkill);
         }
+
+        /// <summary>
+        /// Lava, burn and ice get through the brick's invincibility.
+        /// </summary>
+        public override void OnPreTakeDamaged(BubbleLogicEntity fromBubble, BubbleHitType type, int numDamaged)
+        {
+            if (type == BubbleHitType.HitByLava || type == BubbleHitType.KillByBurnSkill || type == BubbleHitType.KillByIceSkill)
+                m_killable.IsInvincible = false;
+        }
     }
 }

@@ -33,9 +33,9 @@ namespace SolneDex.Bubble.Play
         {
             if (m_onStartRayEvent != null)
                 m_onStartRayEvent();
-            // Cells are 2 radii apart, so the blast reaches the centres of the cells radius steps
-            // away.
-            float reach = bubbleGame.gameLevel.cellRadius * (2f * _radius + 0.5f);
+            // Cells are 2 radii apart and a collider counts once the circle touches it, so the blast
+            // takes the bubbles up to radius steps away and none further.
+            float reach = bubbleGame.gameLevel.cellRadius * 2f * _radius;
             int count = Physics2D.OverlapCircleNonAlloc(_bubble.m_cachedTransform.position, reach, _hits, m_layerMask);
             for (int i = 0; i < count; i++)
             {
