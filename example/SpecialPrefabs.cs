@@ -69,6 +69,8 @@ public static partial class Program
             render.name = type + "Render";
             prefabs.Add(render);
         }
+        prefabs.Add(Logic<LightBubbleLogic>());
+        prefabs.Add(Logic<Award3BubbleLogic>());
         prefabs.Add(Logic<BrickBubbleLogic>());
         prefabs.Add(Logic<GhostBubbleLogic>());
         prefabs.Add(Logic<BlackHoleBubbleLogic>());
