@@ -17,6 +17,9 @@ public static partial class Program
         GamePlayScene scene = GamePlayScene.Instance;
         var prefabs = (List<EntityBase>)Field(scene.prefabFactory, "_prefabs");
         AddSpecialPrefabs(prefabs);
+        // The rescued animals leave grid placeholders, drawn with the cell's sprite.
+        var grid = (SpriteRenderer)Field(prefabs.Find(p => p is EmptyGridEntity), "spriteRender");
+        grid.sprite = Resources.Load<Sprite>("EmptyGrid");
 
         // The ghost and the brick take no damage until their logic lets them.
         foreach (BubbleEntityData data in (List<BubbleEntityData>)Field(Object.FindObjectOfType<BubbleEntityManager>(), "_entityDatas"))

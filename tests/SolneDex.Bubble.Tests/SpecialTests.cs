@@ -49,5 +49,53 @@ namespace SolneDex.Bubble.Tests
             Assert.Null(At(scene, 2, 2));
             Assert.Equal(BubbleHitType.HitByLava, brick.m_killable.killedReason);
         }
+
+        [Fact]
+        public void FireBurnsWhatItTouchesUntilTheGhost()
+        {
+            var scene = PlaySpecials(4);
+            var ghost = At(scene, 1, 3);
+            var fire = Load(scene, BubbleColor.Color.None, BubbleType.Type.FireBubble);
+            Assert.Equal(BubbleType.Type.FireBubble, fire.m_bubbleType);
+            ShootAt(scene, CellPosition(scene, 2, 3));
+            NoErrors();
+            Assert.Null(At(scene, 2, 3));
+            Assert.Same(ghost, At(scene, 1, 3));
+            Assert.False(fire.IsSpawn && fire.m_isAlive);
+        }
+
+        [Fact]
+        public void AnimalsAndTheLastGhostAreRescuedToTheTarget()
+        {
+            var scene = PlaySpecials(4);
+            var target = scene.gameMode.m_gamePlayTarget;
+            Load(scene, BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 1, 1));
+            NoErrors();
+            Assert.Equal(1, target.m_dropCount);
+            Load(scene, BubbleColor.Color.Blue);
+            ShootAt(scene, CellPosition(scene, 1, 5));
+            Load(scene, BubbleColor.Color.Yellow);
+            ShootAt(scene, CellPosition(scene, 2, 3));
+            Load(scene, BubbleColor.Color.Green);
+            ShootAt(scene, CellPosition(scene, 1, 4));
+            NoErrors();
+            Assert.Null(At(scene, 1, 3));
+            Assert.True(target.isTargetAcquired);
+        }
+
+        [Fact]
+        public void ThreeAndSixCellAnimalsAreRescued()
+        {
+            var scene = PlaySpecials(8);
+            Assert.Equal(BubbleType.Type.Grid6AnimBubble, At(scene, 3, 4).m_bubbleType);
+            Load(scene, BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 1, 0));
+            Load(scene, BubbleColor.Color.Blue);
+            ShootAt(scene, CellPosition(scene, 1, 6));
+            NoErrors();
+            Assert.Null(At(scene, 2, 5));
+            Assert.True(scene.gameMode.m_gamePlayTarget.isTargetAcquired);
+        }
     }
 }

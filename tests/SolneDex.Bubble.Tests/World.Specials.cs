@@ -119,6 +119,7 @@ public abstract partial class World
         grid.AddComponent<CircleCollider2D>();
         EmptyGridEntity empty = grid.AddComponent<EmptyGridEntity>();
         Set(empty, "spriteRender", grid.AddComponent<SpriteRenderer>());
+        grid.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("EmptyGrid");
         prefabs.Add(empty);
         PointForceEntity force = Prefab<PointForceEntity>();
         Set(force, "_maskAttached", (LayerMask)(1 << AttachedLayer));
