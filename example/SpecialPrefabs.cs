@@ -21,11 +21,13 @@ public static partial class Program
         var grid = (SpriteRenderer)Field(prefabs.Find(p => p is EmptyGridEntity), "spriteRender");
         grid.sprite = Resources.Load<Sprite>("EmptyGrid");
 
-        // The ghost and the brick take no damage until their logic lets them.
+        // The ghost takes no damage until its logic lets it; the black hole takes three touches.
         foreach (BubbleEntityData data in (List<BubbleEntityData>)Field(Object.FindObjectOfType<BubbleEntityManager>(), "_entityDatas"))
         {
             if (data.bubbleType == BubbleType.Type.GhostBubble)
                 Set(data, "_invincible", true);
+            if (data.bubbleType == BubbleType.Type.BlackHoleBubble)
+                Set(data, "_defaultHealth", 3);
         }
 
         GameObject services = scene.gameMode.gameObject;

@@ -97,5 +97,97 @@ namespace SolneDex.Bubble.Tests
             Assert.Null(At(scene, 2, 5));
             Assert.True(scene.gameMode.m_gamePlayTarget.isTargetAcquired);
         }
+
+        [Fact]
+        public void BombExplodesItsRadius()
+        {
+            var scene = PlaySpecials(5);
+            Load(scene, BubbleColor.Color.None, BubbleType.Type.BombBubble);
+            ShootAt(scene, CellPosition(scene, 3, 3));
+            NoErrors();
+            Assert.Null(At(scene, 3, 2));
+            Assert.Null(At(scene, 3, 4));
+            Assert.Null(At(scene, 2, 3));
+            Assert.NotNull(At(scene, 3, 0));
+            Assert.NotNull(At(scene, 0, 0));
+        }
+
+        [Fact]
+        public void LavaMeltsItsMatch()
+        {
+            var scene = PlaySpecials(5);
+            Load(scene, BubbleColor.Color.None, BubbleType.Type.LavaBubble);
+            ShootAt(scene, CellPosition(scene, 3, 1));
+            NoErrors();
+            Assert.Null(At(scene, 3, 1));
+            Assert.Null(At(scene, 3, 2));
+            Assert.NotNull(At(scene, 3, 0));
+            Assert.NotNull(Object.FindObjectOfType<LavaEffectEntity>());
+        }
+
+        [Fact]
+        public void RainbowMatchesAnyColour()
+        {
+            var scene = PlaySpecials(5);
+            Load(scene, BubbleColor.Color.None, BubbleType.Type.RainbowBubble);
+            ShootAt(scene, CellPosition(scene, 3, 5));
+            NoErrors();
+            Assert.Null(At(scene, 3, 5));
+            Assert.Null(At(scene, 3, 6));
+            Assert.NotNull(At(scene, 3, 0));
+        }
+
+        [Fact]
+        public void ChameleonChangesColourAfterAMatch()
+        {
+            var scene = PlaySpecials(5);
+            Load(scene, BubbleColor.Color.Green);
+            Fabric.EventManager.PostedEvents.Clear();
+            ShootAt(scene, CellPosition(scene, 3, 0));
+            NoErrors();
+            Assert.Null(At(scene, 2, 0));
+            Assert.Contains("Sfx_Chameleon_Color PlaySound", Fabric.EventManager.PostedEvents.Select(e => e.ToString()));
+        }
+
+        [Fact]
+        public void Award3GivesThreeExtraShots()
+        {
+            var scene = PlaySpecials(6);
+            int shots = scene.bubbleShooter.GetBubbleQueueCount();
+            Load(scene, BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 2, 4) + new Vector3(0.3f, 0f, 0f));
+            NoErrors();
+            Assert.Null(At(scene, 2, 4));
+            Assert.Equal(shots - 1 + 3, scene.bubbleShooter.GetBubbleQueueCount());
+        }
+
+        [Fact]
+        public void BlackHoleAbsorbsTheShotAndPullsItsNeighbours()
+        {
+            var scene = PlaySpecials(6);
+            var hole = At(scene, 2, 3);
+            var shot = Load(scene, BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 2, 3) - new Vector3(0.3f, 0f, 0f), 1f);
+            NoErrors();
+            Assert.Equal(BubbleHitType.AbsorbByBlackHole, shot.m_killable.killedReason);
+            Assert.False(shot.m_isAttachedToGrid);
+            Assert.Same(hole, At(scene, 2, 3));
+            Assert.Contains("Sfx_BlackHole_Absorb PlaySound", Fabric.EventManager.PostedEvents.Select(e => e.ToString()));
+            Assert.Single(scene.prefabFactory.transform.GetComponentsInChildren<PointForceEntity>(true));
+        }
+
+        [Fact]
+        public void CollectedDiamondsFlyToTheTarget()
+        {
+            var scene = PlaySpecials(6);
+            var diamonds = Object.FindObjectsOfType<CollectionEntity>();
+            Assert.Equal(3, diamonds.Length);
+            Load(scene, BubbleColor.Color.Green);
+            ShootAt(scene, CellPosition(scene, 2, 0), 4f);
+            NoErrors();
+            Assert.Null(At(scene, 2, 1));
+            Assert.Equal(2, scene.gameMode.m_gamePlayTarget.m_dropCount);
+            Assert.Single(Object.FindObjectsOfType<CollectionEntity>());
+        }
     }
 }

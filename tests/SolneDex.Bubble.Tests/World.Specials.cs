@@ -73,6 +73,8 @@ public abstract partial class World
         {
             if (data.bubbleType == BubbleType.Type.GhostBubble)
                 Set(data, "_invincible", true);
+            if (data.bubbleType == BubbleType.Type.BlackHoleBubble)
+                Set(data, "_defaultHealth", 3);
         }
 
         GameObject services = scene.gameMode.gameObject;
