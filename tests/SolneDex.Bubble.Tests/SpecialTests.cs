@@ -189,5 +189,70 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(2, scene.gameMode.m_gamePlayTarget.m_dropCount);
             Assert.Single(Object.FindObjectsOfType<CollectionEntity>());
         }
+
+        [Fact]
+        public void DragonShieldRerollsOnAnotherColourAndBreaksOnItsOwn()
+        {
+            var scene = PlaySpecials(10, 5f);
+            var shield = (DragonShieldBubbleLogic)At(scene, 2, 4);
+            Assert.NotNull(shield.m_dragonActor);
+            var color = shield.m_bubbleColor;
+            bool red = color == BubbleColor.Color.Red;
+            Load(scene, red ? BubbleColor.Color.Blue : BubbleColor.Color.Red);
+            ShootAt(scene, CellPosition(scene, 3, red ? 4 : 3));
+            NoErrors();
+            Assert.Same(shield, At(scene, 2, 4));
+            Assert.NotEqual(color, shield.m_bubbleColor);
+
+            Load(scene, shield.m_bubbleColor);
+            ShootAt(scene, CellPosition(scene, 3, 3), 5f);
+            NoErrors();
+            Assert.Null(At(scene, 2, 4));
+            var top = new[] { At(scene, 0, 2), At(scene, 0, 5) }.Cast<DragonShieldBubbleLogic>();
+            Assert.Single(top, s => s.m_dragonActor != null);
+        }
+
+        [Fact]
+        public void FrogStepsItsColourEachShotAndSpawnsABubbleAtTheWrap()
+        {
+            var scene = PlaySpecials(9);
+            var frog = (FrogBubbleLogic)At(scene, 0, 4);
+            for (int shot = 0; shot < 3; shot++)
+            {
+                Assert.Equal(shot == 0 ? FrogBubbleLogic.State.Blue : shot == 1 ? FrogBubbleLogic.State.Green : FrogBubbleLogic.State.Purple, frog.curState);
+                Assert.Null(At(scene, 1, 3) ?? At(scene, 1, 4));
+                Load(scene, BubbleColor.Color.Blue);
+                ShootAt(scene, CellPosition(scene, 2, 0));
+            }
+            NoErrors();
+            Assert.Equal(FrogBubbleLogic.State.Blue, frog.curState);
+            Assert.Equal(BubbleSpawnReason.BubbleGenerator, (At(scene, 1, 3) ?? At(scene, 1, 4)).m_spawnReason);
+        }
+
+        [Fact]
+        public void AssimilateMatchesTwoAndSweepsItsRows()
+        {
+            var scene = PlaySpecials(9);
+            var shot = Load(scene, BubbleColor.Color.Red, BubbleType.Type.AssimilateBubble);
+            Assert.Equal(BubbleType.Type.AssimilateBubble, shot.m_bubbleType);
+            ShootAt(scene, CellPosition(scene, 2, 2), 1f);
+            NoErrors();
+            Assert.Null(At(scene, 2, 2));
+            Assert.NotNull(At(scene, 2, 1));
+            Assert.Equal(3, Object.FindObjectsOfType<AssimilateSkillEffectEntity>().Length);
+        }
+
+        [Fact]
+        public void CloudAndIceFallOffWhenTheirNeighboursMatch()
+        {
+            var scene = PlaySpecials(2);
+            Assert.True(At(scene, 2, 2).HasAttrFlag(BubbleAttrFlag.Cloud));
+            Assert.True(At(scene, 2, 4).HasAttrFlag(BubbleAttrFlag.Ice));
+            Load(scene, BubbleColor.Color.Green);
+            ShootAt(scene, CellPosition(scene, 3, 1));
+            NoErrors();
+            Assert.Equal(0u, At(scene, 2, 2).Attr);
+            Assert.Equal(0u, At(scene, 2, 4).Attr);
+        }
     }
 }
