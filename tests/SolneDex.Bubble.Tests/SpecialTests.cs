@@ -254,5 +254,57 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(0u, At(scene, 2, 2).Attr);
             Assert.Equal(0u, At(scene, 2, 4).Attr);
         }
+
+        [Fact]
+        public void DragonFlyFliesInScoresAHundredAHitAndFliesAway()
+        {
+            var scene = PlaySpecials(1);
+            scene.Publish(new OnSpawnGadageEvent { isGameStart = true });
+            Run(2f);
+            var fly = Object.FindObjectOfType<DragonFlyEntity>();
+            Assert.Equal(new Vector3(1.6f, 4f, 0f), fly.transform.position);
+            for (int hit = 1; hit <= 2; hit++)
+            {
+                var ball = Make<CircleCollider2D>("Ball");
+                ball.gameObject.AddComponent<Rigidbody2D>();
+                ball.transform.position = fly.transform.position;
+                Run(0.1f);
+                Object.Destroy(ball.gameObject);
+                Run(0.1f);
+                Assert.Equal(100 * hit, scene.scoreManager.Score);
+            }
+            Run(2f);
+            NoErrors();
+            Assert.False(fly.IsSpawn);
+        }
+
+        [Fact]
+        public void PipiHelperPlaysHappyAtAMatch()
+        {
+            var scene = PlaySpecials(1);
+            var pipi = Object.FindObjectOfType<PipiHelperEntity>();
+            var spine = pipi.GetComponentInChildren<SkeletonAnimation>();
+            Assert.True(spine.state.GetCurrent(0).Loop);
+            Load(scene, BubbleColor.Color.Yellow);
+            ShootAt(scene, CellPosition(scene, 3, 0), 0.8f);
+            NoErrors();
+            Assert.Null(At(scene, 3, 0));
+            Assert.False(spine.state.GetCurrent(0).Loop);
+        }
+
+        [Fact]
+        public void StarFliesToTheBarWhenTheScoreReachesIt()
+        {
+            var scene = PlaySpecials(1);
+            var stars = scene.playSceneUI.uiProgressBar.stars;
+            scene.scoreManager.AddScore(100);
+            Run(1f);
+            Assert.False(stars[0].IsImageOn);
+            Assert.NotNull(Object.FindObjectOfType<GetStarEntity>());
+            Run(2.5f);
+            NoErrors();
+            Assert.True(stars[0].IsImageOn);
+            Assert.False(stars[1].IsImageOn);
+        }
     }
 }
