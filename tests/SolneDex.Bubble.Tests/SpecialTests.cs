@@ -210,6 +210,21 @@ namespace SolneDex.Bubble.Tests
             Assert.Null(At(scene, 2, 4));
             var top = new[] { At(scene, 0, 2), At(scene, 0, 5) }.Cast<DragonShieldBubbleLogic>();
             Assert.Single(top, s => s.m_dragonActor != null);
+
+            // Leaving the game recycles the dragon.
+            var dragon = Object.FindObjectOfType<DragonActorEntity>();
+            scene.Publish(new OnGameExitEvent());
+            Run(0.2f);
+            Assert.False(dragon.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ThirdSlotUnlocks()
+        {
+            var scene = PlaySpecials(1);
+            Assert.True(scene.bubbleShooter.m_thirdSlotIsLocked);
+            scene.bubbleShooter.UnLockThirdSlot();
+            Assert.False(scene.bubbleShooter.m_thirdSlotIsLocked);
         }
 
         [Fact]

@@ -35,6 +35,7 @@ namespace SolneDex.Bubble.Play
         }
         public override void OnSpawn() 
         {
+            base.OnSpawn();
             playScene = GamePlayScene.Instance;
             // Every spawn starts idle with no target, which FlyToBubble requires.
             skeletonAnimation.state.SetAnimation(0, idleAnimationName, true);
