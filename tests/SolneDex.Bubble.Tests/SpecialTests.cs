@@ -321,5 +321,20 @@ namespace SolneDex.Bubble.Tests
             Assert.True(stars[0].IsImageOn);
             Assert.False(stars[1].IsImageOn);
         }
+
+        [Fact]
+        public void FireEndsAtTheSecondWall()
+        {
+            var scene = PlaySpecials(3);
+            int count = scene.bubbleTracker.stockBubbleCount;
+            var fire = Load(scene, BubbleColor.Color.None, BubbleType.Type.FireBubble);
+            ShootAt(scene, new Vector3(-2.7f, 3.5f, 0f), 0.1f);
+            var shootable = Object.FindObjectOfType<FireBubbleShootable>();
+            Run(3f);
+            NoErrors();
+            Assert.Equal(2, Get(shootable, "_hitWallCount"));
+            Assert.False(fire.IsSpawn && fire.m_isAlive);
+            Assert.InRange(scene.bubbleTracker.stockBubbleCount, 1, count - 1);
+        }
     }
 }
