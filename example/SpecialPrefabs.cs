@@ -50,15 +50,15 @@ public static partial class Program
         scene.gameMode.m_gamePlayTarget = target;
 
         UIProgressBar bar = scene.playSceneUI.uiProgressBar;
-        bar.stars = new StarProgressBarStar[bar.starScores.Length];
-        for (int i = 0; i < bar.stars.Length; i++)
+        bar.barStars = new StarProgressBarStar[bar.starScores.Length];
+        for (int i = 0; i < bar.barStars.Length; i++)
         {
             GameObject star = Child("Star" + i, bar.transform);
             star.transform.position = new Vector3(-1f + i, 10.2f, 0f);
-            bar.stars[i] = star.AddComponent<StarProgressBarStar>();
-            Set(bar.stars[i], "_index", i);
-            Set(bar.stars[i], "imageToggle", star.AddComponent<Toggle>());
-            Set(bar.stars[i], "_starGameObject", star);
+            bar.barStars[i] = star.AddComponent<StarProgressBarStar>();
+            Set(bar.barStars[i], "_index", i);
+            Set(bar.barStars[i], "imageToggle", star.AddComponent<Toggle>());
+            Set(bar.barStars[i], "_starGameObject", star);
         }
     }
 

@@ -311,7 +311,7 @@ namespace SolneDex.Bubble.Tests
         public void StarFliesToTheBarWhenTheScoreReachesIt()
         {
             var scene = PlaySpecials(1);
-            var stars = scene.playSceneUI.uiProgressBar.stars;
+            var stars = scene.playSceneUI.uiProgressBar.barStars;
             scene.scoreManager.AddScore(100);
             Run(1f);
             Assert.False(stars[0].IsImageOn);

@@ -95,13 +95,13 @@ public abstract partial class World
         scene.gameMode.m_gamePlayTarget = target;
 
         UIProgressBar bar = scene.playSceneUI.uiProgressBar;
-        bar.stars = new StarProgressBarStar[bar.starScores.Length];
-        for (int i = 0; i < bar.stars.Length; i++)
+        bar.barStars = new StarProgressBarStar[bar.starScores.Length];
+        for (int i = 0; i < bar.barStars.Length; i++)
         {
             GameObject star = Child("Star" + i, bar.transform);
             star.transform.position = new Vector3(-1f + i, 10.2f, 0f);
-            bar.stars[i] = star.AddComponent<StarProgressBarStar>();
-            Set(bar.stars[i], "imageToggle", star.AddComponent<Toggle>());
+            bar.barStars[i] = star.AddComponent<StarProgressBarStar>();
+            Set(bar.barStars[i], "imageToggle", star.AddComponent<Toggle>());
         }
     }
 

@@ -10,7 +10,7 @@ namespace SolneDex.Bubble.Play
     public class UIProgressBar : MonoBehaviour
     {
         public int[] starScores = new int[0];
-        public StarProgressBarStar[] stars = new StarProgressBarStar[0];
+        public StarProgressBarStar[] barStars = new StarProgressBarStar[0];
 
         public int GetNumStarReached()
         {
@@ -28,9 +28,9 @@ namespace SolneDex.Bubble.Play
         {
             var scene = GamePlayScene.Instance;
             int reached = GetNumStarReached();
-            for (int i = 0; i < stars.Length; i++)
+            for (int i = 0; i < barStars.Length; i++)
             {
-                var star = stars[i];
+                var star = barStars[i];
                 if (star.m_isReached == i < reached)
                     continue;
                 star.SetReached(i < reached);
