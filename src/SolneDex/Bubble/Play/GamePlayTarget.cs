@@ -22,7 +22,7 @@ namespace SolneDex.Bubble.Play
             }
         }
 
-        public void SetTarget(int count)
+        public virtual void SetTarget(int count)
         {
             m_targetCount = count;
             m_dropCount = 0;
