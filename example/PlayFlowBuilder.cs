@@ -119,14 +119,4 @@ public static partial class Program
         Entry(manager, DialogType.Type.LoseReplenishment, replenishment);
         Entry(manager, DialogType.Type.Tutorials, tutorials);
     }
-
-    static object Get(object target, string field)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new System.ArgumentException(field);
-    }
 }

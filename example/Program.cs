@@ -3,7 +3,6 @@
 // standard output. The builders hold no game logic.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,22 +11,12 @@ using SolneDex.Bubble;
 
 public static partial class Program
 {
-    static Transform s_prefabs;
-
     public static void Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
         Engine.Reset();
 
-        // Prefabs are kept under an inactive holder, as a prefab asset lies outside the scene.
-        GameObject holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        UnityEngine.Object.DontDestroyOnLoad(holder);
-        s_prefabs = holder.transform;
-
-        SceneManager.RegisterScene("MainMenu", () => MainCamera());
-        SceneManager.RegisterScene("Level", BuildLevel);
-        SceneManager.RegisterScene("GamePlay", () => { BuildGamePlay(); BuildSpecials(); });
+        RegisterScenes();
 
         GameObject start = new GameObject("GameLauncher");
         start.SetActive(false);
@@ -40,16 +29,6 @@ public static partial class Program
         // Closing the game: the quit message, and the prefs are written.
         Engine.ApplicationQuit();
         Console.Out.WriteLine("Ran " + frames + " frames; scene " + SceneManager.GetActiveScene().name + ".");
-    }
-
-    static Camera MainCamera()
-    {
-        GameObject go = new GameObject("Main Camera");
-        go.tag = "MainCamera";
-        go.transform.position = new Vector3(0, 0, -10);
-        Camera camera = go.AddComponent<Camera>();
-        go.AddComponent<CameraResize>().mCamera = camera;
-        return camera;
     }
 
     // Fabric's audio tree: the music switch and the two sound groups that AudioManager looks up.
@@ -67,33 +46,11 @@ public static partial class Program
         Child("MainAudioListener", parent).AddComponent<MainAudioListener>();
     }
 
-    static T Prefab<T>() where T : Component
-    {
-        return Child(typeof(T).Name, s_prefabs).AddComponent<T>();
-    }
-
     static GameObject LoadingUIPrefab()
     {
         GameObject ui = Child("LoadingUI", s_prefabs);
         Image spinner = Child("Spinner", ui.transform).AddComponent<Image>();
         Set(ui.AddComponent<SimpleLoadingProgress>(), "_loadingImage", spinner);
         return ui;
-    }
-
-    static GameObject Child(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new ArgumentException(field);
     }
 }

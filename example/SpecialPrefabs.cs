@@ -2,7 +2,6 @@
 // render and logic prefabs of the special types, their effects, the dragon, the gadgets, the
 // services that drive them, the collection target and the stars of the score bar. No game logic.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -15,14 +14,14 @@ public static partial class Program
     static void BuildSpecials()
     {
         GamePlayScene scene = GamePlayScene.Instance;
-        var prefabs = (List<EntityBase>)Field(scene.prefabFactory, "_prefabs");
+        var prefabs = (List<EntityBase>)Get(scene.prefabFactory, "_prefabs");
         AddSpecialPrefabs(prefabs);
         // The rescued animals leave grid placeholders, drawn with the cell's sprite.
-        var grid = (SpriteRenderer)Field(prefabs.Find(p => p is EmptyGridEntity), "spriteRender");
+        var grid = (SpriteRenderer)Get(prefabs.Find(p => p is EmptyGridEntity), "spriteRender");
         grid.sprite = Resources.Load<Sprite>("EmptyGrid");
 
         // The ghost takes no damage until its logic lets it; the black hole takes three touches.
-        foreach (BubbleEntityData data in (List<BubbleEntityData>)Field(Object.FindObjectOfType<BubbleEntityManager>(), "_entityDatas"))
+        foreach (BubbleEntityData data in (List<BubbleEntityData>)Get(Object.FindObjectOfType<BubbleEntityManager>(), "_entityDatas"))
         {
             if (data.bubbleType == BubbleType.Type.GhostBubble)
                 Set(data, "_invincible", true);
@@ -179,15 +178,5 @@ public static partial class Program
         GameObject spine = Child("Spine", parent);
         spine.AddComponent<MeshRenderer>();
         return spine.AddComponent<SkeletonAnimation>();
-    }
-
-    static object Field(object target, string field)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new System.ArgumentException(field);
     }
 }

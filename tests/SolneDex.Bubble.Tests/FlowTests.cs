@@ -163,13 +163,13 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(3);
             var tutorial = (InventoryTutorial)TutorialManager.Instance.m_curTutorial;
             Assert.True(tutorial.m_running);
-            var lava = scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Single();
+            var lava = scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Single(i => i.type == InventoryItemType.Name.LavaBubble);
             Assert.Equal("1", ((Text)Get(lava, "_countText")).text);
 
             lava.GetComponent<Button>().onClick.Invoke();
             Run(0.5f);
             Assert.False(tutorial.m_running);
-            Assert.Equal(2, scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Length);
+            Assert.Equal(5, scene.inventoryBar.GetComponentsInChildren<InventoryItem>(true).Length);
             var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
             Assert.Equal(BubbleType.Type.LavaBubble, shot.m_bubbleType);
             Assert.Equal(BubbleSpawnReason.Tutorials, shot.m_spawnReason);

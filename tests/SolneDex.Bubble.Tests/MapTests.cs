@@ -62,8 +62,8 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AnUnlockedLevelOpensThePlayDialogWhosePlayStartsGamePlayWithTheBoosters()
         {
-            SceneManager.RegisterScene("GamePlay", () => new GameObject("Play").AddComponent<PlayProbe>());
             LevelScene scene = LaunchMap();
+            SceneManager.RegisterScene("GamePlay", () => new GameObject("Play").AddComponent<PlayProbe>());
             CloseDialogs();
             ((MainLevelPageViewCell)scene.PageView.getCurPageView()).OnStageClicked();
             var cell = (SubLevelPageViewCell)scene.PageView.getCurPageView();

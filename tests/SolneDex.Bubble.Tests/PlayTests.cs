@@ -150,6 +150,8 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
             var yellow = At(scene, 6, -2);
+            // The dragonfly that the start brings in goes, so only the bubbles score.
+            Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
                 bucket.baseScore = 20;
             var shot = Loaded(scene, BubbleColor.Color.Red);
@@ -288,6 +290,8 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
             var yellow = At(scene, 6, -2);
+            // The dragonfly that the start brings in goes, so only the bubbles score.
+            Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             scene.bubbleCollector.gameObject.SetActive(false);
             Loaded(scene, BubbleColor.Color.Red);
             Shoot(scene, new Vector2(-0.35f, 8.24f));

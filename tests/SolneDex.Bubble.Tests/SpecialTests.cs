@@ -20,7 +20,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void SmallBombExplodesItsRadius()
         {
-            var scene = PlaySpecials(3);
+            var scene = PlayLevel(3);
             Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, CellPosition(scene, 2, 5));
             NoErrors();
@@ -33,7 +33,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void LightningStrikesItsRowAndTheBrickStandsUntilLava()
         {
-            var scene = PlaySpecials(3);
+            var scene = PlayLevel(3);
             Load(scene, BubbleColor.Color.Yellow);
             ShootAt(scene, CellPosition(scene, 2, 3));
             NoErrors();
@@ -53,7 +53,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void FireBurnsWhatItTouchesUntilTheGhost()
         {
-            var scene = PlaySpecials(4);
+            var scene = PlayLevel(4);
             var ghost = At(scene, 1, 3);
             var fire = Load(scene, BubbleColor.Color.None, BubbleType.Type.FireBubble);
             Assert.Equal(BubbleType.Type.FireBubble, fire.m_bubbleType);
@@ -67,7 +67,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AnimalsAndTheLastGhostAreRescuedToTheTarget()
         {
-            var scene = PlaySpecials(4);
+            var scene = PlayLevel(4);
             var target = scene.gameMode.m_gamePlayTarget;
             Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, CellPosition(scene, 1, 1));
@@ -87,7 +87,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void ThreeAndSixCellAnimalsAreRescued()
         {
-            var scene = PlaySpecials(8);
+            var scene = PlayLevel(8);
             Assert.Equal(BubbleType.Type.Grid6AnimBubble, At(scene, 3, 4).m_bubbleType);
             Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, CellPosition(scene, 1, 0));
@@ -101,7 +101,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void BombExplodesItsRadius()
         {
-            var scene = PlaySpecials(5);
+            var scene = PlayLevel(5);
             Load(scene, BubbleColor.Color.None, BubbleType.Type.BombBubble);
             ShootAt(scene, CellPosition(scene, 3, 3));
             NoErrors();
@@ -115,7 +115,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void LavaMeltsItsMatch()
         {
-            var scene = PlaySpecials(5);
+            var scene = PlayLevel(5);
             Load(scene, BubbleColor.Color.None, BubbleType.Type.LavaBubble);
             ShootAt(scene, CellPosition(scene, 3, 1));
             NoErrors();
@@ -128,7 +128,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void RainbowMatchesAnyColour()
         {
-            var scene = PlaySpecials(5);
+            var scene = PlayLevel(5);
             Load(scene, BubbleColor.Color.None, BubbleType.Type.RainbowBubble);
             ShootAt(scene, CellPosition(scene, 3, 5));
             NoErrors();
@@ -140,7 +140,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void ChameleonChangesColourAfterAMatch()
         {
-            var scene = PlaySpecials(5);
+            var scene = PlayLevel(5);
             Load(scene, BubbleColor.Color.Green);
             Fabric.EventManager.PostedEvents.Clear();
             ShootAt(scene, CellPosition(scene, 3, 0));
@@ -152,7 +152,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void Award3GivesThreeExtraShots()
         {
-            var scene = PlaySpecials(6);
+            var scene = PlayLevel(6);
             int shots = scene.bubbleShooter.GetBubbleQueueCount();
             Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, CellPosition(scene, 2, 4) + new Vector3(0.3f, 0f, 0f));
@@ -164,7 +164,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void BlackHoleAbsorbsTheShotAndPullsItsNeighbours()
         {
-            var scene = PlaySpecials(6);
+            var scene = PlayLevel(6);
             var hole = At(scene, 2, 3);
             var shot = Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, CellPosition(scene, 2, 3) - new Vector3(0.3f, 0f, 0f), 1f);
@@ -179,7 +179,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void CollectedDiamondsFlyToTheTarget()
         {
-            var scene = PlaySpecials(6);
+            var scene = PlayLevel(6);
             var diamonds = Object.FindObjectsOfType<CollectionEntity>();
             Assert.Equal(3, diamonds.Length);
             Load(scene, BubbleColor.Color.Green);
@@ -193,7 +193,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void DragonShieldRerollsOnAnotherColourAndBreaksOnItsOwn()
         {
-            var scene = PlaySpecials(10, 5f);
+            var scene = PlayLevel(10, null, 5f);
             var shield = (DragonShieldBubbleLogic)At(scene, 2, 4);
             Assert.NotNull(shield.m_dragonActor);
             var color = shield.m_bubbleColor;
@@ -221,7 +221,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void ThirdSlotUnlocks()
         {
-            var scene = PlaySpecials(1);
+            var scene = PlayLevel(1);
             Assert.True(scene.bubbleShooter.m_thirdSlotIsLocked);
             scene.bubbleShooter.UnLockThirdSlot();
             Assert.False(scene.bubbleShooter.m_thirdSlotIsLocked);
@@ -230,7 +230,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void FrogStepsItsColourEachShotAndSpawnsABubbleAtTheWrap()
         {
-            var scene = PlaySpecials(9);
+            var scene = PlayLevel(9);
             var frog = (FrogBubbleLogic)At(scene, 0, 4);
             for (int shot = 0; shot < 3; shot++)
             {
@@ -247,7 +247,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AssimilateMatchesTwoAndSweepsItsRows()
         {
-            var scene = PlaySpecials(9);
+            var scene = PlayLevel(9);
             var shot = Load(scene, BubbleColor.Color.Red, BubbleType.Type.AssimilateBubble);
             Assert.Equal(BubbleType.Type.AssimilateBubble, shot.m_bubbleType);
             ShootAt(scene, CellPosition(scene, 2, 2), 1f);
@@ -260,7 +260,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void CloudAndIceFallOffWhenTheirNeighboursMatch()
         {
-            var scene = PlaySpecials(2);
+            var scene = PlayLevel(2);
             Assert.True(At(scene, 2, 2).HasAttrFlag(BubbleAttrFlag.Cloud));
             Assert.True(At(scene, 2, 4).HasAttrFlag(BubbleAttrFlag.Ice));
             Load(scene, BubbleColor.Color.Green);
@@ -273,11 +273,11 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void DragonFlyFliesInScoresAHundredAHitAndFliesAway()
         {
-            var scene = PlaySpecials(1);
-            scene.Publish(new OnSpawnGadageEvent { isGameStart = true });
-            Run(2f);
+            // The start cut scene brings it in.
+            var scene = PlayLevel(1, null, 4f);
             var fly = Object.FindObjectOfType<DragonFlyEntity>();
             Assert.Equal(new Vector3(1.6f, 4f, 0f), fly.transform.position);
+            Set(Object.FindObjectOfType<BubbleGadgetManager>(), "_maxHitCount", 2);
             for (int hit = 1; hit <= 2; hit++)
             {
                 var ball = Make<CircleCollider2D>("Ball");
@@ -296,7 +296,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void PipiHelperPlaysHappyAtAMatch()
         {
-            var scene = PlaySpecials(1);
+            var scene = PlayLevel(1);
             var pipi = Object.FindObjectOfType<PipiHelperEntity>();
             var spine = pipi.GetComponentInChildren<SkeletonAnimation>();
             Assert.True(spine.state.GetCurrent(0).Loop);
@@ -310,7 +310,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void StarFliesToTheBarWhenTheScoreReachesIt()
         {
-            var scene = PlaySpecials(1);
+            var scene = PlayLevel(1);
             var stars = scene.playSceneUI.uiProgressBar.barStars;
             scene.scoreManager.AddScore(100);
             Run(1f);
@@ -325,7 +325,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void FireEndsAtTheSecondWall()
         {
-            var scene = PlaySpecials(3);
+            var scene = PlayLevel(3);
             int count = scene.bubbleTracker.stockBubbleCount;
             var fire = Load(scene, BubbleColor.Color.None, BubbleType.Type.FireBubble);
             ShootAt(scene, new Vector3(-2.7f, 3.5f, 0f), 0.1f);
