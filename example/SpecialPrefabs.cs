@@ -111,10 +111,6 @@ public static partial class Program
         Set(award, "_speed", 8f);
         Set(award, "_speedVariant", 1f);
         prefabs.Add(award);
-        AwardEffectEntity awardEffect = Prefab<AwardEffectEntity>();
-        Set(awardEffect, "_speed", 8f);
-        Set(awardEffect, "m_animation", awardEffect.gameObject.AddComponent<Animation>());
-        prefabs.Add(awardEffect);
 
         DragonActorEntity dragon = Actor<DragonActorEntity>();
         Set(dragon, "idleAnimationName", "idle");
