@@ -103,11 +103,11 @@ namespace SolneDex.Bubble.Tests
             var all = Enumerable.Range(1, 12).Select(LevelDefinition.Load).ToList();
             Assert.Null(LevelDefinition.Load(13));
             Assert.Equal(Enum.GetValues<LevelDefinition.GameMode>(), all.Select(l => l.mode).Distinct().OrderBy(m => m));
-            // Every bubble type that the play scene has a logic for, fire and lava as shots.
+            // Every bubble type that the play scene has a logic for but the fire and lava shots.
             var handled = new[] { "RegularBubble", "GhostBubble", "LightBubble", "BrickBubble", "SmallBombBubble", "BlackHoleBubble",
-                "BombBubble", "Award3Bubble", "WindMillBubble", "BubbleGenerator", "ChameleonBubble", "RainbowBubble", "FireBubble",
-                "LavaBubble", "Grid1AnimBubble", "Grid3AnimBubble", "DragonShieldBubble", "Grid6AnimBubble", "AssimilateBubble" };
-            var types = all.SelectMany(l => l.cells.Select(c => c.type).Concat(l.ammo)).Distinct();
+                "BombBubble", "Award3Bubble", "WindMillBubble", "BubbleGenerator", "ChameleonBubble", "RainbowBubble",
+                "Grid1AnimBubble", "Grid3AnimBubble", "DragonShieldBubble", "Grid6AnimBubble", "AssimilateBubble" };
+            var types = all.SelectMany(l => l.cells.Select(c => c.type)).Distinct();
             Assert.Equal(handled.OrderBy(t => t), types.Select(t => t.ToString()).OrderBy(t => t));
 
             var level2 = all[1];

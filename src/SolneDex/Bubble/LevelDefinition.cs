@@ -61,7 +61,6 @@ namespace SolneDex.Bubble
         public int plotDialogId;
         public int tutorialDialogId;
         public List<BubbleColor.Color> colors = new List<BubbleColor.Color>();
-        public List<BubbleType.Type> ammo = new List<BubbleType.Type>();
         public List<Cell> cells = new List<Cell>();
         /// <summary>
         /// The cells with a diamond behind their bubble (COLLECTION), from "diamonds": ["row col", ...].
@@ -88,8 +87,6 @@ namespace SolneDex.Bubble
             def.tutorialDialogId = Convert.ToInt32(data["tutorialDialogId"]);
             foreach (string color in (List<object>)data["colors"])
                 def.colors.Add((BubbleColor.Color)Enum.Parse(typeof(BubbleColor.Color), color));
-            foreach (string type in (List<object>)data["ammo"])
-                def.ammo.Add(BubbleType.NameToType(type));
 
             var rows = (List<object>)data["rows"];
             for (int row = 0; row < rows.Count; row++)
