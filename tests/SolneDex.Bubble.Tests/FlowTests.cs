@@ -9,16 +9,11 @@ namespace SolneDex.Bubble.Tests
 {
     public class FlowTests : World
     {
-        static string Errors()
-        {
-            return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
-        }
-
         // Level 1 with one shot: fired up into the board, the level is lost.
         static GamePlayScene LoseWithOneShot()
         {
             var scene = StartLevel(1, d => d.queue = 1);
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             return scene;
         }
@@ -113,7 +108,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(30, scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Count(b => b.m_isAttachedToGrid));
             Assert.Equal(1, scene.bubbleShooter.GetBubbleQueueCount());
 
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             ((SimpleDialog)TopDialog()).OnCloseClicked();
             Run(1f);
@@ -175,13 +170,13 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleSpawnReason.Tutorials, shot.m_spawnReason);
 
             // The tutorial's shot is free; the next one is the player's.
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(1f);
             Assert.Equal(1, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             lava.OnClick();
             Run(0.5f);
             Assert.Equal(BubbleSpawnReason.Inventory, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_spawnReason);
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f));
             Run(0.5f);
             Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             Assert.Equal("0", ((Text)Get(lava, "_countText")).text);
@@ -197,7 +192,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             for (int i = 0; i < 3; i++)
                 Profile.m_combatHistory.AddCombatInfo(1, CombatHistory.ResultType.Lose, 1000);
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             var offer = (SimpleDialog)TopDialog();
             Assert.Equal(DialogType.Type.FreeVideoAds, offer.dialogType);
@@ -228,7 +223,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Coin, 0);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
-            Fire(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
+            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             ((ReplenishmentDialog)TopDialog()).OnOkClicked();
             Run(1f);

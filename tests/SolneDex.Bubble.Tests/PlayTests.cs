@@ -26,22 +26,6 @@ namespace SolneDex.Bubble.Tests
             return scene.bubbleShooter.GetFirstSlotPosition();
         }
 
-        // Drags from the first slot toward the world point and lets go there.
-        static BubbleLogicEntity Shoot(GamePlayScene scene, Vector2 target)
-        {
-            var turret = Turret(scene);
-            var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
-            turret.OnPointerDown(Touch(target));
-            turret.OnPointerMove(Touch(target, true));
-            turret.OnPointerUp(Touch(target, true));
-            return shot;
-        }
-
-        static string Errors()
-        {
-            return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
-        }
-
         // A level of the given rows (as in the level files), red and blue, 20 shots.
         static LevelDefinition Level(params string[] rows)
         {

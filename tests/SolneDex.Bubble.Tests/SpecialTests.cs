@@ -7,11 +7,6 @@ namespace SolneDex.Bubble.Tests
 {
     public class SpecialTests : World
     {
-        static string Errors()
-        {
-            return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
-        }
-
         static void NoErrors()
         {
             Assert.True(Engine.Exceptions.Count == 0, Errors());

@@ -28,16 +28,6 @@ public abstract partial class World
         return GamePlayScene.Instance;
     }
 
-    // Drags from the first slot toward the world point and lets go there.
-    protected static void Fire(GamePlayScene scene, Vector2 target)
-    {
-        var turret = (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
-        var touch = new PointerEventData(null) { position = scene.mainCamera.WorldToScreenPoint(target), dragging = true };
-        turret.OnPointerDown(touch);
-        turret.OnPointerMove(touch);
-        turret.OnPointerUp(touch);
-    }
-
     // The dialog on top, still taking input.
     protected static Dialog.Dialog TopDialog()
     {

@@ -1,4 +1,7 @@
 // The play scene for the tests: the example's GamePlay builder (linked from example/), and a level started in it.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using SolneDex.Bubble.Play;
 
 namespace SolneDex.Bubble.Tests
@@ -15,6 +18,25 @@ public abstract partial class World
         SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
         Run(seconds);
         return GamePlayScene.Instance;
+    }
+
+    // Drags from the first slot toward the world point and lets go there, as a player does on the turret.
+    protected static BubbleLogicEntity Shoot(GamePlayScene scene, Vector2 target)
+    {
+        var turret = (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+        var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
+        var touch = new PointerEventData(null) { position = scene.mainCamera.WorldToScreenPoint(target) };
+        turret.OnPointerDown(touch);
+        touch.dragging = true;
+        turret.OnPointerMove(touch);
+        turret.OnPointerUp(touch);
+        return shot;
+    }
+
+    // The first exceptions of the run, for an assertion's message.
+    protected static string Errors()
+    {
+        return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
     }
 }
 }

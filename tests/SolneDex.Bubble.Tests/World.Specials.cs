@@ -41,11 +41,7 @@ public abstract partial class World
     // Drags from the turret toward the world point, lets go there and lets the shot play out.
     protected static void ShootAt(GamePlayScene scene, Vector3 target, float seconds = 3f)
     {
-        var turret = (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
-        var screen = scene.mainCamera.WorldToScreenPoint(target);
-        turret.OnPointerDown(new PointerEventData(null) { position = screen });
-        turret.OnPointerMove(new PointerEventData(null) { position = screen, dragging = true });
-        turret.OnPointerUp(new PointerEventData(null) { position = screen, dragging = true });
+        Shoot(scene, target);
         Run(seconds);
     }
 }
