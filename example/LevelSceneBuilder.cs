@@ -55,7 +55,7 @@ public static partial class Program
             levelMap.episodeMapHeight = 1950;
             levelMap.mapIndex = i;
             levelMap.mapBackground = Child("Background", episode.transform).AddComponent<MapBackground>();
-            levelMap.mapBackground.spriteRenderer = levelMap.mapBackground.gameObject.AddComponent<SpriteRenderer>();
+            levelMap.mapBackground.gameObject.AddComponent<SpriteRenderer>();
             Child("Effect", episode.transform).AddComponent<ParticleMap>();
         }
         map.mMapScroller = scroller;
@@ -230,7 +230,8 @@ public static partial class Program
         tutorials.descText = UI<TextMeshProUGUI>("Desc", tutorials.transform);
 
         Entry(manager, DialogType.Type.StartGame, play);
-        Entry(manager, DialogType.Type.LuckyRollDialog, DialogTemplate<LuckyRollDialog>("LuckyRollDialog", templates));
+        // The lucky roll's window has its close button only.
+        Entry(manager, DialogType.Type.LuckyRollDialog, DialogTemplate<SimpleDialog>("LuckyRollDialog", templates, false));
         Entry(manager, DialogType.Type.EvaluateRate, DialogTemplate<EvaluateRateDialog>("EvaluateRateDialog", templates));
         Entry(manager, DialogType.Type.Tutorials, tutorials);
         foreach (DialogType.Type type in new[] { DialogType.Type.UnlockProp, DialogType.Type.UnlockFriend, DialogType.Type.UnlockStage,
@@ -239,14 +240,15 @@ public static partial class Program
         return manager;
     }
 
-    static T DialogTemplate<T>(string name, Transform templates) where T : Dialog
+    static T DialogTemplate<T>(string name, Transform templates, bool ok = true) where T : Dialog
     {
         GameObject go = UI(name, templates);
         go.AddComponent<CanvasGroup>();
         T dialog = go.AddComponent<T>();
         if (dialog is SimpleDialog simple)
             simple.titleText = UI<Text>("Title", go.transform);
-        Btn("Ok", go.transform);
+        if (ok)
+            Btn("Ok", go.transform);
         Btn("Close", go.transform);
         return dialog;
     }

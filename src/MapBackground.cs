@@ -5,5 +5,4 @@ using UnityEngine;
 /// </summary>
 public class MapBackground : MonoBehaviour
 {
-    public SpriteRenderer spriteRenderer;
 }

@@ -12,13 +12,6 @@ namespace SolneDex.Bubble.Tests
 {
     public class MapTests : World
     {
-        public class PlayProbe : BaseScene
-        {
-            public SceneSettings settings;
-            public override SceneInfo.Type SceneType { get { return SceneInfo.Type.GamePlay; } }
-            public override void OnFinishPreSetupScene(SceneSettings s) { settings = s; base.OnFinishPreSetupScene(s); }
-        }
-
         static void CloseDialogs()
         {
             foreach (Dialog.Dialog d in Obj.FindObjectsOfType<Dialog.Dialog>().Where(d => d.GetComponent<CanvasGroup>().interactable))
@@ -62,8 +55,8 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AnUnlockedLevelOpensThePlayDialogWhosePlayStartsGamePlayWithTheBoosters()
         {
+            Unlock(1, 2);
             LevelScene scene = LaunchMap();
-            SceneManager.RegisterScene("GamePlay", () => new GameObject("Play").AddComponent<PlayProbe>());
             CloseDialogs();
             ((MainLevelPageViewCell)scene.PageView.getCurPageView()).OnStageClicked();
             var cell = (SubLevelPageViewCell)scene.PageView.getCurPageView();
@@ -77,13 +70,16 @@ namespace SolneDex.Bubble.Tests
             Run(0.3f);
             cell.OnLevelClicked(0);
             PlayDialog play = Shown<PlayDialog>();
+            Engine.Frame();
+            Assert.Equal(play.starsView.starOn, play.starsView.StarsList[1].overrideSprite);
+            Assert.NotEqual(play.starsView.starOn, play.starsView.StarsList[2].overrideSprite);
             play.doubleCoinsToggle.isOn = true;
             play.OnPlayClicked();
             Run(1.5f);
 
-            var settings = (PlaySceneEntrySettings)Obj.FindObjectOfType<PlayProbe>().settings;
-            Assert.Equal(1, settings.LevelIndex);
-            Assert.Equal(new[] { PreGameBoosterType.DoubleCoins }, settings.PreGameBooster);
+            PlaySceneSettings settings = Play.GamePlayScene.Instance.sceneSettings;
+            Assert.Equal(1, settings.levelIndex);
+            Assert.True(settings.HasBooster(PreGameBoosterType.DoubleCoins));
             Assert.True(StatusBarManager.IsGameInterface);
             Assert.Equal(1, LevelManagerService.Instance.m_RecordLastPlayLevel);
         }
@@ -104,7 +100,8 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(DialogType.Type.UnlockProp, Shown<SimpleDialog>().dialogType);
             Shown<SimpleDialog>().OnCloseClicked();
             Run(0.3f);
-            Shown<LuckyRollDialog>().OnCloseClicked();
+            Assert.Equal(DialogType.Type.LuckyRollDialog, Shown<SimpleDialog>().dialogType);
+            Shown<SimpleDialog>().OnCloseClicked();
             Run(1f);
 
             LevelStatus passed = LevelManagerService.Instance.getLevelStatus(10);
@@ -144,7 +141,7 @@ namespace SolneDex.Bubble.Tests
             PlayerPrefs.SetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY, 1);
             LaunchMap();
 
-            Assert.NotNull(Shown<LuckyRollDialog>());
+            Assert.Equal(DialogType.Type.LuckyRollDialog, Shown<SimpleDialog>().dialogType);
             Assert.True(Core.LocalPushManager.Instance.isLuckyRollCountDownning);
             Assert.Equal(-1, PlayerPrefs.GetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY));
 
@@ -157,7 +154,6 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void TheMenuButtonOpensAndClosesItsMenuBackGoesToTheMainMenuAndTheTopBarSlides()
         {
-            SceneManager.RegisterScene("MainMenu", () => new GameObject("Menu"));
             LevelScene scene = LaunchMap();
             CloseDialogs();
             MenuButton menu = scene.GetComponentInChildren<MenuButton>(true);
@@ -180,7 +176,9 @@ namespace SolneDex.Bubble.Tests
 
             TopbarAnim top = scene.GetComponentInChildren<TopbarAnim>(true);
             scene.levelGame.closeDefaultSceneSystemBar();
-            Run(1.1f);
+            Run(0.5f);
+            Assert.True(top.gameObject.activeSelf);
+            Run(0.6f);
             Assert.False(top.gameObject.activeSelf);
             scene.levelGame.showDefaultSceneSystemBar();
             Assert.True(top.gameObject.activeSelf);

@@ -7,6 +7,5 @@ namespace SolneDex.Bubble
     /// </summary>
     public class LevelSpineItem : MonoBehaviour
     {
-        public SkeletonAnimation skeletonAnimation;
     }
 }

@@ -19,11 +19,6 @@ namespace SolneDex.Bubble
             get { return 0; }
         }
 
-        public bool isHid
-        {
-            get { return _isHid; }
-        }
-
         public abstract void init();
 
         public abstract bool isPlaying();

@@ -9,7 +9,6 @@ namespace SolneDex.Bubble
         public enum Direction
         {
             Up = 1 << 0,
-            Down = 1 << 1,
         }
 
         public enum Feature
