@@ -136,11 +136,14 @@ namespace SolneDex.Bubble.Tests
         public void ChameleonChangesColourAfterAMatch()
         {
             var scene = PlayLevel(5);
+            var chameleons = new[] { At(scene, 2, 2), At(scene, 2, 6) };
+            var colors = chameleons.Select(c => c.m_bubbleColor).ToArray();
             Load(scene, BubbleColor.Color.Green);
             Fabric.EventManager.PostedEvents.Clear();
             ShootAt(scene, CellPosition(scene, 3, 0));
             NoErrors();
             Assert.Null(At(scene, 2, 0));
+            Assert.NotEqual(colors, chameleons.Select(c => c.m_bubbleColor).ToArray());
             Assert.Contains("Sfx_Chameleon_Color PlaySound", Fabric.EventManager.PostedEvents.Select(e => e.ToString()));
         }
 
@@ -183,6 +186,19 @@ namespace SolneDex.Bubble.Tests
             Assert.Null(At(scene, 2, 1));
             Assert.Equal(2, scene.gameMode.m_gamePlayTarget.m_dropCount);
             Assert.Single(Object.FindObjectsOfType<CollectionEntity>());
+        }
+
+        [Fact]
+        public void ARetryCountsNoDiamondOfTheClearedBoard()
+        {
+            var scene = PlayLevel(6);
+            // As the lose cut scene's retry does.
+            scene.gameLevel.ReloadLevel();
+            scene.gameMode.OnRevive(ReviveReason.Restart);
+            Run(3f);
+            NoErrors();
+            Assert.Equal(0, scene.gameMode.m_gamePlayTarget.m_dropCount);
+            Assert.Equal(3, Object.FindObjectsOfType<CollectionEntity>().Length);
         }
 
         [Fact]

@@ -149,9 +149,11 @@ namespace SolneDex.Bubble.Play
 
         /// <summary>
         /// Every bubble of the level goes: those on the grid, the falling ones and the shooter's.
+        /// Clearing the level frees no ghost and uncovers no diamond, so the listeners go first.
         /// </summary>
         public void DestroyAllBubbles()
         {
+            onRemoveBubbleEvent = null;
             var scene = PlayScene;
             foreach (var logic in scene.GetComponentsInChildren<BubbleLogicEntity>(true))
             {
