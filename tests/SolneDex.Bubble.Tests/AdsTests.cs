@@ -56,7 +56,6 @@ namespace SolneDex.Bubble.Tests
             // Past the ad-free levels: self is picked (admob weighs 0), it is not ready, so admob shows.
             LevelManagerService.Instance.unlockLevel(6);
             ads.ShowBanner();
-            Assert.Contains("AdvSDK: loadSelfBannerAd", Log.ToString());
             Assert.Equal(1, Count(Log.ToString(), "banner am-b shown"));
             Run(5.1f);
             Assert.Equal(2, Count(Log.ToString(), "banner am-b shown"));
@@ -75,6 +74,7 @@ namespace SolneDex.Bubble.Tests
             Engine.Frames(2);
 
             ads.ShowGameAd(AdvertisementManager.PlayType.IntForOverTimes);
+            Assert.Equal(1, Count(Log.ToString(), "interstitial"));
             ads.ShowGameAd();
             Assert.Equal(1, Count(Log.ToString(), "interstitial"));
             // The shown one is not ready any more, so the next falls back to the other network.

@@ -16,9 +16,11 @@ namespace SolneDex.Bubble.Tests
         }
 
         // The ad service set up as the start does, with the given online config. The config's
-        // switches are statics, so those an earlier test may have set go back to their defaults.
+        // switches are statics, so those an earlier test may have set go back to their defaults; the
+        // region is not China whatever the machine's language.
         protected static AdvertisementManager StartAds(string json)
         {
+            System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.InvariantCulture;
             UmengOnlineConfig.cn_b_set = UmengOnlineConfig.cn_ngs_set = "0";
             UmengOnlineConfig.isSelfBannerOpen = false;
             OnlineConfig(json);
