@@ -9,6 +9,12 @@ namespace SolneDex.Bubble.Tests
 {
     public class FlowTests : World
     {
+        public override void Dispose()
+        {
+            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
+            base.Dispose();
+        }
+
         // Level 1 with one shot: fired up into the board, the level is lost.
         static GamePlayScene LoseWithOneShot()
         {
@@ -44,10 +50,11 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AWinSpoutsTheShotsLeftRecordsPaysDoubleCoinsAndItsDialogTakesTheResultToTheMap()
         {
-            var scene = StartLevel(1, null, PreGameBoosterType.DoubleCoins);
+            // Two blues on the roof holding a yellow: a blue shot pops them and the yellow drops.
+            var scene = StartLevel(1, d => d.cells.RemoveAll(c => c.row > 1 || c.col < 2 + c.row || c.col > 3), PreGameBoosterType.DoubleCoins);
             int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
-            foreach (var bubble in scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>())
-                bubble.m_killable.kill(BubbleHitType.HitByMatch3);
+            scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).SetColor(BubbleColor.Color.Blue);
+            Shoot(scene, CellPosition(scene, 0, 1));
             Run(2f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
             Assert.True(scene.bubbleFountain.IsRunning);
@@ -121,10 +128,26 @@ namespace SolneDex.Bubble.Tests
         }
     
         [Fact]
+        public void InUnlimitedLifeModeARetryWithoutHeartsIsFree()
+        {
+            var scene = LoseWithOneShot();
+            Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
+            Profile.m_playerUnlimitedLife.IsUnlimitedHealthMode = true;
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(1f);
+            ((SimpleDialog)TopDialog()).OnOkClicked();
+            Run(3f);
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.Equal(0, Profile.GetHealthCount());
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
         public void SurrenderAsksToQuitShowsAnInterstitialEveryThirdQuitThenTheLoseDialogsQuitGoesToTheMap()
         {
             PlayerPrefs.SetString("Level_6", "{\"isLocked\":false,\"stars\":0}");
             PlayerPrefs.SetInt("QuitCount", 2);
+            OnlineConfig("{'ad_ctrl': {'ad_delay': 0}, 'ad_ids': {'admob_full': 'am-i'}, 'ngs_ctrl': {'exe': 'on', 'admob': 1}}");
             var scene = StartLevel(1);
             var back = scene.GetComponentInChildren<MenuButton>(true);
             back.OnBackBtnClick();
@@ -140,7 +163,7 @@ namespace SolneDex.Bubble.Tests
             Run(1f);
             Assert.Equal(GameState.Surrender, scene.gameMode.m_curGameState);
             Assert.False(PlayerPrefs.HasKey("QuitCount"));
-            Assert.Contains("has3Quit = True\nShow Ad", Log.ToString().Replace("\r", ""));
+            Assert.Equal(1, Count(Log.ToString(), "interstitial am-i shown"));
             var lose = (SimpleDialog)TopDialog();
             Assert.Equal(DialogType.Type.Lose, lose.dialogType);
 
@@ -203,7 +226,6 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
             Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.True(Errors() == "", Errors());
-            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
         }
 
         [Fact]
