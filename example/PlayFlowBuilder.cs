@@ -2,7 +2,6 @@
 // under their manager, the fountain, and a canvas with the status bar, the inventory bar, the tutorials and the
 // dialog root with the play scene's dialog templates; the prefabs of the ten-bubble booster. No game logic.
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using SolneDex.Bubble;
@@ -110,13 +109,10 @@ public static partial class Program
         manager.dialogRoot = root.transform;
         SimpleDialog simple = DialogTemplate<SimpleDialog>("SimpleDialog", templates);
         ReplenishmentDialog replenishment = DialogTemplate<ReplenishmentDialog>("ReplenishmentDialog", templates);
-        TutorialsDialog tutorials = DialogTemplate<TutorialsDialog>("TutorialsDialog", templates);
-        tutorials.descText = UI<TextMeshProUGUI>("Desc", tutorials.transform);
         foreach (DialogType.Type type in new[] { DialogType.Type.Win, DialogType.Type.SimpleWin, DialogType.Type.Lose,
-            DialogType.Type.SimpleLose, DialogType.Type.FreeVideoAds, DialogType.Type.QuitLevel, DialogType.Type.PlotDialog })
+            DialogType.Type.SimpleLose, DialogType.Type.FreeVideoAds, DialogType.Type.QuitLevel })
             Entry(manager, type, simple);
         Entry(manager, DialogType.Type.Replenishment, replenishment);
         Entry(manager, DialogType.Type.LoseReplenishment, replenishment);
-        Entry(manager, DialogType.Type.Tutorials, tutorials);
     }
 }

@@ -145,6 +145,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void SurrenderAsksToQuitShowsAnInterstitialEveryThirdQuitThenTheLoseDialogsQuitGoesToTheMap()
         {
+            // Level 6 open, past the levels without ads; two quits counted already.
             PlayerPrefs.SetString("Level_6", "{\"isLocked\":false,\"stars\":0}");
             PlayerPrefs.SetInt("QuitCount", 2);
             OnlineConfig("{'ad_ctrl': {'ad_delay': 0}, 'ad_ids': {'admob_full': 'am-i'}, 'ngs_ctrl': {'exe': 'on', 'admob': 1}}");
