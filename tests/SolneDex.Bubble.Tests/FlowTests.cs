@@ -27,10 +27,13 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void TheStartScrollsInShowsTheShooterGivesTenShotsUnlocksAndShowsTheTutorial()
         {
-            var scene = StartLevel(1, null, PreGameBoosterType.Add_10_Bubble);
+            // Twelve more rows, so the level scrolls in.
+            var scene = StartLevel(1, d => { for (int row = 4; row < 16; row++) d.cells.Add(new LevelDefinition.Cell { row = row,
+                type = BubbleType.Type.RegularBubble, color = BubbleColor.Color.Red, attr = "" }); }, PreGameBoosterType.Add_10_Bubble);
             Run(3f);
 
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.True(scene.levelTransform.bubblesObjectTr.localPosition.y > 1f);
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Equal(35, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.False(scene.sceneSettings.HasBooster(PreGameBoosterType.Add_10_Bubble));
