@@ -15,10 +15,19 @@ namespace SolneDex.Bubble.Tests
             base.Dispose();
         }
 
-        // Level 1 with one shot: fired up into the board, the level is lost.
+        // A touch on the screen, held for half a second.
+        static void Touch()
+        {
+            Input.SetTouchCount(1);
+            Run(0.5f);
+            Input.SetTouchCount(0);
+        }
+
+        // Level 1 with one shot: the screen touched, the shot fired up into the board, the level is lost.
         static GamePlayScene LoseWithOneShot()
         {
             var scene = StartLevel(1, d => d.queue = 1);
+            Touch();
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             return scene;
@@ -42,9 +51,7 @@ namespace SolneDex.Bubble.Tests
             var tutorial = (FirstStartTutorial)TutorialManager.Instance.m_curTutorial;
             Assert.True(tutorial.m_running && tutorial.gameObject.activeSelf);
 
-            Input.SetTouchCount(1);
-            Run(0.5f);
-            Input.SetTouchCount(0);
+            Touch();
             Assert.False(tutorial.m_running);
             Assert.Null(TutorialManager.Instance.m_curTutorial);
             Assert.True(Errors() == "", Errors());
@@ -117,6 +124,9 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
             Assert.Equal(30, scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Count(b => b.m_isAttachedToGrid));
             Assert.Equal(1, scene.bubbleShooter.GetBubbleQueueCount());
+            // The restart shows the level's tutorial again, and a touch stops it again.
+            Touch();
+            Assert.Null(TutorialManager.Instance.m_curTutorial);
 
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);

@@ -40,6 +40,7 @@ namespace SolneDex.Bubble.Play
             _fingerAnimation.clip.SampleAnimation(_fingerAnimation.gameObject, _fingerAnimation.clip.length / 2);
 
             _canvasGroup.alpha = 0;
+            _canvasGroup.interactable = true;
             _canvasGroup.DOFade(1, 0.3f);
 
             StartCoroutine(DelayFingerAnim());
