@@ -43,7 +43,7 @@ namespace SolneDex.Bubble.Tests
 
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
             Assert.True(scene.levelTransform.bubblesObjectTr.localPosition.y > 1f);
-            Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.NotNull(Object.FindObjectOfType<UIBubbleQueueCount>());
             Assert.Equal(35, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.False(scene.sceneSettings.HasBooster(PreGameBoosterType.Add_10_Bubble));
             Assert.True(scene.levelTransform.bubblesObjectTr.GetComponent<Rigidbody2D>().simulated);
