@@ -9,10 +9,25 @@ namespace SolneDex.Bubble.Tests
 {
     public class FlowTests : World
     {
-        // Level 1 with one shot: fired up into the board, the level is lost.
+        public override void Dispose()
+        {
+            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
+            base.Dispose();
+        }
+
+        // A touch on the screen, held for half a second.
+        static void Touch()
+        {
+            Input.SetTouchCount(1);
+            Run(0.5f);
+            Input.SetTouchCount(0);
+        }
+
+        // Level 1 with one shot: the screen touched, the shot fired up into the board, the level is lost.
         static GamePlayScene LoseWithOneShot()
         {
             var scene = StartLevel(1, d => d.queue = 1);
+            Touch();
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
             return scene;
@@ -21,11 +36,14 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void TheStartScrollsInShowsTheShooterGivesTenShotsUnlocksAndShowsTheTutorial()
         {
-            var scene = StartLevel(1, null, PreGameBoosterType.Add_10_Bubble);
+            // Twelve more rows, so the level scrolls in.
+            var scene = StartLevel(1, d => { for (int row = 4; row < 16; row++) d.cells.Add(new LevelDefinition.Cell { row = row,
+                type = BubbleType.Type.RegularBubble, color = BubbleColor.Color.Red, attr = "" }); }, PreGameBoosterType.Add_10_Bubble);
             Run(3f);
 
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
-            Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
+            Assert.True(scene.levelTransform.bubblesObjectTr.localPosition.y > 1f);
+            Assert.NotNull(Object.FindObjectOfType<UIBubbleQueueCount>());
             Assert.Equal(35, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.False(scene.sceneSettings.HasBooster(PreGameBoosterType.Add_10_Bubble));
             Assert.True(scene.levelTransform.bubblesObjectTr.GetComponent<Rigidbody2D>().simulated);
@@ -33,9 +51,7 @@ namespace SolneDex.Bubble.Tests
             var tutorial = (FirstStartTutorial)TutorialManager.Instance.m_curTutorial;
             Assert.True(tutorial.m_running && tutorial.gameObject.activeSelf);
 
-            Input.SetTouchCount(1);
-            Run(0.5f);
-            Input.SetTouchCount(0);
+            Touch();
             Assert.False(tutorial.m_running);
             Assert.Null(TutorialManager.Instance.m_curTutorial);
             Assert.True(Errors() == "", Errors());
@@ -44,10 +60,11 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void AWinSpoutsTheShotsLeftRecordsPaysDoubleCoinsAndItsDialogTakesTheResultToTheMap()
         {
-            var scene = StartLevel(1, null, PreGameBoosterType.DoubleCoins);
+            // Two blues on the roof holding a yellow: a blue shot pops them and the yellow drops.
+            var scene = StartLevel(1, d => d.cells.RemoveAll(c => c.row > 1 || c.col < 2 + c.row || c.col > 3), PreGameBoosterType.DoubleCoins);
             int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
-            foreach (var bubble in scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>())
-                bubble.m_killable.kill(BubbleHitType.HitByMatch3);
+            scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).SetColor(BubbleColor.Color.Blue);
+            Shoot(scene, CellPosition(scene, 0, 1));
             Run(2f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
             Assert.True(scene.bubbleFountain.IsRunning);
@@ -107,6 +124,9 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
             Assert.Equal(30, scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>().Count(b => b.m_isAttachedToGrid));
             Assert.Equal(1, scene.bubbleShooter.GetBubbleQueueCount());
+            // The restart shows the level's tutorial again, and a touch stops it again.
+            Touch();
+            Assert.Null(TutorialManager.Instance.m_curTutorial);
 
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
@@ -121,10 +141,27 @@ namespace SolneDex.Bubble.Tests
         }
     
         [Fact]
+        public void InUnlimitedLifeModeARetryWithoutHeartsIsFree()
+        {
+            var scene = LoseWithOneShot();
+            Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
+            Profile.m_playerUnlimitedLife.IsUnlimitedHealthMode = true;
+            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            Run(1f);
+            ((SimpleDialog)TopDialog()).OnOkClicked();
+            Run(3f);
+            Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
+            Assert.Equal(0, Profile.GetHealthCount());
+            Assert.True(Errors() == "", Errors());
+        }
+
+        [Fact]
         public void SurrenderAsksToQuitShowsAnInterstitialEveryThirdQuitThenTheLoseDialogsQuitGoesToTheMap()
         {
+            // Level 6 open, past the levels without ads; two quits counted already.
             PlayerPrefs.SetString("Level_6", "{\"isLocked\":false,\"stars\":0}");
             PlayerPrefs.SetInt("QuitCount", 2);
+            OnlineConfig("{'ad_ctrl': {'ad_delay': 0}, 'ad_ids': {'admob_full': 'am-i'}, 'ngs_ctrl': {'exe': 'on', 'admob': 1}}");
             var scene = StartLevel(1);
             var back = scene.GetComponentInChildren<MenuButton>(true);
             back.OnBackBtnClick();
@@ -140,7 +177,7 @@ namespace SolneDex.Bubble.Tests
             Run(1f);
             Assert.Equal(GameState.Surrender, scene.gameMode.m_curGameState);
             Assert.False(PlayerPrefs.HasKey("QuitCount"));
-            Assert.Contains("has3Quit = True\nShow Ad", Log.ToString().Replace("\r", ""));
+            Assert.Equal(1, Count(Log.ToString(), "interstitial am-i shown"));
             var lose = (SimpleDialog)TopDialog();
             Assert.Equal(DialogType.Type.Lose, lose.dialogType);
 
@@ -203,7 +240,6 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
             Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.True(Errors() == "", Errors());
-            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
         }
 
         [Fact]
