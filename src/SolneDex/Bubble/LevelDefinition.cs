@@ -47,7 +47,7 @@ namespace SolneDex.Bubble
 
         public GameMode mode;
         /// <summary>
-        /// 1-based, as the map hands it on.
+        /// The level's stage (episode map), 1-based, as the level manager counts it.
         /// </summary>
         public int episodeIndex;
         /// <summary>
@@ -80,7 +80,7 @@ namespace SolneDex.Bubble
             var data = (Dictionary<string, object>)Json.Deserialize(asset.text);
             var def = new LevelDefinition();
             def.mode = (GameMode)Enum.Parse(typeof(GameMode), (string)data["mode"]);
-            def.episodeIndex = Convert.ToInt32(data["episodeIndex"]);
+            def.episodeIndex = LevelManagerService.Instance.getMapIndexByLevelName(level);
             def.queue = Convert.ToInt32(data["queue"]);
             def.target = Convert.ToInt32(data["target"]);
             def.plotDialogId = Convert.ToInt32(data["plotDialogId"]);
