@@ -1,7 +1,7 @@
 // Stand-in for the online config that the Java side fetches (Umeng's online parameters): the JSON object in the
 // file that the environment variable BUBBLE_ONLINE_CONFIG names; no file or no variable gives no parameters.
+using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
 
 namespace AndroidJava
 {
@@ -17,18 +17,13 @@ namespace AndroidJava
         // One parameter: a string value as it is, an object or other value as its JSON text; empty if absent.
         internal static string Param(string json, string key)
         {
-            if (string.IsNullOrWhiteSpace(json))
+            Dictionary<string, object> config = ANMiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
+            object value;
+            if (config == null || !config.TryGetValue(key, out value))
             {
                 return string.Empty;
             }
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                if (doc.RootElement.ValueKind != JsonValueKind.Object || !doc.RootElement.TryGetProperty(key, out JsonElement value))
-                {
-                    return string.Empty;
-                }
-                return value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText();
-            }
+            return value as string ?? ANMiniJSON.Json.Serialize(value);
         }
     }
 }

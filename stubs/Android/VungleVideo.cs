@@ -1,5 +1,5 @@
-// Stand-in for the ad library's video.VungleVideo (Java, over the Vungle SDK): a video is always playable; a
-// played video is logged and tells its listener on the next frame that it ran to the end.
+// Stand-in for the ad library's video.VungleVideo (Java, over the Vungle SDK): a video is playable once init has
+// been given an app id; a played video is logged and tells its listener on the next frame that it ran to the end.
 using UnityEngine;
 
 namespace AndroidJava
@@ -21,7 +21,7 @@ namespace AndroidJava
 
         public bool isAdPlayable()
         {
-            return true;
+            return !string.IsNullOrEmpty(_appId);
         }
 
         public void playAd()

@@ -99,12 +99,11 @@ namespace SolneDex.Advertisement
         }
 
         /// <summary>
-        /// The network serves banners (admob, facebook, inmobi, self) and its SDK is bundled.
+        /// The network serves banners: the same networks as interstitials.
         /// </summary>
         public static bool GetReadyForBanner(AdvertisersPlatform.Name name)
         {
-            return IsPlatformSdkIn(name) && (name == AdvertisersPlatform.Name.admob || name == AdvertisersPlatform.Name.facebook
-                || name == AdvertisersPlatform.Name.inmobi || name == AdvertisersPlatform.Name.self);
+            return GetReadyForNgs(name);
         }
 
         /// <summary>

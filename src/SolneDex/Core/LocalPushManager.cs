@@ -36,7 +36,6 @@ namespace SolneDex.Core
             _luckyRollCountDown = LUCKY_ROLL_COUNT_DOWN_SECONDS;
             isLuckyRollCountDownning = true;
             PlayerPrefs.SetFloat(PlayerPropertyKey.LUCKRoll_COUNT_DOWN_TIME_KEY, _luckyRollCountDown);
-            PlayerPrefs.SetInt(PlayerPropertyKey.LUCKRoll_COUNT_DOWN_OVER_KEY, 0);
         }
 
         private void Update()
@@ -52,7 +51,6 @@ namespace SolneDex.Core
             }
             isLuckyRollCountDownning = false;
             PlayerPrefs.DeleteKey(PlayerPropertyKey.LUCKRoll_COUNT_DOWN_TIME_KEY);
-            PlayerPrefs.SetInt(PlayerPropertyKey.LUCKRoll_COUNT_DOWN_OVER_KEY, 1);
             Debug.Log("Local push: the lucky roll is ready");
         }
     }
