@@ -21,7 +21,7 @@ namespace SolneDex.Bubble
 
         public static bool IsConnectToNet()
         {
-            return Application.internetReachability != NetworkReachability.NotReachable;
+            return SolneDex.Advertisement.Utils.IsConnectToNetwork();
         }
     }
 }
