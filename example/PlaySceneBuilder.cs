@@ -12,7 +12,7 @@ using SolneDex.Bubble.Play;
 
 public static partial class Program
 {
-    const int AttachedLayer = 8, WallLayer = 11, UILayer = 5;
+    const int AttachedLayer = 8, HangedLayer = 10, WallLayer = 11, UILayer = 5;
     static readonly Rect PlayArea = new Rect(-2.8f, 2.4f, 5.6f, 7.4f);
 
     static void BuildGamePlay()
@@ -140,7 +140,7 @@ public static partial class Program
 
         PointForceEntity force = Prefab<PointForceEntity>();
         Set(force, "_maskAttached", (LayerMask)(1 << AttachedLayer));
-        Set(force, "_maskHanged", (LayerMask)(1 << 10));
+        Set(force, "_maskHanged", (LayerMask)(1 << HangedLayer));
         prefabs.Add(force);
 
         BucketScoreEntity score = Prefab<BucketScoreEntity>();
@@ -190,12 +190,16 @@ public static partial class Program
         anchor.dampingRatio = 0.5f;
         anchor.maxForce = 100f;
         Set(render, "_bubbleAnchor", anchor);
-        if (render is MultiGridAnimBubbleRender)
+        // The renders of several types are told theirs.
+        if (type != BubbleType.Type.None)
         {
             Set(render, "_bubbleType", type);
+            go.name = type + "Render";
+        }
+        if (render is MultiGridAnimBubbleRender)
+        {
             Set(render, "_gridBubble", Child("GridBubble", rootObject.transform));
             Set(render, "_savedAnim", go.AddComponent<Animation>());
-            go.name = type + "Render";
         }
         if (render is DragonShieldBubbleRender)
         {
@@ -334,9 +338,7 @@ public static partial class Program
         turretGo.layer = UILayer;
         BubbleTurret turret = turretGo.AddComponent<BubbleTurret>();
         Set(turret, "_rotater", Child("Rotater", turretGo.transform));
-        GameObject spine = Child("Spine", turretGo.transform);
-        spine.AddComponent<MeshRenderer>();
-        Set(turret, "_turretSpine", spine.AddComponent<SkeletonAnimation>());
+        Set(turret, "_turretSpine", Spine(turretGo.transform));
         Set(turret, "_shootAnim", "shoot");
         Set(turret, "_shootSpeed", 14f);
         GameObject bounds = Child("Bounds", turretGo.transform);

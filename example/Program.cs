@@ -21,6 +21,7 @@ public static partial class Program
         GameObject start = new GameObject("GameLauncher");
         start.SetActive(false);
         BuildAudio(start.transform);
+        Child("MainAudioListener", start.transform).AddComponent<MainAudioListener>();
         Set(start.AddComponent<LoadingSceneService>(), "_loadingUIPrefab", LoadingUIPrefab());
         start.AddComponent<GameLauncher>();
         start.SetActive(true);
@@ -29,21 +30,6 @@ public static partial class Program
         // Closing the game: the quit message, and the prefs are written.
         Engine.ApplicationQuit();
         Console.Out.WriteLine("Ran " + frames + " frames; scene " + SceneManager.GetActiveScene().name + ".");
-    }
-
-    // Fabric's audio tree: the music switch and the two sound groups that AudioManager looks up.
-    static void BuildAudio(Transform parent)
-    {
-        GameObject fabric = Child("FabricManager", parent);
-        fabric.AddComponent<Fabric.FabricManager>();
-        GameObject audio = Child("Audio", fabric.transform);
-        GameObject music = Child("Music", audio.transform);
-        music.AddComponent<Fabric.SwitchComponent>().eventName = "Music";
-        Child("Music_Level", music.transform).AddComponent<Fabric.FabricComponentBase>();
-        Child("Music_GamePlay", music.transform).AddComponent<Fabric.FabricComponentBase>();
-        Child("PlaySceneSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
-        Child("DialogSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
-        Child("MainAudioListener", parent).AddComponent<MainAudioListener>();
     }
 
     static GameObject LoadingUIPrefab()

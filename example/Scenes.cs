@@ -24,6 +24,21 @@ public static partial class Program
         SceneManager.RegisterScene("GamePlay", () => { BuildGamePlay(); BuildSpecials(); });
     }
 
+    // Fabric's audio tree: the music switch and the two sound groups that AudioManager looks up.
+    internal static Fabric.SwitchComponent BuildAudio(Transform parent)
+    {
+        GameObject fabric = Child("FabricManager", parent);
+        fabric.AddComponent<Fabric.FabricManager>();
+        GameObject audio = Child("Audio", fabric.transform);
+        Fabric.SwitchComponent music = Child("Music", audio.transform).AddComponent<Fabric.SwitchComponent>();
+        music.eventName = "Music";
+        Child("Music_Level", music.transform).AddComponent<Fabric.FabricComponentBase>();
+        Child("Music_GamePlay", music.transform).AddComponent<Fabric.FabricComponentBase>();
+        Child("PlaySceneSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
+        Child("DialogSfx", audio.transform).AddComponent<Fabric.GroupComponent>();
+        return music;
+    }
+
     static Camera MainCamera()
     {
         GameObject go = new GameObject("Main Camera");
@@ -46,7 +61,7 @@ public static partial class Program
         return go;
     }
 
-    static void Set(object target, string field, object value)
+    internal static void Set(object target, string field, object value)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
@@ -56,7 +71,7 @@ public static partial class Program
         throw new ArgumentException(field);
     }
 
-    static object Get(object target, string field)
+    internal static object Get(object target, string field)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {

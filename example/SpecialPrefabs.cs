@@ -63,23 +63,17 @@ public static partial class Program
 
     static void AddSpecialPrefabs(List<EntityBase> prefabs)
     {
-        const int Attached = 8, Hanged = 10;
         foreach (BubbleType.Type type in new[] { BubbleType.Type.BrickBubble, BubbleType.Type.GhostBubble, BubbleType.Type.BlackHoleBubble,
             BubbleType.Type.WindMillBubble, BubbleType.Type.BombBubble, BubbleType.Type.FireBubble, BubbleType.Type.LavaBubble,
             BubbleType.Type.RainbowBubble, BubbleType.Type.AssimilateBubble })
-        {
-            SpriteBubbleRender render = Render<SpriteBubbleRender>();
-            Set(render, "_bubbleType", type);
-            render.name = type + "Render";
-            prefabs.Add(render);
-        }
+            prefabs.Add(Render<SpriteBubbleRender>(type));
         prefabs.Add(Logic<LightBubbleLogic>());
         prefabs.Add(Logic<Award3BubbleLogic>());
         prefabs.Add(Logic<BrickBubbleLogic>());
         prefabs.Add(Logic<GhostBubbleLogic>());
         prefabs.Add(Logic<BlackHoleBubbleLogic>());
         prefabs.Add(Logic<WindMillBubbleLogic>());
-        prefabs.Add(Logic<BombBubbleLogic>("m_targetMask", (LayerMask)(1 << Attached)));
+        prefabs.Add(Logic<BombBubbleLogic>("m_targetMask", (LayerMask)(1 << AttachedLayer)));
         prefabs.Add(Logic<FireBubbleLogic>());
         prefabs.Add(Logic<LavaBubbleLogic>());
         prefabs.Add(Logic<RainbowBubbleLogic>());

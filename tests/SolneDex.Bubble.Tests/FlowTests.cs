@@ -54,7 +54,7 @@ namespace SolneDex.Bubble.Tests
             Touch();
             Assert.False(tutorial.m_running);
             Assert.Null(TutorialManager.Instance.m_curTutorial);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     
         [Fact]
@@ -70,7 +70,7 @@ namespace SolneDex.Bubble.Tests
             Assert.True(scene.bubbleFountain.IsRunning);
             Run(20f);
 
-            var dialog = (SimpleDialog)TopDialog();
+            var dialog = TopDialog<SimpleDialog>();
             var info = (WinDialogInfo)dialog.dialogInfo;
             Assert.Equal(DialogType.Type.Win, dialog.dialogType);
             Assert.Equal(0, scene.bubbleShooter.GetBubbleQueueCount());
@@ -87,7 +87,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(3, status.stars);
             Assert.Equal(info.score, status.score);
             Assert.False(LevelManagerService.Instance.getLevelStatus(2).isLocked);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     
         [Fact]
@@ -95,7 +95,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = LoseWithOneShot();
             Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);
-            var offer = (ReplenishmentDialog)TopDialog();
+            var offer = TopDialog<ReplenishmentDialog>();
             Assert.Equal(DialogType.Type.LoseReplenishment, offer.dialogType);
 
             offer.OnOkClicked();
@@ -105,16 +105,16 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(50, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
             Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
             Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void TheLoseDialogsRetryCostsAHeartAndReloadsAndItsQuitRecordsTheLossAndLoadsTheMap()
         {
             var scene = LoseWithOneShot();
-            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
-            var lose = (SimpleDialog)TopDialog();
+            var lose = TopDialog<SimpleDialog>();
             Assert.Equal(DialogType.Type.Lose, lose.dialogType);
             Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
 
@@ -130,14 +130,14 @@ namespace SolneDex.Bubble.Tests
 
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
-            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
-            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(3f);
             Assert.NotNull(LevelScene.Instance);
             Assert.Equal(2, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
             Assert.Contains("Analytics: fail", Log.ToString());
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     
         [Fact]
@@ -146,46 +146,46 @@ namespace SolneDex.Bubble.Tests
             var scene = LoseWithOneShot();
             Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
             Profile.m_playerUnlimitedLife.IsUnlimitedHealthMode = true;
-            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
-            ((SimpleDialog)TopDialog()).OnOkClicked();
+            TopDialog<SimpleDialog>().OnOkClicked();
             Run(3f);
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
             Assert.Equal(0, Profile.GetHealthCount());
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void SurrenderAsksToQuitShowsAnInterstitialEveryThirdQuitThenTheLoseDialogsQuitGoesToTheMap()
         {
             // Level 6 open, past the levels without ads; two quits counted already.
-            PlayerPrefs.SetString("Level_6", "{\"isLocked\":false,\"stars\":0}");
+            Unlock(6);
             PlayerPrefs.SetInt("QuitCount", 2);
             OnlineConfig("{'ad_ctrl': {'ad_delay': 0}, 'ad_ids': {'admob_full': 'am-i'}, 'ngs_ctrl': {'exe': 'on', 'admob': 1}}");
             var scene = StartLevel(1);
             var back = scene.GetComponentInChildren<MenuButton>(true);
             back.OnBackBtnClick();
             Run(0.5f);
-            ((SimpleDialog)TopDialog()).OnCloseClicked();
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(0.5f);
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
 
             back.OnBackBtnClick();
             Run(0.5f);
-            Assert.Equal(DialogType.Type.QuitLevel, TopDialog().dialogType);
-            ((SimpleDialog)TopDialog()).OnOkClicked();
+            Assert.Equal(DialogType.Type.QuitLevel, TopDialog<Dialog.Dialog>().dialogType);
+            TopDialog<SimpleDialog>().OnOkClicked();
             Run(1f);
             Assert.Equal(GameState.Surrender, scene.gameMode.m_curGameState);
             Assert.False(PlayerPrefs.HasKey("QuitCount"));
             Assert.Equal(1, Count(Log.ToString(), "interstitial am-i shown"));
-            var lose = (SimpleDialog)TopDialog();
+            var lose = TopDialog<SimpleDialog>();
             Assert.Equal(DialogType.Type.Lose, lose.dialogType);
 
             lose.OnCloseClicked();
             Run(4f);
             Assert.NotNull(LevelScene.Instance);
             Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Surrent, 1, CombatHistory.ResultType.None));
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     
         [Fact]
@@ -218,8 +218,8 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             Assert.Equal("0", ((Text)Get(lava, "_countText")).text);
             lava.OnClick();
-            Assert.Equal(DialogType.Type.Replenishment, TopDialog().dialogType);
-            Assert.True(Errors() == "", Errors());
+            Assert.Equal(DialogType.Type.Replenishment, TopDialog<Dialog.Dialog>().dialogType);
+            NoErrors();
         }
     
         [Fact]
@@ -231,7 +231,7 @@ namespace SolneDex.Bubble.Tests
                 Profile.m_combatHistory.AddCombatInfo(1, CombatHistory.ResultType.Lose, 1000);
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
-            var offer = (SimpleDialog)TopDialog();
+            var offer = TopDialog<SimpleDialog>();
             Assert.Equal(DialogType.Type.FreeVideoAds, offer.dialogType);
 
             offer.OnOkClicked();
@@ -239,7 +239,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);
             Assert.Equal(BubbleType.Type.LavaBubble, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_bubbleType);
             Assert.Equal(5, scene.bubbleShooter.GetBubbleQueueCount());
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
@@ -250,7 +250,7 @@ namespace SolneDex.Bubble.Tests
             Run(1f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
             Assert.DoesNotContain(scene.levelTransform.bubblesObjectTr.GetComponentsInChildren<BubbleLogicEntity>(), b => b.m_isAttachedToGrid);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     
         [Fact]
@@ -261,19 +261,19 @@ namespace SolneDex.Bubble.Tests
             Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
             Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
             Run(5f);
-            ((ReplenishmentDialog)TopDialog()).OnOkClicked();
+            TopDialog<ReplenishmentDialog>().OnOkClicked();
             Run(1f);
             Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);
-            ((SimpleDialog)TopDialog()).OnOkClicked();
+            TopDialog<SimpleDialog>().OnOkClicked();
             Run(0.5f);
-            var hearts = (ReplenishmentDialog)TopDialog();
+            var hearts = TopDialog<ReplenishmentDialog>();
             Assert.Equal(InventoryItemType.Name.Heart, ((ReplenishmentDialogInfo)hearts.dialogInfo).propsInfo.name);
 
             hearts.OnOkClicked();
             Run(3f);
             Assert.NotNull(LevelScene.Instance);
             Assert.Equal(0, Profile.GetHealthCount());
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
     }
 }

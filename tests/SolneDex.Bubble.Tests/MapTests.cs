@@ -19,24 +19,12 @@ namespace SolneDex.Bubble.Tests
             Run(0.3f);
         }
 
-        static T Shown<T>() where T : Dialog.Dialog
-        {
-            return Obj.FindObjectsOfType<T>().LastOrDefault(d => d.GetComponent<CanvasGroup>().interactable);
-        }
-
-        static void Unlock(int level, int stars = 0)
-        {
-            PlayerPrefs.SetString("Level_" + level, "{\"isLocked\":false,\"stars\":" + stars + "}");
-        }
-
         static void ReturnFromPlay(GamePlayResultType status, int level, int stars)
         {
             var result = new GamePlayResult { playStatus = status, levelName = level, score = 900, stars = stars };
             SceneManagerService.Instance.LoadScene(SceneInfo.Type.Level, new LevelSceneSettings { gamePlayResult = result }, 0f);
             Run(1f);
         }
-
-        static PlayerProfile Player { get { return UserProfileManager.Instance.GetPlayer(); } }
 
         [Fact]
         public void EnteringTheMapOpensTheLastPlayedStageAndShowsTheBarWhenNoDialogIsOpen()
@@ -61,15 +49,15 @@ namespace SolneDex.Bubble.Tests
             ((MainLevelPageViewCell)scene.PageView.getCurPageView()).OnStageClicked();
             var cell = (SubLevelPageViewCell)scene.PageView.getCurPageView();
             cell.OnLevelClicked(1);
-            Assert.Null(Shown<PlayDialog>());
+            Assert.Null(TopDialog<PlayDialog>());
 
             cell.OnLevelClicked(0);
-            Player.m_inventory.SetItem(InventoryItemType.Name.DoubleCoins, 1);
-            Shown<PlayDialog>().OnCloseClicked();
-            Assert.Equal(0, Player.m_inventory.GetItemCount(InventoryItemType.Name.DoubleCoins));
+            Profile.m_inventory.SetItem(InventoryItemType.Name.DoubleCoins, 1);
+            TopDialog<PlayDialog>().OnCloseClicked();
+            Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.DoubleCoins));
             Run(0.3f);
             cell.OnLevelClicked(0);
-            PlayDialog play = Shown<PlayDialog>();
+            PlayDialog play = TopDialog<PlayDialog>();
             Engine.Frame();
             Assert.Equal(play.starsView.starOn, play.starsView.StarsList[1].overrideSprite);
             Assert.NotEqual(play.starsView.starOn, play.starsView.StarsList[2].overrideSprite);
@@ -93,22 +81,22 @@ namespace SolneDex.Bubble.Tests
             CloseDialogs();
             ReturnFromPlay(GamePlayResultType.Win, 10, 3);
 
-            Shown<EvaluateRateDialog>().OnOkClicked();
+            TopDialog<EvaluateRateDialog>().OnOkClicked();
             Assert.Contains("AdvSDK: showRate", Log.ToString());
-            Assert.True(Player.IsPlayerRated());
+            Assert.True(Profile.IsPlayerRated());
             Run(0.3f);
-            Assert.Equal(DialogType.Type.UnlockProp, Shown<SimpleDialog>().dialogType);
-            Shown<SimpleDialog>().OnCloseClicked();
+            Assert.Equal(DialogType.Type.UnlockProp, TopDialog<SimpleDialog>().dialogType);
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(0.3f);
-            Assert.Equal(DialogType.Type.LuckyRollDialog, Shown<SimpleDialog>().dialogType);
-            Shown<SimpleDialog>().OnCloseClicked();
+            Assert.Equal(DialogType.Type.LuckyRollDialog, TopDialog<SimpleDialog>().dialogType);
+            TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
 
             LevelStatus passed = LevelManagerService.Instance.getLevelStatus(10);
             Assert.Equal(3, passed.stars);
             Assert.Equal(900, passed.score);
             Assert.False(LevelManagerService.Instance.getLevelStatus(11).isLocked);
-            var info = (GamePlayDialogInfo)Shown<PlayDialog>().dialogInfo;
+            var info = (GamePlayDialogInfo)TopDialog<PlayDialog>().dialogInfo;
             Assert.Equal(11, ((PlaySceneEntrySettings)info.settings).LevelIndex);
             Assert.True(LevelScene.Instance.PageView.Enable);
         }
@@ -121,7 +109,7 @@ namespace SolneDex.Bubble.Tests
             CloseDialogs();
             ReturnFromPlay(GamePlayResultType.Win, 6, 1);
 
-            Assert.Equal(DialogType.Type.UnlockStage, Shown<SimpleDialog>().dialogType);
+            Assert.Equal(DialogType.Type.UnlockStage, TopDialog<SimpleDialog>().dialogType);
             Assert.True(LevelManagerService.Instance.getLevelStatus(7).isLocked);
             Assert.True(PlayerPrefs.HasKey("StageUnlockCountDown"));
             Assert.False(LevelScene.Instance.PageView.IsSubPageMap());
@@ -141,14 +129,14 @@ namespace SolneDex.Bubble.Tests
             PlayerPrefs.SetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY, 1);
             LaunchMap();
 
-            Assert.Equal(DialogType.Type.LuckyRollDialog, Shown<SimpleDialog>().dialogType);
+            Assert.Equal(DialogType.Type.LuckyRollDialog, TopDialog<SimpleDialog>().dialogType);
             Assert.True(Core.LocalPushManager.Instance.isLuckyRollCountDownning);
             Assert.Equal(-1, PlayerPrefs.GetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY));
 
             CloseDialogs();
             SceneManagerService.Instance.LoadScene(SceneInfo.Type.Level, null, 0f);
             Run(1f);
-            Assert.Equal(DialogType.Type.LoginFacebook, Shown<SimpleDialog>().dialogType);
+            Assert.Equal(DialogType.Type.LoginFacebook, TopDialog<SimpleDialog>().dialogType);
         }
 
         [Fact]
@@ -165,7 +153,7 @@ namespace SolneDex.Bubble.Tests
             Assert.True(menu.dimView.gameObject.activeSelf);
             Run(1.1f);
             menu.OnFacebookClicked();
-            Assert.Equal(DialogType.Type.FacebookRate, Shown<SimpleDialog>().dialogType);
+            Assert.Equal(DialogType.Type.FacebookRate, TopDialog<SimpleDialog>().dialogType);
             menu.OnLeadBoardsClicked();
             Assert.Contains("Leaderboards:", Log.ToString());
             menu.OnMenuSettingClick();
@@ -300,13 +288,13 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(5, content.infoList.Count);
             Assert.True(rows[0].mMidPanel.mReceiveBtn.interactable);
             Assert.False(rows[1].mMidPanel.mReceiveBtn.interactable);
-            int coins = Player.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
+            int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
 
             rows[0].OnReceiveBtnClicked();
             rows[0].OnReceiveBtnClicked();
             Run(1f);
-            Assert.Equal(coins + 100, Player.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
-            Assert.True(Player.IsReceivedChallengeStar(6));
+            Assert.Equal(coins + 100, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+            Assert.True(Profile.IsReceivedChallengeStar(6));
             Assert.Equal(4, content.infoList.Count);
         }
 
@@ -322,7 +310,7 @@ namespace SolneDex.Bubble.Tests
 
             scene.levelGame.showDialog(new TutorialsDialogInfor(1));
             Assert.Equal((int)StatusBarAnimEvent.Feature.OxygenTank, hid);
-            Shown<TutorialsDialog>().OnPlayClicked();
+            TopDialog<TutorialsDialog>().OnPlayClicked();
             Assert.Equal(DialogResult.Result.OK, code);
             Assert.Equal(hid, shown);
             Assert.Equal(0, scene.levelGame.dialogManager.getVisibledDialogCount());

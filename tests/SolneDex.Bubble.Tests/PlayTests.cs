@@ -45,19 +45,6 @@ namespace SolneDex.Bubble.Tests
             return def;
         }
 
-        static BubbleLogicEntity At(GamePlayScene scene, int x, int y)
-        {
-            var item = scene.gameLevel.levelData.GetLevelItemInfo(new HexPoint(x, y));
-            return item == null ? null : item.m_bubbleLogic;
-        }
-
-        static BubbleLogicEntity Loaded(GamePlayScene scene, BubbleColor.Color color)
-        {
-            var bubble = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
-            bubble.SetColor(color);
-            return bubble;
-        }
-
         [Fact]
         public void AimClampsTheAngleAndFiringMovesTheSlots()
         {
@@ -90,14 +77,14 @@ namespace SolneDex.Bubble.Tests
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             Assert.Equal(count - 1, scene.bubbleShooter.GetBubbleQueueCount());
             Assert.Equal(count - 1, ((UIBubbleQueueCount)Get(scene.bubbleShooter, "_uiQueueCount")).m_count);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void TheShotBouncesOffTheWallAndAttachesNextToTheBubbleItHits()
         {
             var scene = PlayLevel(1);
-            var shot = Loaded(scene, BubbleColor.Color.Green);
+            var shot = Load(scene, BubbleColor.Color.Green);
             Shoot(scene, FirstSlot(scene) + new Vector2(-2f, 1.2f));
             var shootable = shot.GetComponentInChildren<BubbleShootable>();
             bool bounced = false;
@@ -110,19 +97,19 @@ namespace SolneDex.Bubble.Tests
             Assert.True(bounced);
             Assert.Equal(BubbleState.Attached, shot.m_currectState);
             var cell = shot.m_bubbleDef.hexPoint;
-            Assert.Same(shot, At(scene, cell.X, cell.Y));
+            Assert.Same(shot, At(scene, cell));
             var neighbors = new List<BubbleLogicEntity>();
             scene.bubbleFinder.GetNeighborItem(shot, neighbors, true, true);
             Assert.NotEmpty(neighbors);
             Assert.True(Vector2.Distance(shot.transform.position, scene.gameLevel.CubicToWorldPosition(cell)) < 0.05f);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void AShotThroughAGapStopsAtTheRoof()
         {
             var scene = PlayLevel(0, Level("B B B . . B B B"));
-            var shot = Loaded(scene, BubbleColor.Color.Red);
+            var shot = Load(scene, BubbleColor.Color.Red);
             Shoot(scene, FirstSlot(scene) + new Vector2(0f, 3f));
             Run(2f);
             Assert.Equal(0, shot.m_bubbleDef.hexPoint.Y);
@@ -133,30 +120,30 @@ namespace SolneDex.Bubble.Tests
         public void ThreeOfAColourPopAndScoreAndWhatHangsFallsIntoTheBuckets()
         {
             var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
-            var yellow = At(scene, 6, -2);
+            var yellow = At(scene, 2, 5);
             // The dragonfly that the start brings in goes, so only the bubbles score.
             Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
                 bucket.baseScore = 20;
-            var shot = Loaded(scene, BubbleColor.Color.Red);
+            var shot = Load(scene, BubbleColor.Color.Red);
             Shoot(scene, new Vector2(-0.35f, 8.24f));
             Run(0.8f);
-            Assert.Null(At(scene, 4, -1));
-            Assert.Null(At(scene, 5, -1));
+            Assert.Null(At(scene, 1, 3));
+            Assert.Null(At(scene, 1, 4));
             Assert.Equal(BubbleState.Hang, yellow.m_currectState);
             Assert.Equal(30, scene.scoreManager.Score);
             Run(3f);
             Assert.Equal(70, scene.scoreManager.Score);
             Assert.False(yellow.IsSpawn);
             Assert.Equal(8, scene.bubbleTracker.stockBubbleCount);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void ABubbleTakesDamageDiesByItsReasonAfterItsTimerAndShowsOrHides()
         {
             var scene = PlayLevel(1);
-            var bubble = At(scene, 2, -3);
+            var bubble = At(scene, 3, 0);
             bubble.UpdateVisibility(Visibility.Invisible, true);
             Assert.Equal(BubbleState.Invisible, bubble.m_currectState);
             Assert.Null(bubble.m_bubbleActor);
@@ -172,19 +159,19 @@ namespace SolneDex.Bubble.Tests
             Run(0.3f);
             Assert.True(bubble.m_isAttachedToGrid && bubble.m_killable.isDying);
             Run(0.5f);
-            Assert.Null(At(scene, 2, -3));
+            Assert.Null(At(scene, 3, 0));
             Assert.Equal(10, scene.scoreManager.Score);
             Run(0.5f);
             Assert.False(bubble.IsSpawn);
             Assert.Equal(BubbleState.None, bubble.m_currectState);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
         public void GridBubblesSpringBackAndAPointForcePushesThem()
         {
             var scene = PlayLevel(1);
-            var bubble = At(scene, 4, -3);
+            var bubble = At(scene, 3, 2);
             var cell = scene.gameLevel.CubicToWorldPosition(bubble.m_bubbleDef.hexPoint);
             bubble.transform.position = cell + new Vector3(0.2f, 0f, 0f);
             bubble.m_bubbleActor.m_bubbleAnchor.m_velocity = Vector2.zero;
@@ -211,7 +198,7 @@ namespace SolneDex.Bubble.Tests
         public void TheTurretSwapsTheGuideTakesTheColourAndAColourOffTheBoardLeavesTheAmmo()
         {
             var scene = PlayLevel(0, Level("R R B B R R B B"));
-            var first = Loaded(scene, BubbleColor.Color.Blue);
+            var first = Load(scene, BubbleColor.Color.Blue);
             var second = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
             second.SetColor(BubbleColor.Color.Red);
             var turret = Turret(scene);
@@ -224,12 +211,12 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), guide.m_color);
 
             foreach (var x in new[] { 2, 3, 6, 7 })
-                At(scene, x, 0).m_killable.kill(BubbleHitType.HitByMatch3);
+                At(scene, 0, x).m_killable.kill(BubbleHitType.HitByMatch3);
             Run(0.5f);
             Assert.False(scene.bubbleAmmoManager.HasTypeColor(new BubbleTypeColor(BubbleType.Type.RegularBubble, BubbleColor.Color.Blue)));
             Assert.Equal(BubbleColor.Color.Red, first.m_bubbleColor);
             Assert.Equal(BubbleColor.Color.Red, scene.bubbleAmmoManager.PeekAmmo(0).color);
-            Assert.True(Errors() == "", Errors());
+            NoErrors();
         }
 
         [Fact]
@@ -241,7 +228,7 @@ namespace SolneDex.Bubble.Tests
             for (int i = 0; i < 5; i++)
                 scene.comboTracker.AddCombo();
             Assert.False(scene.comboTracker.m_isSuperMode);
-            Loaded(scene, BubbleColor.Color.Red);
+            Load(scene, BubbleColor.Color.Red);
             Shoot(scene, new Vector2(-2.1f, 8.84f));
             Run(1f);
             Assert.Equal(6, scene.comboTracker.ComboCount);
@@ -260,7 +247,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = PlayLevel(0, Level("R B B B B B B B"));
             scene.comboTracker.AddCombo();
-            var shot = Loaded(scene, BubbleColor.Color.Red);
+            var shot = Load(scene, BubbleColor.Color.Red);
             Shoot(scene, new Vector2(-2.1f, 8.84f));
             Run(1f);
             Assert.Equal(BubbleState.Attached, shot.m_currectState);
@@ -273,11 +260,11 @@ namespace SolneDex.Bubble.Tests
         public void WithoutBucketsAFallingBubbleLeavesThroughTheEscapeTrigger()
         {
             var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
-            var yellow = At(scene, 6, -2);
+            var yellow = At(scene, 2, 5);
             // The dragonfly that the start brings in goes, so only the bubbles score.
             Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             scene.bubbleCollector.gameObject.SetActive(false);
-            Loaded(scene, BubbleColor.Color.Red);
+            Load(scene, BubbleColor.Color.Red);
             Shoot(scene, new Vector2(-0.35f, 8.24f));
             Run(4f);
             Assert.False(yellow.IsSpawn);

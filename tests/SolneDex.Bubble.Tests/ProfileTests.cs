@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using Result = SolneDex.Bubble.CombatHistory.ResultType;
@@ -9,25 +8,11 @@ namespace SolneDex.Bubble.Tests
 {
     public class ProfileTests : World
     {
-        readonly string m_prefs = Path.Combine(Path.GetTempPath(), "bubble-prefs-" + Guid.NewGuid() + ".json");
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", null);
-            File.Delete(m_prefs);
-        }
-
-        static PlayerProfile Player
-        {
-            get { return UserProfileManager.Instance.GetPlayer(); }
-        }
-
         [Fact]
         public void OneTimeFlagsAreKeptAcrossANewStart()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
-            PlayerProfile player = Player;
+            PrefsFile();
+            PlayerProfile player = Profile;
             Assert.True(player.PlayerIsFirstGame());
             Assert.True(player.IsFirstPassLuckyRollLevel());
             Assert.False(player.IsReceivedChallengeStar(6));
@@ -37,10 +22,9 @@ namespace SolneDex.Bubble.Tests
             player.SaveReceivedChallengeStar(6);
             player.SaveReceivedChallengeStar(12);
             player.m_inventory.AddItem(InventoryItemType.Name.Coin, 50);
-            Engine.ApplicationQuit();
-            Engine.Reset();
+            NewStart();
 
-            player = Player;
+            player = Profile;
             Assert.False(player.PlayerIsFirstGame());
             Assert.False(player.IsFirstPassLuckyRollLevel());
             Assert.True(player.IsReceivedChallengeStar(6));
@@ -53,7 +37,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void MutesAndCoinsAreKeptAcrossAQuitAndANewStart()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
+            PrefsFile();
             for (int start = 0; start < 2; start++)
             {
                 Fabric.SwitchComponent music = AudioTree();
@@ -62,11 +46,11 @@ namespace SolneDex.Bubble.Tests
                 if (start == 1)
                 {
                     Assert.True(music.Mute);
-                    Assert.Equal(230, Player.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
+                    Assert.Equal(230, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
                     break;
                 }
                 Audio.AudioManager.Instance.SetMusicMute(true);
-                Player.m_inventory.AddItem(InventoryItemType.Name.Coin, 30);
+                Profile.m_inventory.AddItem(InventoryItemType.Name.Coin, 30);
                 Engine.ApplicationQuit();
                 Engine.Reset();
             }
@@ -75,7 +59,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void ProfileRules()
         {
-            PlayerProfile player = Player;
+            PlayerProfile player = Profile;
             Assert.False(player.IsPlayerRated());
             Assert.True(player.IsNeedShowEvaluateDialog(10));
             Assert.False(player.IsNeedShowEvaluateDialog(9));
@@ -93,7 +77,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void InventoryCountsRaiseTheirChangeEvent()
         {
-            PlayerInventory inventory = Player.m_inventory;
+            PlayerInventory inventory = Profile.m_inventory;
             var changes = new List<(InventoryItemType.Name, int)>();
             inventory.OnInventoryCountChange += (name, count) => changes.Add((name, count));
 
@@ -111,7 +95,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void HeartsAreSpentAndRestored()
         {
-            PlayerProfile player = Player;
+            PlayerProfile player = Profile;
             Assert.Equal(5, player.GetHealthCount());
             player.ConsumeHealth(2);
             Assert.Equal(3, player.GetHealthCount());
@@ -129,8 +113,8 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void CombatHistoryStreaks()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
-            CombatHistory history = Player.m_combatHistory;
+            PrefsFile();
+            CombatHistory history = Profile.m_combatHistory;
             foreach (Result r in new[] { Result.Surrent, Result.Victory, Result.Lose, Result.Victory, Result.Victory })
                 history.AddCombatInfo(1, r, 1000);
 
@@ -146,8 +130,8 @@ namespace SolneDex.Bubble.Tests
 
             history.WriteToFile();
             Engine.Reset();
-            CombatHistory read = Player.m_combatHistory;
-            Assert.Equal(8, Player.GetPlayCount());
+            CombatHistory read = Profile.m_combatHistory;
+            Assert.Equal(8, Profile.GetPlayCount());
             Assert.Equal(0, read.GetContinueResult(Result.Lose, 3, Result.Surrent));
             Assert.Equal(2, read.GetContinueResult(Result.Lose, 3, Result.Victory));
         }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using SolneDex.Bubble.Dialog;
 using SolneDex.Core;
@@ -10,27 +9,10 @@ namespace SolneDex.Bubble.Tests
 {
     public class ProgressTests : World
     {
-        readonly string m_prefs = Path.Combine(Path.GetTempPath(), "bubble-prefs-" + Guid.NewGuid() + ".json");
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", null);
-            File.Delete(m_prefs);
-        }
-
-        // Quits (the prefs are written) and clears the world, as starting the game again would.
-        void NewStart()
-        {
-            Engine.ApplicationQuit();
-            Engine.Reset();
-            Engine.FrameTime = 1f;
-        }
-
         [Fact]
         public void ProgressIsReadBackAfterANewStart()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
+            PrefsFile();
             var levels = LevelManagerService.Instance;
             levels.updateScore(1, 900);
             levels.updateStars(1, 3);
@@ -55,7 +37,7 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void StageOpensWhenItsCountdownEndsAcrossANewStart()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
+            PrefsFile();
             Engine.FrameTime = 1f;
             var levels = LevelManagerService.Instance;
             Assert.False(levels.isLockedMap(1));
@@ -64,6 +46,7 @@ namespace SolneDex.Bubble.Tests
             Run(1000);
             levels.StartUnlockStageCountDown(); // a running countdown is not restarted
             NewStart();
+            Engine.FrameTime = 1f;
 
             levels = LevelManagerService.Instance;
             int raised = 0;

@@ -7,11 +7,6 @@ namespace SolneDex.Bubble.Tests
 {
     public class SpecialTests : World
     {
-        static void NoErrors()
-        {
-            Assert.True(Engine.Exceptions.Count == 0, Errors());
-        }
-
         [Fact]
         public void SmallBombExplodesItsRadius()
         {
@@ -227,15 +222,6 @@ namespace SolneDex.Bubble.Tests
             scene.Publish(new OnGameExitEvent());
             Run(0.2f);
             Assert.False(dragon.gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void ThirdSlotUnlocks()
-        {
-            var scene = PlayLevel(1);
-            Assert.True(scene.bubbleShooter.m_thirdSlotIsLocked);
-            scene.bubbleShooter.UnLockThirdSlot();
-            Assert.False(scene.bubbleShooter.m_thirdSlotIsLocked);
         }
 
         [Fact]

@@ -28,10 +28,10 @@ public abstract partial class World
         return GamePlayScene.Instance;
     }
 
-    // The dialog on top, still taking input.
-    protected static Dialog.Dialog TopDialog()
+    // The dialog of the type on top, still taking input.
+    protected static T TopDialog<T>() where T : Dialog.Dialog
     {
-        return UnityEngine.Object.FindObjectsOfType<Dialog.Dialog>().LastOrDefault(d => d.GetComponent<CanvasGroup>().interactable);
+        return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(d => d.GetComponent<CanvasGroup>().interactable);
     }
 
     protected static PlayerProfile Profile { get { return UserProfileManager.Instance.GetPlayer(); } }

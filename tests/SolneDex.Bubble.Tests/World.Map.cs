@@ -15,5 +15,11 @@ public abstract partial class World
         Run(seconds);
         return LevelScene.Instance;
     }
+
+    // The level's record, open with its stars, as a played level leaves it.
+    protected static void Unlock(int level, int stars = 0)
+    {
+        UnityEngine.PlayerPrefs.SetString("Level_" + level, "{\"isLocked\":false,\"stars\":" + stars + "}");
+    }
 }
 }

@@ -33,10 +33,10 @@ public abstract partial class World
         return shot;
     }
 
-    // The first exceptions of the run, for an assertion's message.
-    protected static string Errors()
+    // No exception in the run; else the first ones are the assertion's message.
+    protected static void NoErrors()
     {
-        return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
+        Xunit.Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2)));
     }
 }
 }

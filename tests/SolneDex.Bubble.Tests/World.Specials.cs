@@ -13,9 +13,15 @@ namespace SolneDex.Bubble.Tests
 
 public abstract partial class World
 {
+    // The bubble on the level file's row and column, or on the grid's cell.
     protected static BubbleLogicEntity At(GamePlayScene scene, int row, int col)
     {
-        var item = scene.gameLevel.levelData.GetLevelItemInfo(GameLevel.LevelCellToCubic(row, col));
+        return At(scene, GameLevel.LevelCellToCubic(row, col));
+    }
+
+    protected static BubbleLogicEntity At(GamePlayScene scene, HexPoint cell)
+    {
+        var item = scene.gameLevel.levelData.GetLevelItemInfo(cell);
         return item == null ? null : item.Owner.m_bubbleLogic;
     }
 

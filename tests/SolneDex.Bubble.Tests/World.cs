@@ -1,3 +1,5 @@
+// Set/Get of serialized fields, RegisterScenes, BuildAudio: the example's builders (linked from example/).
+global using static Program;
 using System;
 using System.IO;
 using UnityEngine;
@@ -12,6 +14,7 @@ namespace SolneDex.Bubble.Tests
     {
         protected readonly StringWriter Log = new StringWriter();
         readonly TextWriter m_console = Console.Out;
+        string m_prefs;
 
         protected World()
         {
@@ -23,6 +26,22 @@ namespace SolneDex.Bubble.Tests
         public virtual void Dispose()
         {
             Console.SetOut(m_console);
+            Engine.Reset();
+            Environment.SetEnvironmentVariable("BUBBLE_PREFS", null);
+            if (m_prefs != null) File.Delete(m_prefs);
+        }
+
+        // The prefs kept in a file, as the device keeps them across starts; deleted after the test.
+        protected void PrefsFile()
+        {
+            m_prefs = Path.Combine(Path.GetTempPath(), "bubble-prefs-" + Guid.NewGuid() + ".json");
+            Environment.SetEnvironmentVariable("BUBBLE_PREFS", m_prefs);
+        }
+
+        // Quits (the prefs are written) and clears the world, as starting the game again would.
+        protected static void NewStart()
+        {
+            Engine.ApplicationQuit();
             Engine.Reset();
         }
 
@@ -41,37 +60,7 @@ namespace SolneDex.Bubble.Tests
         // The Fabric tree of the start scene: Audio/Music switches between the tracks, two sfx groups.
         protected static Fabric.SwitchComponent AudioTree()
         {
-            var manager = Make<Fabric.FabricManager>("FabricManager");
-            var root = new GameObject("Audio").transform;
-            root.SetParent(manager.transform, false);
-            var music = Make<Fabric.SwitchComponent>("Music", root);
-            music.eventName = "Music";
-            Make<Fabric.FabricComponentBase>("Music_GamePlay", music.transform);
-            Make<Fabric.FabricComponentBase>("Music_Level", music.transform);
-            Make<Fabric.GroupComponent>("PlaySceneSfx", root);
-            Make<Fabric.GroupComponent>("DialogSfx", root);
-            return music;
-        }
-
-        // Sets a private or serialized field, as the editor's files would.
-        protected static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new ArgumentException(field);
-        }
-
-        protected static object Get(object target, string field)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                if (f != null) return f.GetValue(target);
-            }
-            throw new ArgumentException(field);
+            return BuildAudio(null);
         }
     }
 }
