@@ -28,8 +28,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = StartLevel(1, d => d.queue = 1);
             Touch();
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
-            Run(5f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
             return scene;
         }
 
@@ -63,9 +62,8 @@ namespace SolneDex.Bubble.Tests
             // Two blues on the roof holding a yellow: a blue shot pops them and the yellow drops.
             var scene = StartLevel(1, d => d.cells.RemoveAll(c => c.row > 1 || c.col < 2 + c.row || c.col > 3), PreGameBoosterType.DoubleCoins);
             int coins = Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin);
-            scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).SetColor(BubbleColor.Color.Blue);
-            Shoot(scene, CellPosition(scene, 0, 1));
-            Run(2f);
+            Load(scene, BubbleColor.Color.Blue);
+            ShootAt(scene, CellPosition(scene, 0, 1), 2f);
             Assert.Equal(GameState.Win, scene.gameMode.m_curGameState);
             Assert.True(scene.bubbleFountain.IsRunning);
             Run(20f);
@@ -128,8 +126,7 @@ namespace SolneDex.Bubble.Tests
             Touch();
             Assert.Null(TutorialManager.Instance.m_curTutorial);
 
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
-            Run(5f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
             TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
             TopDialog<SimpleDialog>().OnCloseClicked();
@@ -207,14 +204,12 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleSpawnReason.Tutorials, shot.m_spawnReason);
 
             // The tutorial's shot is free; the next one is the player's.
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
-            Run(1f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 1f);
             Assert.Equal(1, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             lava.OnClick();
             Run(0.5f);
             Assert.Equal(BubbleSpawnReason.Inventory, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_spawnReason);
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f));
-            Run(0.5f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f), 0.5f);
             Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             Assert.Equal("0", ((Text)Get(lava, "_countText")).text);
             lava.OnClick();
@@ -229,8 +224,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             for (int i = 0; i < 3; i++)
                 Profile.m_combatHistory.AddCombatInfo(1, CombatHistory.ResultType.Lose, 1000);
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
-            Run(5f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
             var offer = TopDialog<SimpleDialog>();
             Assert.Equal(DialogType.Type.FreeVideoAds, offer.dialogType);
 
@@ -259,8 +253,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Coin, 0);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
-            Shoot(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f));
-            Run(5f);
+            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
             TopDialog<ReplenishmentDialog>().OnOkClicked();
             Run(1f);
             Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);

@@ -110,8 +110,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = PlayLevel(0, Level("B B B . . B B B"));
             var shot = Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 3f));
-            Run(2f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 3f), 2f);
             Assert.Equal(0, shot.m_bubbleDef.hexPoint.Y);
             Assert.Equal(BubbleState.Attached, shot.m_currectState);
         }
@@ -126,8 +125,7 @@ namespace SolneDex.Bubble.Tests
             foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
                 bucket.baseScore = 20;
             var shot = Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, new Vector2(-0.35f, 8.24f));
-            Run(0.8f);
+            ShootAt(scene, new Vector2(-0.35f, 8.24f), 0.8f);
             Assert.Null(At(scene, 1, 3));
             Assert.Null(At(scene, 1, 4));
             Assert.Equal(BubbleState.Hang, yellow.m_currectState);
@@ -229,8 +227,7 @@ namespace SolneDex.Bubble.Tests
                 scene.comboTracker.AddCombo();
             Assert.False(scene.comboTracker.m_isSuperMode);
             Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, new Vector2(-2.1f, 8.84f));
-            Run(1f);
+            ShootAt(scene, new Vector2(-2.1f, 8.84f), 1f);
             Assert.Equal(6, scene.comboTracker.ComboCount);
             Assert.True(scene.comboTracker.m_isSuperMode);
             Assert.True(events.Single().IsSuper);
@@ -248,8 +245,7 @@ namespace SolneDex.Bubble.Tests
             var scene = PlayLevel(0, Level("R B B B B B B B"));
             scene.comboTracker.AddCombo();
             var shot = Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, new Vector2(-2.1f, 8.84f));
-            Run(1f);
+            ShootAt(scene, new Vector2(-2.1f, 8.84f), 1f);
             Assert.Equal(BubbleState.Attached, shot.m_currectState);
             Assert.NotNull(At(scene, 0, 0));
             Assert.Equal(0, scene.comboTracker.ComboCount);
@@ -265,8 +261,7 @@ namespace SolneDex.Bubble.Tests
             Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             scene.bubbleCollector.gameObject.SetActive(false);
             Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, new Vector2(-0.35f, 8.24f));
-            Run(4f);
+            ShootAt(scene, new Vector2(-0.35f, 8.24f), 4f);
             Assert.False(yellow.IsSpawn);
             Assert.Equal(30, scene.scoreManager.Score);
             Assert.Contains("CollectEscapeBubble", Log.ToString());

@@ -22,10 +22,7 @@ public abstract partial class World
         var definition = LevelDefinition.Load(level);
         if (change != null)
             change(definition);
-        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition, PreGameBooster = boosters.ToList() };
-        SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
-        Run(3f);
-        return GamePlayScene.Instance;
+        return LoadLevel(level, definition, 3f, boosters);
     }
 
     // The dialog of the type on top, still taking input.

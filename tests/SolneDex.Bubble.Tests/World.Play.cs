@@ -14,7 +14,13 @@ public abstract partial class World
     {
         Program.RegisterScenes();
         AudioTree();
-        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition ?? LevelDefinition.Load(level) };
+        return LoadLevel(level, definition ?? LevelDefinition.Load(level), seconds);
+    }
+
+    // Loads the level as the map's play dialog does, with the boosters chosen there.
+    protected static GamePlayScene LoadLevel(int level, LevelDefinition definition, float seconds, params PreGameBoosterType[] boosters)
+    {
+        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition, PreGameBooster = boosters.ToList() };
         SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
         Run(seconds);
         return GamePlayScene.Instance;
