@@ -2,7 +2,6 @@
 // and the prefabs with the fields that the editor's files would hold, runs frames and leaves the log on
 // standard output. The builders hold no game logic.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,13 +1,8 @@
-// The play flow's helpers: a level started from the map with changes to its definition and boosters, a shot,
-// the dialog open on top.
+// The play flow's helpers: a level started from the map with changes to its definition and boosters, the
+// dialog open on top, the player's profile.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using SolneDex.Bubble.Dialog;
 using SolneDex.Bubble.Play;
 
 namespace SolneDex.Bubble.Tests

@@ -1,12 +1,6 @@
 // The few steps the special bubbles' tests share: a cell's bubble and position, a shot loaded and fired.
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using TMPro;
 using SolneDex.Bubble.Play;
-using SolneDex.Bubble.Widget;
-using UnityEngine.SceneManagement;
 
 namespace SolneDex.Bubble.Tests
 {
