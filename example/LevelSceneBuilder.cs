@@ -208,9 +208,7 @@ public static partial class Program
 
     static DialogManager BuildDialogs(Transform canvas, Transform templates, LevelGame game)
     {
-        GameObject root = UI("Dialogs", canvas);
-        DialogManager manager = root.AddComponent<DialogManager>();
-        manager.dialogRoot = root.transform;
+        DialogManager manager = DialogRoot(canvas);
 
         PlayDialog play = DialogTemplate<PlayDialog>("PlayDialog", templates);
         play.levelGame = game;
@@ -237,6 +235,13 @@ public static partial class Program
         foreach (DialogType.Type type in new[] { DialogType.Type.UnlockProp, DialogType.Type.UnlockFriend, DialogType.Type.UnlockStage,
             DialogType.Type.LoginFacebook, DialogType.Type.FacebookRate, DialogType.Type.Shop })
             Entry(manager, type, simple);
+        return manager;
+    }
+
+    static DialogManager DialogRoot(Transform canvas)
+    {
+        DialogManager manager = UI<DialogManager>("Dialogs", canvas);
+        manager.dialogRoot = manager.transform;
         return manager;
     }
 

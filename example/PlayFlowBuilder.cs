@@ -104,9 +104,7 @@ public static partial class Program
 
     static void BuildPlayDialogs(Transform canvas, Transform templates)
     {
-        GameObject root = UI("Dialogs", canvas);
-        DialogManager manager = root.AddComponent<DialogManager>();
-        manager.dialogRoot = root.transform;
+        DialogManager manager = DialogRoot(canvas);
         SimpleDialog simple = DialogTemplate<SimpleDialog>("SimpleDialog", templates);
         ReplenishmentDialog replenishment = DialogTemplate<ReplenishmentDialog>("ReplenishmentDialog", templates);
         foreach (DialogType.Type type in new[] { DialogType.Type.Win, DialogType.Type.SimpleWin, DialogType.Type.Lose,

@@ -28,7 +28,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = StartLevel(1, d => d.queue = 1);
             Touch();
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 4f), 5f);
             return scene;
         }
 
@@ -126,7 +126,7 @@ namespace SolneDex.Bubble.Tests
             Touch();
             Assert.Null(TutorialManager.Instance.m_curTutorial);
 
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 4f), 5f);
             TopDialog<SimpleDialog>().OnCloseClicked();
             Run(1f);
             TopDialog<SimpleDialog>().OnCloseClicked();
@@ -204,12 +204,12 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleSpawnReason.Tutorials, shot.m_spawnReason);
 
             // The tutorial's shot is free; the next one is the player's.
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 1f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 4f), 1f);
             Assert.Equal(1, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             lava.OnClick();
             Run(0.5f);
             Assert.Equal(BubbleSpawnReason.Inventory, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First).m_spawnReason);
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(-1f, 4f), 0.5f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(-1f, 4f), 0.5f);
             Assert.Equal(0, Profile.m_inventory.GetItemCount(InventoryItemType.Name.LavaBubble));
             Assert.Equal("0", ((Text)Get(lava, "_countText")).text);
             lava.OnClick();
@@ -224,7 +224,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             for (int i = 0; i < 3; i++)
                 Profile.m_combatHistory.AddCombatInfo(1, CombatHistory.ResultType.Lose, 1000);
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 4f), 5f);
             var offer = TopDialog<SimpleDialog>();
             Assert.Equal(DialogType.Type.FreeVideoAds, offer.dialogType);
 
@@ -253,7 +253,7 @@ namespace SolneDex.Bubble.Tests
             var scene = StartLevel(1, d => d.queue = 1);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Coin, 0);
             Profile.m_inventory.SetItem(InventoryItemType.Name.Heart, 0);
-            ShootAt(scene, scene.bubbleShooter.GetFirstSlotPosition() + new Vector2(0f, 4f), 5f);
+            ShootAt(scene, FirstSlot(scene) + new Vector2(0f, 4f), 5f);
             TopDialog<ReplenishmentDialog>().OnOkClicked();
             Run(1f);
             Assert.Equal(GameState.Lose, scene.gameMode.m_curGameState);

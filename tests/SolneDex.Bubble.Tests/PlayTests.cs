@@ -9,23 +9,6 @@ namespace SolneDex.Bubble.Tests
 {
     public class PlayTests : World
     {
-        // A touch on the turret at a world point, as the scene's event trigger hands it on.
-        static PointerEventData Touch(Vector2 world, bool dragging = false)
-        {
-            var screen = GamePlayScene.Instance.mainCamera.WorldToScreenPoint(world);
-            return new PointerEventData(null) { position = screen, dragging = dragging };
-        }
-
-        static BubbleTurret Turret(GamePlayScene scene)
-        {
-            return (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
-        }
-
-        static Vector2 FirstSlot(GamePlayScene scene)
-        {
-            return scene.bubbleShooter.GetFirstSlotPosition();
-        }
-
         // A level of the given rows (as in the level files), red and blue, 20 shots.
         static LevelDefinition Level(params string[] rows)
         {
@@ -56,18 +39,18 @@ namespace SolneDex.Bubble.Tests
             int count = scene.bubbleShooter.GetBubbleQueueCount();
             Assert.Equal(25, count);
 
-            turret.OnPointerDown(Touch(slot + new Vector2(-1f, 3f)));
+            turret.OnPointerDown(Pointer(slot + new Vector2(-1f, 3f)));
             Assert.True(turret.m_isValidDrag);
             Assert.InRange(turret.m_shooterAngle, 18f, 19f);
             // Nearly level to the right: past the 80 degree clamp, so the drag is invalid.
-            turret.OnPointerMove(Touch(slot + new Vector2(3f, 0.1f), true));
+            turret.OnPointerMove(Pointer(slot + new Vector2(3f, 0.1f), true));
             Assert.False(turret.m_isValidDrag);
             Assert.Equal(280f, turret.m_shooterAngle);
             // Below the bottom of the screen.
-            turret.OnPointerMove(Touch(new Vector2(0f, -0.5f), true));
+            turret.OnPointerMove(Pointer(new Vector2(0f, -0.5f), true));
             Assert.False(turret.m_isValidDrag);
-            turret.OnPointerMove(Touch(slot + new Vector2(0.5f, 3f), true));
-            turret.OnPointerUp(Touch(slot + new Vector2(0.5f, 3f), true));
+            turret.OnPointerMove(Pointer(slot + new Vector2(0.5f, 3f), true));
+            turret.OnPointerUp(Pointer(slot + new Vector2(0.5f, 3f), true));
 
             Assert.Null(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Equal(BubbleState.Ammo, first.m_currectState);
@@ -200,8 +183,8 @@ namespace SolneDex.Bubble.Tests
             var second = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
             second.SetColor(BubbleColor.Color.Red);
             var turret = Turret(scene);
-            turret.OnPointerDown(Touch(turret.transform.position));
-            turret.OnPointerUp(Touch(turret.transform.position));
+            turret.OnPointerDown(Pointer(turret.transform.position));
+            turret.OnPointerUp(Pointer(turret.transform.position));
             Run(1f);
             Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Same(first, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));

@@ -26,12 +26,29 @@ public abstract partial class World
         return GamePlayScene.Instance;
     }
 
+    // A touch on the turret at a world point, as the scene's event trigger hands it on.
+    protected static PointerEventData Pointer(Vector2 world, bool dragging = false)
+    {
+        var screen = GamePlayScene.Instance.mainCamera.WorldToScreenPoint(world);
+        return new PointerEventData(null) { position = screen, dragging = dragging };
+    }
+
+    protected static BubbleTurret Turret(GamePlayScene scene)
+    {
+        return (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+    }
+
+    protected static Vector2 FirstSlot(GamePlayScene scene)
+    {
+        return scene.bubbleShooter.GetFirstSlotPosition();
+    }
+
     // Drags from the first slot toward the world point and lets go there, as a player does on the turret.
     protected static BubbleLogicEntity Shoot(GamePlayScene scene, Vector2 target)
     {
-        var turret = (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+        var turret = Turret(scene);
         var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
-        var touch = new PointerEventData(null) { position = scene.mainCamera.WorldToScreenPoint(target) };
+        var touch = Pointer(target);
         turret.OnPointerDown(touch);
         touch.dragging = true;
         turret.OnPointerMove(touch);
