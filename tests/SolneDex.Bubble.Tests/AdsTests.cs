@@ -14,7 +14,6 @@ namespace SolneDex.Bubble.Tests
     {
         public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
             CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
             typeof(AdCtrDebug).GetField("_isDebug", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             GameAnalyticsManager.SetupDebug(false);

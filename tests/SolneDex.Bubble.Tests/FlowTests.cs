@@ -9,12 +9,6 @@ namespace SolneDex.Bubble.Tests
 {
     public class FlowTests : World
     {
-        public override void Dispose()
-        {
-            System.Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
-            base.Dispose();
-        }
-
         // A touch on the screen, held for half a second.
         static void Touch()
         {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SolneDex.Bubble.Tests
 {
-    // Shared set-up: every test starts from a cleared world (objects, time, in-memory prefs).
+    // Shared set-up: every test starts from a cleared world (objects, time, in-memory prefs, no online config).
     public abstract partial class World : IDisposable
     {
         protected readonly StringWriter Log = new StringWriter();
@@ -19,6 +19,7 @@ namespace SolneDex.Bubble.Tests
         protected World()
         {
             Environment.SetEnvironmentVariable("BUBBLE_PREFS", null);
+            Environment.SetEnvironmentVariable("BUBBLE_ONLINE_CONFIG", null);
             Engine.Reset();
             Console.SetOut(Log);
         }
@@ -27,7 +28,6 @@ namespace SolneDex.Bubble.Tests
         {
             Console.SetOut(m_console);
             Engine.Reset();
-            Environment.SetEnvironmentVariable("BUBBLE_PREFS", null);
             if (m_prefs != null) File.Delete(m_prefs);
         }
 
