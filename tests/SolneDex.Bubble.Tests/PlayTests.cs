@@ -98,13 +98,19 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(BubbleState.Attached, shot.m_currectState);
         }
 
+        // Two reds under the roof hold two yellows; the dragonfly that the start brings in goes, so only the bubbles score.
+        static GamePlayScene YellowsUnderTwoReds()
+        {
+            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
+            return scene;
+        }
+
         [Fact]
         public void ThreeOfAColourPopAndScoreAndWhatHangsFallsIntoTheBuckets()
         {
-            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var scene = YellowsUnderTwoReds();
             var yellow = At(scene, 2, 5);
-            // The dragonfly that the start brings in goes, so only the bubbles score.
-            Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             foreach (var bucket in scene.bubbleCollector.GetComponentsInChildren<BubbleCollector>())
                 bucket.baseScore = 20;
             var shot = Load(scene, BubbleColor.Color.Red);
@@ -238,10 +244,8 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void WithoutBucketsAFallingBubbleLeavesThroughTheEscapeTrigger()
         {
-            var scene = PlayLevel(0, Level("B B B B B B B B", ". . . R R . .", ". . . . . Y Y ."));
+            var scene = YellowsUnderTwoReds();
             var yellow = At(scene, 2, 5);
-            // The dragonfly that the start brings in goes, so only the bubbles score.
-            Object.FindObjectOfType<DragonFlyEntity>().OnFlyAway(0);
             scene.bubbleCollector.gameObject.SetActive(false);
             Load(scene, BubbleColor.Color.Red);
             ShootAt(scene, new Vector2(-0.35f, 8.24f), 4f);
