@@ -1,13 +1,8 @@
-// The play flow's helpers: a level started from the map with changes to its definition and boosters, a shot,
-// the dialog open on top.
+// The play flow's helpers: a level started from the map with changes to its definition and boosters, the
+// dialog open on top, the player's profile.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using SolneDex.Bubble.Dialog;
 using SolneDex.Bubble.Play;
 
 namespace SolneDex.Bubble.Tests
@@ -22,16 +17,13 @@ public abstract partial class World
         var definition = LevelDefinition.Load(level);
         if (change != null)
             change(definition);
-        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition, PreGameBooster = boosters.ToList() };
-        SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
-        Run(3f);
-        return GamePlayScene.Instance;
+        return LoadLevel(level, definition, 3f, boosters);
     }
 
-    // The dialog on top, still taking input.
-    protected static Dialog.Dialog TopDialog()
+    // The dialog of the type on top, still taking input.
+    protected static T TopDialog<T>() where T : Dialog.Dialog
     {
-        return UnityEngine.Object.FindObjectsOfType<Dialog.Dialog>().LastOrDefault(d => d.GetComponent<CanvasGroup>().interactable);
+        return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(d => d.GetComponent<CanvasGroup>().interactable);
     }
 
     protected static PlayerProfile Profile { get { return UserProfileManager.Instance.GetPlayer(); } }

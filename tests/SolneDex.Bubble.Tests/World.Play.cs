@@ -14,18 +14,41 @@ public abstract partial class World
     {
         Program.RegisterScenes();
         AudioTree();
-        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition ?? LevelDefinition.Load(level) };
+        return LoadLevel(level, definition ?? LevelDefinition.Load(level), seconds);
+    }
+
+    // Loads the level as the map's play dialog does, with the boosters chosen there.
+    protected static GamePlayScene LoadLevel(int level, LevelDefinition definition, float seconds, params PreGameBoosterType[] boosters)
+    {
+        var settings = new PlaySceneEntrySettings { LevelIndex = level, LevelDefinition = definition, PreGameBooster = boosters.ToList() };
         SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, 0f);
         Run(seconds);
         return GamePlayScene.Instance;
     }
 
+    // A touch on the turret at a world point, as the scene's event trigger hands it on.
+    protected static PointerEventData Pointer(Vector2 world, bool dragging = false)
+    {
+        var screen = GamePlayScene.Instance.mainCamera.WorldToScreenPoint(world);
+        return new PointerEventData(null) { position = screen, dragging = dragging };
+    }
+
+    protected static BubbleTurret Turret(GamePlayScene scene)
+    {
+        return (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+    }
+
+    protected static Vector2 FirstSlot(GamePlayScene scene)
+    {
+        return scene.bubbleShooter.GetFirstSlotPosition();
+    }
+
     // Drags from the first slot toward the world point and lets go there, as a player does on the turret.
     protected static BubbleLogicEntity Shoot(GamePlayScene scene, Vector2 target)
     {
-        var turret = (BubbleTurret)scene.bubbleShooter.m_bubbleTurret;
+        var turret = Turret(scene);
         var shot = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First);
-        var touch = new PointerEventData(null) { position = scene.mainCamera.WorldToScreenPoint(target) };
+        var touch = Pointer(target);
         turret.OnPointerDown(touch);
         touch.dragging = true;
         turret.OnPointerMove(touch);
@@ -33,10 +56,10 @@ public abstract partial class World
         return shot;
     }
 
-    // The first exceptions of the run, for an assertion's message.
-    protected static string Errors()
+    // No exception in the run; else the first ones are the assertion's message.
+    protected static void NoErrors()
     {
-        return string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2));
+        Xunit.Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions.Select(e => e.ToString()).Take(2)));
     }
 }
 }

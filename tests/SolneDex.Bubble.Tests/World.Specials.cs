@@ -1,21 +1,21 @@
 // The few steps the special bubbles' tests share: a cell's bubble and position, a shot loaded and fired.
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using TMPro;
 using SolneDex.Bubble.Play;
-using SolneDex.Bubble.Widget;
-using UnityEngine.SceneManagement;
 
 namespace SolneDex.Bubble.Tests
 {
 
 public abstract partial class World
 {
+    // The bubble on the level file's row and column, or on the grid's cell.
     protected static BubbleLogicEntity At(GamePlayScene scene, int row, int col)
     {
-        var item = scene.gameLevel.levelData.GetLevelItemInfo(GameLevel.LevelCellToCubic(row, col));
+        return At(scene, GameLevel.LevelCellToCubic(row, col));
+    }
+
+    protected static BubbleLogicEntity At(GamePlayScene scene, HexPoint cell)
+    {
+        var item = scene.gameLevel.levelData.GetLevelItemInfo(cell);
         return item == null ? null : item.Owner.m_bubbleLogic;
     }
 
