@@ -225,6 +225,15 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
+        public void ThirdSlotUnlocks()
+        {
+            var scene = PlayLevel(1);
+            Assert.True(scene.bubbleShooter.m_thirdSlotIsLocked);
+            scene.bubbleShooter.UnLockThirdSlot();
+            Assert.False(scene.bubbleShooter.m_thirdSlotIsLocked);
+        }
+
+        [Fact]
         public void FrogStepsItsColourEachShotAndSpawnsABubbleAtTheWrap()
         {
             var scene = PlayLevel(9);
