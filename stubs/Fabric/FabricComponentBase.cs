@@ -10,14 +10,12 @@ namespace Fabric
         public string eventName;
 
         bool _isPlaying;
-        float _volume = 1f;
 
         public bool Mute { get; set; }
 
-        // No sound: the volume is only stored.
         public void SetVolume(float volume)
         {
-            _volume = volume;
+            // No sound, so there is no volume to set.
         }
 
         public virtual bool IsPlaying()

@@ -1,7 +1,7 @@
-// Stand-in for SkeletonAnimation (spine-unity, global namespace): a SkeletonRenderer driven by an AnimationState each Update.
+// Stand-in for SkeletonAnimation (spine-unity, global namespace): a skeleton driven by an AnimationState each Update.
 using UnityEngine;
 
-public class SkeletonAnimation : SkeletonRenderer
+public class SkeletonAnimation : MonoBehaviour
 {
     [System.NonSerialized] public Spine.AnimationState state;
 
@@ -14,5 +14,10 @@ public class SkeletonAnimation : SkeletonRenderer
     public virtual void Update()
     {
         state.Update(Time.deltaTime);
+    }
+
+    // spine-unity's SkeletonRenderer builds the mesh from the pose here; there are no bones or mesh, so nothing to do.
+    public virtual void LateUpdate()
+    {
     }
 }

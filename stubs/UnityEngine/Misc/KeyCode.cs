@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        LeftApple = 310,
-        Mouse0 = 323
+        LeftApple = 310
     }
 }

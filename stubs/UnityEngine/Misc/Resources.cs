@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources (Unity engine): TextAsset from the files of src/Resources copied next to the
-// assembly (Resources/<path>.json or .txt); Sprite -> a blank 1x1-unit placeholder named after the path's last part
+// assembly (Resources/<path>.json); Sprite -> a blank 1x1-unit placeholder named after the path's last part
 // (null for a folder path). Repeated loads give the same object until the world is reset.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_textExtensions = { ".json", ".txt" };
         private static readonly Dictionary<(Type, string), Object> s_loaded = new Dictionary<(Type, string), Object>();
 
         public static T Load<T>(string path) where T : Object
@@ -40,16 +39,8 @@ namespace UnityEngine
 
         private static TextAsset LoadText(string path)
         {
-            string root = Path.Combine(AppContext.BaseDirectory, "Resources");
-            foreach (string ext in s_textExtensions)
-            {
-                string file = Path.Combine(root, path + ext);
-                if (File.Exists(file))
-                {
-                    return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-                }
-            }
-            return null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
         }
 
         private static Sprite BlankSprite(string path)
