@@ -10,7 +10,6 @@ namespace DG.Tweening
         readonly List<KeyValuePair<float, Tween>> m_items = new List<KeyValuePair<float, Tween>>();
         internal float lastInsertTime;
         float m_position;
-        int m_loop;
 
         internal Sequence()
         {
@@ -45,33 +44,23 @@ namespace DG.Tweening
 
         internal override void Apply(float loopTime, int loop)
         {
-            if (loop != m_loop)
-            {
-                // A new loop: finish the previous one, then go back to the start.
-                Move(m_position, duration);
-                Move(duration, 0f);
-                m_position = 0f;
-                m_loop = loop;
-            }
             float position = loopTime >= duration ? duration : duration > 0f ? EaseFunctions.Evaluate(easeType, loopTime / duration) * duration : 0f;
-            Move(m_position, position);
+            Move(position);
             m_position = position;
             if (active) DOTween.Fire(onUpdate);
         }
 
-        // Brings every nested tween whose span the move crosses to its local time: forwards in order of insertion,
-        // backwards in reverse order. Tweens not reached yet keep their start values uncaptured.
-        void Move(float from, float to)
+        // Brings every nested tween that the timeline has reached to its local time, in order of insertion (no
+        // sequence here loops or is rewound, so the timeline only moves forwards). Tweens not reached yet keep their
+        // start values uncaptured.
+        void Move(float to)
         {
-            bool forward = to >= from;
             for (int n = 0; n < m_items.Count && active; n++)
             {
-                KeyValuePair<float, Tween> item = m_items[forward ? n : m_items.Count - 1 - n];
+                KeyValuePair<float, Tween> item = m_items[n];
                 Tween t = item.Value;
                 if (!t.active || t.TargetDestroyed) continue;
-                float end = item.Key + t.FullDuration;
-                if (forward && (item.Key > to || (end <= from && t.complete))) continue;
-                if (!forward && (!t.startupDone || item.Key >= from || end < to)) continue;
+                if (item.Key > to || (item.Key + t.FullDuration <= m_position && t.complete)) continue;
                 t.Goto(Math.Max(0f, Math.Min(to - item.Key, t.FullDuration)));
             }
         }
