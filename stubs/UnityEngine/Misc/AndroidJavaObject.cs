@@ -4,7 +4,7 @@
 // - new AndroidJavaObject(className, args) calls the replacement type's public constructor that fits the arguments;
 // - Call / Call<T> call the public instance method of the same name (and fitting arguments) on that instance;
 // - CallStatic / CallStatic<T> call the public static method of that name on the replacement type of the object's
-//   class; GetStatic<T> reads its public static field or property of that name;
+//   class; GetStatic<T> reads its public static field of that name;
 // - arguments: an AndroidJavaObject is passed as the C# object it wraps (or as itself if the parameter wants an
 //   AndroidJavaObject), an AndroidJavaProxy as itself (the replacement calls back through proxy.Invoke), numbers
 //   are converted to the parameter's numeric type, anything else as it is;
@@ -95,16 +95,10 @@ namespace UnityEngine
                 Unknown(fieldName);
                 return default;
             }
-            const BindingFlags flags = BindingFlags.Public | BindingFlags.Static;
-            FieldInfo field = m_type.GetField(fieldName, flags);
+            FieldInfo field = m_type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
             if (field != null)
             {
                 return ConvertTo<FieldType>(field.GetValue(null));
-            }
-            PropertyInfo property = m_type.GetProperty(fieldName, flags);
-            if (property != null && property.CanRead)
-            {
-                return ConvertTo<FieldType>(property.GetValue(null));
             }
             Debug.Log("AndroidJavaObject: " + m_className + " has no static field " + fieldName + "; default used");
             return default;
