@@ -1,9 +1,12 @@
-// Stand-in for UnityEngine.Input (Unity engine): nothing is touched unless a test sets it through SetTouchCount
-// (not Unity API); what is set holds until set again or the world is reset. There is no keyboard or mouse.
+// Stand-in for UnityEngine.Input (Unity engine): nothing is pressed or touched unless a test sets it through
+// SetKey / SetTouchCount (not Unity API); what is set holds until set again or the world is reset.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Input
     {
+        private static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
         private static int s_touchCount;
 
         public static int touchCount
@@ -11,16 +14,27 @@ namespace UnityEngine
             get { return s_touchCount; }
         }
 
-        // An Android player has no keyboard.
         public static bool GetKey(KeyCode key)
         {
-            return false;
+            return s_held.Contains(key);
         }
 
-        // Unity simulates mouse button 0 with touches.
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && s_touchCount > 0;
+            return GetKey(KeyCode.Mouse0 + button);
+        }
+
+        // Presses or releases a key; mouse button n is KeyCode.Mouse0 + n.
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed)
+            {
+                s_held.Add(key);
+            }
+            else
+            {
+                s_held.Remove(key);
+            }
         }
 
         public static void SetTouchCount(int count)
@@ -31,7 +45,11 @@ namespace UnityEngine
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Hook()
         {
-            Engine.ResetWorld += () => s_touchCount = 0;
+            Engine.ResetWorld += () =>
+            {
+                s_held.Clear();
+                s_touchCount = 0;
+            };
         }
     }
 }

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        LeftApple = 310
+        LeftApple = 310,
+        Mouse0 = 323
     }
 }
