@@ -1,5 +1,6 @@
-// Stand-in for ANMiniJSON.Json (MiniJSON): JSON text to Dictionary/List/long/double/string/bool/null, over System.Text.Json.
+// Stand-in for ANMiniJSON.Json (MiniJSON): JSON text to Dictionary/List/long/double/string/bool/null and back, over System.Text.Json.
 using System.Collections.Generic;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace ANMiniJSON
@@ -45,6 +46,13 @@ namespace ANMiniJSON
                 default:
                     return null;
             }
+        }
+
+        static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+        public static string Serialize(object obj)
+        {
+            return JsonSerializer.Serialize(obj, s_options);
         }
     }
 }
