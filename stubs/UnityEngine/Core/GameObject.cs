@@ -51,7 +51,6 @@ namespace UnityEngine
             foreach (Transform t in transform.SelfAndDescendants().ToList())
             {
                 GameObject go = t.gameObject;
-                if (go != this && !go.m_activeSelf) continue;
                 if (go != this && !IsChainActive(go, this)) continue;
                 foreach (MonoBehaviour b in go.m_components.OfType<MonoBehaviour>().ToList())
                 {
@@ -89,11 +88,7 @@ namespace UnityEngine
                 return rect;
             }
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (FieldInfo f in req.GetType().GetFields().Where(f => f.FieldType == typeof(Type)))
-                {
-                    Type needed = (Type)f.GetValue(req);
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
-                }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (activeInHierarchy && c is MonoBehaviour b) b.Activate();

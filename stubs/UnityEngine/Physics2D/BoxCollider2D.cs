@@ -24,7 +24,7 @@ namespace UnityEngine
         {
             Vector2 min, max;
             WorldAabb(out min, out max);
-            closest = new Vector2(Physics2D.Clamp(p.x, min.x, max.x), Physics2D.Clamp(p.y, min.y, max.y));
+            closest = new Vector2(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y));
             return (p - closest).magnitude;
         }
 

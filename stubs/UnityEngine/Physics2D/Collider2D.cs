@@ -7,17 +7,6 @@ namespace UnityEngine
         public Vector2 offset { get; set; }
         public bool isTrigger { get; set; }
 
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 min, max;
-                WorldAabb(out min, out max);
-                float z = transform.position.z;
-                return new Bounds(new Vector3((min.x + max.x) * 0.5f, (min.y + max.y) * 0.5f, z), new Vector3(max.x - min.x, max.y - min.y, 0f));
-            }
-        }
-
         public bool OverlapPoint(Vector2 point)
         {
             Vector2 closest;

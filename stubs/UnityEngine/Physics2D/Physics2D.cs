@@ -110,7 +110,7 @@ namespace UnityEngine
                 {
                     if (j == i || ReferenceEquals(bodies[i], bodies[j]) || (bodies[j] != null && j < i)) continue;
                     bool trigger = colliders[i].isTrigger || colliders[j].isTrigger;
-                    if (!trigger && !bodies[i].IsDynamic && (bodies[j] == null || !bodies[j].IsDynamic)) continue;
+                    if (!trigger && bodies[i].isKinematic && (bodies[j] == null || bodies[j].isKinematic)) continue;
                     if (min[i].x > max[j].x || min[j].x > max[i].x || min[i].y > max[j].y || min[j].y > max[i].y) continue;
                     if (!Overlaps(colliders[i], colliders[j])) continue;
                     int a = colliders[i].GetInstanceID(), b = colliders[j].GetInstanceID();
@@ -164,8 +164,6 @@ namespace UnityEngine
                 if (SegmentBox(w[i], w[i + 1], min, max)) return true;
             return false;
         }
-
-        internal static float Clamp(float v, float lo, float hi) { return v < lo ? lo : v > hi ? hi : v; }
 
         private static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
 
@@ -229,7 +227,7 @@ namespace UnityEngine
         {
             Vector2 ab = b - a;
             float l2 = Vector2.Dot(ab, ab);
-            float t = l2 > 0f ? Clamp(Vector2.Dot(p - a, ab) / l2, 0f, 1f) : 0f;
+            float t = l2 > 0f ? Mathf.Clamp01(Vector2.Dot(p - a, ab) / l2) : 0f;
             closest = a + ab * t;
             return (p - closest).magnitude;
         }

@@ -67,8 +67,6 @@ namespace UnityEngine
             // Bodies never sleep here, so every body is already awake.
         }
 
-        internal bool IsDynamic { get { return !isKinematic; } }
-
         // Rotational inertia from the body's own collider (solid circle or box of this mass), else the mass itself.
         private float Inertia()
         {
