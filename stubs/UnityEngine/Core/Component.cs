@@ -26,7 +26,6 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (m_destroyed) return;
-            if (this is Transform) { m_gameObject.DestroyNow(); return; }
             m_gameObject.RemoveComponent(this);
         }
     }

@@ -83,14 +83,7 @@ namespace UnityEngine
         static Object Clone(Object original, Action<GameObject> place)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object asset = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, asset, original.GetType(), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyHierarchy(source, null, map);
             copy.name = source.name + "(Clone)";
