@@ -122,7 +122,7 @@ namespace UnityEngine
         static bool EngineType(Type t)
         {
             string ns = t.Namespace ?? "";
-            return s_engineNamespaces.Any(n => ns == n || ns.StartsWith(n + ".")) || (ns == "" && t.Name.StartsWith("Skeleton"));
+            return s_engineNamespaces.Any(n => ns == n || ns.StartsWith(n + "."));
         }
 
         static void CopyFields(object from, object to, Type type, Dictionary<object, object> map)
