@@ -33,7 +33,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -84,14 +83,7 @@ namespace UnityEngine
         static Object Clone(Object original, Action<GameObject> place)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object asset = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, asset, original.GetType(), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyHierarchy(source, null, map);
             copy.name = source.name + "(Clone)";
@@ -130,7 +122,7 @@ namespace UnityEngine
         static bool EngineType(Type t)
         {
             string ns = t.Namespace ?? "";
-            return s_engineNamespaces.Any(n => ns == n || ns.StartsWith(n + ".")) || (ns == "" && t.Name.StartsWith("Skeleton"));
+            return s_engineNamespaces.Any(n => ns == n || ns.StartsWith(n + "."));
         }
 
         static void CopyFields(object from, object to, Type type, Dictionary<object, object> map)
