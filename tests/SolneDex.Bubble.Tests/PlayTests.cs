@@ -89,7 +89,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             Assert.Equal(count - 1, scene.bubbleShooter.GetBubbleQueueCount());
-            Assert.Equal(count - 1, ((UIBubbleQueueCount)Get(scene.bubbleShooter, "_uiQueueCount")).m_count);
+            Assert.Equal((count - 1).ToString(), ((UnityEngine.UI.Text)Get(Get(scene.bubbleShooter, "_uiQueueCount"), "_countText")).text);
             Assert.True(Errors() == "", Errors());
         }
 
@@ -221,7 +221,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Same(first, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             var guide = (ShooterIndicator)Get(scene.bubbleShooter, "shooterIndicator");
-            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), guide.m_color);
+            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), ((List<SpriteRenderer>)Get(guide, "_dots"))[0].color);
 
             foreach (var x in new[] { 2, 3, 6, 7 })
                 At(scene, x, 0).m_killable.kill(BubbleHitType.HitByMatch3);

@@ -105,7 +105,7 @@ namespace SolneDex.Bubble.Play
         /// <summary>
         /// Empty, not above the roof row and between the walls.
         /// </summary>
-        bool IsFreeCell(HexPoint point)
+        internal bool IsFreeCell(HexPoint point)
         {
             var level = PlayScene.gameLevel;
             float x = level.CubicToBubblesObjectPosition(point).x;

@@ -95,6 +95,15 @@ namespace SolneDex.Bubble.Play
 			}
 		}
 
+		/// <summary>
+		/// The shield holds on by itself: the finder searches from it until it breaks.
+		/// </summary>
+		public override void OnAttachedToGrid()
+		{
+			base.OnAttachedToGrid();
+			this.m_playScene.bubbleFinder.AddSearchPoint(this.m_bubbleDef);
+		}
+
 		public override void OnCreateRender()
 		{
 			base.OnCreateRender();

@@ -69,13 +69,11 @@ namespace SolneDex.Bubble.Play
 		/// </summary>
 		internal void SpawnRandomNewBubble()
 		{
-			GameLevel gameLevel = this.m_playScene.gameLevel;
 			List<HexPoint> cells = ListPool<HexPoint>.Get();
 			foreach (HexPoint direction in HexPoint.Directions)
 			{
 				HexPoint point = this.m_bubbleDef.hexPoint + direction;
-				float x = gameLevel.CubicToBubblesObjectPosition(point).x;
-				if (point.Y <= 0 && x > gameLevel.m_playArea.xMin && x < gameLevel.m_playArea.xMax && gameLevel.levelData.GetLevelItemInfo(point) == null)
+				if (this.m_playScene.bubbleMananger.IsFreeCell(point))
 				{
 					cells.Add(point);
 				}
@@ -83,7 +81,7 @@ namespace SolneDex.Bubble.Play
 			if (cells.Count > 0)
 			{
 				HexPoint cell = cells[UnityEngine.Random.Range(0, cells.Count)];
-				BubbleLogicEntity bubble = gameLevel.SpawnBubble(BubbleType.Type.RegularBubble, this.m_playScene.randomBubbleManager.getRandomColor(), cell);
+				BubbleLogicEntity bubble = this.m_playScene.gameLevel.SpawnBubble(BubbleType.Type.RegularBubble, this.m_playScene.randomBubbleManager.getRandomColor(), cell);
 				bubble.OnSpawnReason(BubbleSpawnReason.BubbleGenerator);
 			}
 			cells.Clear();

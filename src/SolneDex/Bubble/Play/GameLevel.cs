@@ -119,8 +119,6 @@ namespace SolneDex.Bubble.Play
             logic.transform.localPosition = logic.m_visualPosition;
             scene.bubbleMananger.AddToLevel(logic);
             logic.UpdateVisibility(Visibility.Visible);
-            if (type == BubbleType.Type.DragonShieldBubble)
-                scene.bubbleFinder.AddSearchPoint(logic.m_bubbleDef);
             return logic;
         }
 

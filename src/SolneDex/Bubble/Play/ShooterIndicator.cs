@@ -17,11 +17,9 @@ namespace SolneDex.Bubble.Play
 
         public Vector2 startPoint;
         public float bubbleRadius;
-        public Color m_color { get; private set; }
 
         public void setColor(Color c)
         {
-            m_color = c;
             foreach (var dot in _dots)
                 dot.color = c;
         }

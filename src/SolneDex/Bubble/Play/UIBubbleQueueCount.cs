@@ -11,11 +11,8 @@ namespace SolneDex.Bubble.Play
         [SerializeField]
         private Text _countText;
 
-        public int m_count { get; private set; }
-
         public void UpdateCount(int count)
         {
-            m_count = count;
             _countText.text = count.ToString();
         }
     }
