@@ -213,9 +213,8 @@ namespace SolneDex.Bubble.Play
         internal void UpdateVisibleRows()
         {
             var level = PlayScene.gameLevel;
-            float rowHeight = Mathf.Sqrt(3f) * level.cellRadius;
             float scrolled = PlayScene.levelTransform.bubblesObjectTr.localPosition.y;
-            m_curTopVisibleHeight = Mathf.Min(0, (int)System.Math.Floor(-scrolled / rowHeight + 0.01f));
+            m_curTopVisibleHeight = Mathf.Min(0, (int)System.Math.Floor(-scrolled / level.RowHeight + 0.01f));
             var grid = level.levelData.gridList;
             for (int row = 0; row < grid.RowCount; row++)
             {

@@ -29,7 +29,7 @@ namespace SolneDex.Bubble.Play
             get { return GamePlayScene.Instance; }
         }
 
-        float RowHeight
+        internal float RowHeight
         {
             get { return Mathf.Sqrt(3f) * cellRadius; }
         }

@@ -42,9 +42,8 @@ namespace SolneDex.Bubble.Play
         float TargetHeight()
         {
             var level = PlayScene.gameLevel;
-            float rowHeight = Mathf.Sqrt(3f) * level.cellRadius;
             int lowestRow = level.levelData.gridList.RowCount - 1;
-            return Mathf.Max(0f, (lowestRow - (_maxVisibleRows - 1)) * rowHeight);
+            return Mathf.Max(0f, (lowestRow - (_maxVisibleRows - 1)) * level.RowHeight);
         }
 
         /// <summary>
