@@ -59,7 +59,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.NotNull(scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             Assert.Equal(count - 1, scene.bubbleShooter.GetBubbleQueueCount());
-            Assert.Equal(count - 1, ((UIBubbleQueueCount)Get(scene.bubbleShooter, "_uiQueueCount")).m_count);
+            Assert.Equal((count - 1).ToString(), ((UnityEngine.UI.Text)Get(Get(scene.bubbleShooter, "_uiQueueCount"), "_countText")).text);
             NoErrors();
         }
 
@@ -195,7 +195,7 @@ namespace SolneDex.Bubble.Tests
             Assert.Same(second, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.First));
             Assert.Same(first, scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second));
             var guide = (ShooterIndicator)Get(scene.bubbleShooter, "shooterIndicator");
-            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), guide.m_color);
+            Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(BubbleColor.Color.Red), ((List<SpriteRenderer>)Get(guide, "_dots"))[0].color);
 
             foreach (var x in new[] { 2, 3, 6, 7 })
                 At(scene, 0, x).m_killable.kill(BubbleHitType.HitByMatch3);
