@@ -40,6 +40,9 @@ namespace DG.Tweening
             duration += interval;
         }
 
+        // A sequence dies with the target of any tween in it, so its callbacks never reach a scene that is gone.
+        internal override bool TargetDestroyed { get { return m_items.Exists(item => item.Value.TargetDestroyed); } }
+
         internal override void Startup() { }
 
         internal override void Apply(float loopTime, int loop)

@@ -31,7 +31,7 @@ namespace DG.Tweening
 
         internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
-        internal bool TargetDestroyed { get { return target is UnityEngine.Object o && o == null; } }
+        internal virtual bool TargetDestroyed { get { return target is UnityEngine.Object o && o == null; } }
 
         // Captures start values (and, for speed-based tweens, turns the speed into a duration).
         internal abstract void Startup();

@@ -83,6 +83,26 @@ namespace SolneDex.Bubble.Tests
         }
     
         [Fact]
+        public void AQuickOkOnTheWinDialogLeavesTheNextLevelItsBoostersAndItsDragon()
+        {
+            // Five shots: a star still flies to the bar when the win dialog shows.
+            Unlock(10);
+            var scene = StartLevel(1, d => { d.cells.RemoveAll(c => c.row > 1 || c.col < 2 + c.row || c.col > 3); d.queue = 5; });
+            Load(scene, BubbleColor.Color.Blue);
+            ShootAt(scene, CellPosition(scene, 0, 1), 2f);
+            for (int i = 0; i < 2000 && TopDialog<SimpleDialog>() == null; i++)
+                Engine.Frame();
+            Run(0.2f);
+            TopDialog<SimpleDialog>().OnOkClicked();
+            Run(3f);
+
+            var next = LoadLevel(10, LevelDefinition.Load(10), 6f, PreGameBoosterType.Add_10_Bubble);
+            Assert.Equal(LevelDefinition.Load(10).queue + 10, next.bubbleShooter.GetBubbleQueueCount());
+            Assert.NotNull(Object.FindObjectOfType<DragonActorEntity>());
+            NoErrors();
+        }
+
+        [Fact]
         public void ALossOffersMoreShotsWhichBoughtReviveWithOneLavaAndFourBubbles()
         {
             var scene = LoseWithOneShot();

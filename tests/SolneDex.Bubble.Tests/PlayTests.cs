@@ -207,6 +207,24 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
+        public void AColourOffTheBoardLeavesTheBubbleMovingBetweenSlotsToo()
+        {
+            var scene = PlayLevel(0, Level("R R B B R R Y Y"));
+            Load(scene, BubbleColor.Color.Red);
+            var moving = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
+            moving.SetColor(BubbleColor.Color.Yellow);
+            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 4f));
+            Run(0.1f);
+            Assert.Same(moving, scene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.Second).m_dropingBubble);
+
+            At(scene, 0, 6).m_killable.kill(BubbleHitType.HitByMatch3);
+            At(scene, 0, 7).m_killable.kill(BubbleHitType.HitByMatch3);
+            Run(1f);
+            Assert.NotEqual(BubbleColor.Color.Yellow, moving.m_bubbleColor);
+            NoErrors();
+        }
+
+        [Fact]
         public void SixCombosStartSuperModeWhichDoublesTheScoreThatCountsUp()
         {
             var scene = PlayLevel(0, Level("R R B B B B B B"));

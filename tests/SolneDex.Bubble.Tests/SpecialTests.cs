@@ -98,6 +98,9 @@ namespace SolneDex.Bubble.Tests
             Assert.Null(At(scene, 3, 2));
             Assert.Null(At(scene, 3, 4));
             Assert.Null(At(scene, 2, 3));
+            // The bomb takes cell (4,4): (3,1) and (2,2) are three cells from it, beyond the blast.
+            Assert.NotNull(At(scene, 3, 1));
+            Assert.NotNull(At(scene, 2, 2));
             Assert.NotNull(At(scene, 3, 0));
             Assert.NotNull(At(scene, 0, 0));
         }
@@ -139,6 +142,8 @@ namespace SolneDex.Bubble.Tests
             NoErrors();
             Assert.Null(At(scene, 2, 0));
             Assert.NotEqual(colors, chameleons.Select(c => c.m_bubbleColor).ToArray());
+            foreach (var c in chameleons)
+                Assert.Equal(scene.sceneSettings.getBubbleColorRealColor(c.m_bubbleColor), ((SpriteRenderer)Get(c.m_bubbleActor, "_bubbleSprite")).color);
             Assert.Contains("Sfx_Chameleon_Color PlaySound", Fabric.EventManager.PostedEvents.Select(e => e.ToString()));
         }
 

@@ -153,11 +153,10 @@ namespace SolneDex.Bubble.Play
 
 		void OnBubbleTypeRunOut (BaseAmmoSlot slot, BubbleTypeColor typeColor)
 		{
-			// A slot whose bubble is still dropping leaves that bubble unchanged here.
+			// A slot whose bubble is still dropping recolours that bubble.
 			BubbleLogicEntity logic = slot.m_bubble;
 			if (logic == null) {
 				logic = slot.m_dropingBubble;
-				return;
 			}
 			if (logic == null) {
 				return;

@@ -11,10 +11,11 @@ namespace SolneDex.Bubble.Play
         }
 
         /// <summary>
-        /// A short swell of the bubble when it takes its new colour.
+        /// Shows the logic's new colour with a short swell of the bubble.
         /// </summary>
         public void PlayColorChangeAnim()
         {
+            OnSetColor(bubbleColor);
             var root = rootObject.transform;
             root.DOKill();
             Vector3 scale = root.localScale;

@@ -34,9 +34,10 @@ namespace SolneDex.Bubble.Play
             if (m_onStartRayEvent != null)
                 m_onStartRayEvent();
             // Cells are 2 radii apart and a collider counts once the circle touches it, so the blast
-            // takes the bubbles up to radius steps away and none further.
+            // from the bomb's own cell takes the bubbles up to radius steps away and none further.
             float reach = bubbleGame.gameLevel.cellRadius * 2f * _radius;
-            int count = Physics2D.OverlapCircleNonAlloc(_bubble.m_cachedTransform.position, reach, _hits, m_layerMask);
+            Vector2 centre = bubbleGame.gameLevel.CubicToWorldPosition(_bubble.m_bubbleDef.hexPoint);
+            int count = Physics2D.OverlapCircleNonAlloc(centre, reach, _hits, m_layerMask);
             for (int i = 0; i < count; i++)
             {
                 var proxy = _hits[i].GetComponent<BubbleColliderProxy>();
