@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SolneDex.Bubble
 {
     /// <summary>
-    /// Loads the background pictures of the episode maps.
+    /// The background loader of the episode maps, which the level game holds; no caller asks it for a picture.
     /// </summary>
     public class LevelBgLoader : MonoBehaviour
     {
