@@ -225,6 +225,26 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
+        public void AColourOffTheBoardLeavesTheBubbleComingFromTheQueueToo()
+        {
+            var scene = PlayLevel(0, Level("R R B B R R Y Y"));
+            Load(scene, BubbleColor.Color.Red);
+            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 4f));
+            var slot = scene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.Second);
+            for (int i = 0; i < 40 && slot.m_incomingBubble == null; i++)
+                Run(0.05f);
+            var incoming = slot.m_incomingBubble;
+            incoming.SetColor(BubbleColor.Color.Yellow);
+
+            At(scene, 0, 6).m_killable.kill(BubbleHitType.HitByMatch3);
+            At(scene, 0, 7).m_killable.kill(BubbleHitType.HitByMatch3);
+            Run(2f);
+            Assert.Same(incoming, slot.m_bubble);
+            Assert.NotEqual(BubbleColor.Color.Yellow, incoming.m_bubbleColor);
+            NoErrors();
+        }
+
+        [Fact]
         public void SixCombosStartSuperModeWhichDoublesTheScoreThatCountsUp()
         {
             var scene = PlayLevel(0, Level("R R B B B B B B"));

@@ -153,10 +153,13 @@ namespace SolneDex.Bubble.Play
 
 		void OnBubbleTypeRunOut (BaseAmmoSlot slot, BubbleTypeColor typeColor)
 		{
-			// A slot whose bubble is still dropping recolours that bubble.
+			// A slot whose bubble is still dropping, or still on its way in, recolours that bubble.
 			BubbleLogicEntity logic = slot.m_bubble;
 			if (logic == null) {
 				logic = slot.m_dropingBubble;
+			}
+			if (logic == null) {
+				logic = slot.m_incomingBubble;
 			}
 			if (logic == null) {
 				return;
