@@ -207,40 +207,31 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
-        public void AColourOffTheBoardLeavesTheBubbleMovingBetweenSlotsToo()
+        public void AColourOffTheBoardLeavesTheBubblesMovingIntoSlotsToo()
         {
             var scene = PlayLevel(0, Level("R R B B R R Y Y"));
             Load(scene, BubbleColor.Color.Red);
-            var moving = scene.bubbleShooter.GetBubbleAmmoInSlot(BubbleSlotName.Second);
+            var slot = scene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.Second);
+            var moving = slot.m_bubble;
             moving.SetColor(BubbleColor.Color.Yellow);
             Shoot(scene, FirstSlot(scene) + new Vector2(0f, 4f));
             Run(0.1f);
-            Assert.Same(moving, scene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.Second).m_dropingBubble);
-
+            Assert.Same(moving, slot.m_dropingBubble);
             At(scene, 0, 6).m_killable.kill(BubbleHitType.HitByMatch3);
             At(scene, 0, 7).m_killable.kill(BubbleHitType.HitByMatch3);
-            Run(1f);
+            Run(0.05f);
             Assert.NotEqual(BubbleColor.Color.Yellow, moving.m_bubbleColor);
-            NoErrors();
-        }
 
-        [Fact]
-        public void AColourOffTheBoardLeavesTheBubbleComingFromTheQueueToo()
-        {
-            var scene = PlayLevel(0, Level("R R B B R R Y Y"));
-            Load(scene, BubbleColor.Color.Red);
-            Shoot(scene, FirstSlot(scene) + new Vector2(0f, 4f));
-            var slot = scene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.Second);
+            // The queue's bubble on its way into slot 2.
             for (int i = 0; i < 40 && slot.m_incomingBubble == null; i++)
                 Run(0.05f);
             var incoming = slot.m_incomingBubble;
-            incoming.SetColor(BubbleColor.Color.Yellow);
-
-            At(scene, 0, 6).m_killable.kill(BubbleHitType.HitByMatch3);
-            At(scene, 0, 7).m_killable.kill(BubbleHitType.HitByMatch3);
+            incoming.SetColor(BubbleColor.Color.Blue);
+            At(scene, 0, 2).m_killable.kill(BubbleHitType.HitByMatch3);
+            At(scene, 0, 3).m_killable.kill(BubbleHitType.HitByMatch3);
             Run(2f);
             Assert.Same(incoming, slot.m_bubble);
-            Assert.NotEqual(BubbleColor.Color.Yellow, incoming.m_bubbleColor);
+            Assert.Equal(BubbleColor.Color.Red, incoming.m_bubbleColor);
             NoErrors();
         }
 
