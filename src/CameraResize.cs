@@ -4,12 +4,15 @@ public class CameraResize : MonoBehaviour
 {
 	public float mFixedWidth = 6.4f;
 
-	public Camera mCamera = Camera.main;
+	public Camera mCamera;
 
 	private Vector2 mLastScreenSize;
 
 	private void Awake() 
 	{
+		// With no camera assigned in the inspector the main camera is used.
+		if (mCamera == null)
+			mCamera = Camera.main;
 		// Storing the starting size means Update resizes only after a later screen change.
 		mLastScreenSize = new Vector2(Screen.width, Screen.height);
 	}

@@ -17,7 +17,7 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 
 	public static T Instance {
 		get {
-			// Once OnDestroy or OnApplicationQuit has run, this flag stays set, so Instance
+			// Once OnApplicationQuit has run, this flag stays set, so Instance
 			// returns null instead of creating a new object during shutdown.
 			if (applicationIsQuitting) {
 				return null;
@@ -53,8 +53,6 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		
 	protected virtual void OnDestroy() {
 		_instance = null;
-		applicationIsQuitting = true;
-
 	}
 	
 	protected virtual void OnApplicationQuit() {

@@ -45,7 +45,7 @@ public	void StartParser() {
 
 			if (dict.ContainsKey("filters")) {
 				List<string> arr = new List<string>();
-				var list = dict["filters"] as List<object>;
+				var list = dict["filters"] as List<object> ?? new List<object>();
 				foreach (var ele in list) {
 					arr.Add(Convert.ToString(ele).Trim());
 				}
@@ -56,7 +56,7 @@ public	void StartParser() {
 
 			if (dict.ContainsKey("ok")) {
 				var arr = new List<string>();
-				var list = dict["ok"] as List<object>;
+				var list = dict["ok"] as List<object> ?? new List<object>();
 				foreach (var ele in list) {
 					arr.Add(Convert.ToString(ele).Trim());
 				}
@@ -65,7 +65,7 @@ public	void StartParser() {
 
 			if (dict.ContainsKey("close")) {
 				var arr = new List<string>();
-				var list = dict["close"] as List<object>;
+				var list = dict["close"] as List<object> ?? new List<object>();
 				foreach (var ele in list) {
 					arr.Add(Convert.ToString(ele).Trim());
 				}

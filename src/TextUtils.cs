@@ -16,7 +16,7 @@ public class TextUtils
 							inputStr = inputStr.Trim ();
 							int start = -1;
 							int end = -1;
-							while (((start = inputStr.IndexOf ('{')) >= 0) && (((end = inputStr.IndexOf ('}')) > 0))) {
+							while (((start = inputStr.IndexOf ('{')) >= 0) && (((end = inputStr.IndexOf ('}', start)) > 0))) {
 									string tmp = inputStr.Substring (start + 1, end - start - 1);
 									if (tmp != null) {
 						if (tmp.IndexOf ("=") > 0) {

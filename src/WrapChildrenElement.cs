@@ -5,8 +5,7 @@ public class WrapChildrenElement : LayoutElement
 {
 	public override void CalculateLayoutInputHorizontal ()
 	{
-        // With no RectTransform children the extents stay at their sentinels and the subtraction
-        // does not yield a real width.
+        // With no RectTransform children the extents stay at their sentinels and the width is 0.
         float minX = float.MaxValue, maxX = float.MinValue;
         foreach (var i in transform)
         {
@@ -27,7 +26,7 @@ public class WrapChildrenElement : LayoutElement
 
 	    // Width of the box bounding all children; min equals preferred so the layout never shrinks
 	    // it.
-	    preferredWidth = minWidth = maxX - minX;
+	    preferredWidth = minWidth = maxX > minX ? maxX - minX : 0;
 	}
 
     public override void CalculateLayoutInputVertical()
@@ -49,6 +48,6 @@ public class WrapChildrenElement : LayoutElement
                 maxY = top;
         }
 
-        preferredHeight = minHeight = maxY - minY;
+        preferredHeight = minHeight = maxY > minY ? maxY - minY : 0;
     }
 }

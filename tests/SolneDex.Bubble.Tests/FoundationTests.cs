@@ -126,6 +126,9 @@ namespace SolneDex.Bubble.Tests
         {
             var placed = Make<Probe>();
             Assert.Same(placed, Probe.Instance);
+            // Destroyed with its scene while the game goes on: the next caller gets a new one.
+            UnityEngine.Object.DestroyImmediate(placed.gameObject);
+            Assert.NotNull(Probe.Instance);
 
             Quitter created = Quitter.Instance;
             Assert.Equal("Quitter", created.gameObject.name);
@@ -136,10 +139,14 @@ namespace SolneDex.Bubble.Tests
         [Fact]
         public void CameraFitsTheWidthWhenTheScreenChanges()
         {
-            var camera = Make<Camera>();
+            // As a scene loads it: no camera assigned to the resizer, Awake once the object is active.
+            var go = new GameObject("Main Camera");
+            go.SetActive(false);
+            go.tag = "MainCamera";
+            go.AddComponent<CameraResize>();
+            var camera = go.AddComponent<Camera>();
             camera.orthographicSize = 5f;
-            var resize = camera.gameObject.AddComponent<CameraResize>();
-            resize.mCamera = camera;
+            go.SetActive(true);
             Engine.Frame();
             Assert.Equal(5f, camera.orthographicSize);
             Screen.SetResolution(1080, 1920, true);
