@@ -1,5 +1,5 @@
 // Stand-in for GoogleMobileAds.Api.InterstitialAd (Google Mobile Ads Unity plugin): a load succeeds on the next
-// frame and raises OnAdLoaded; a shown ad is logged and closed on the next frame (OnAdClosed).
+// frame and raises OnAdLoaded; a shown ad is logged and closed on the next frame (OnAdClosed); destroy is logged.
 using System;
 using UnityEngine;
 
@@ -27,6 +27,11 @@ namespace GoogleMobileAds.Api
         {
             Debug.Log("GoogleMobileAds: interstitial " + _adUnitId + " shown");
             NextFrame.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+        }
+
+        public void Destroy()
+        {
+            Debug.Log("GoogleMobileAds: interstitial " + _adUnitId + " destroyed");
         }
     }
 }

@@ -46,7 +46,8 @@ namespace SolneDex.Advertisement
 
         public static string TypeToName(Name type)
         {
-            return (type.ToString());
+            // start shares 0 with mq, so the network's name is given for that value.
+            return type == Name.mq ? "mq" : (type.ToString());
         }
     }
 }

@@ -56,8 +56,8 @@ namespace SolneDex.Advertisement
 		/// <param name="name">Name.</param>
 		private void InitGameBannerAdByName(AdvertisersPlatform.Name name)
 		{
-			// Only networks that pass the readiness check for interstitials get a banner instance.
-			if (!Utils.GetReadyForNgs(name))
+			// Only networks that pass the readiness check for banners get a banner instance.
+			if (!Utils.GetReadyForBanner(name))
 				return;
 
 			// One instance per network. Repeated calls do not add it again.
@@ -666,6 +666,7 @@ namespace SolneDex.Advertisement
 			AdCtrDebug.Log ("vedio count="+_PlayCount,"VEDIO ADS");
 			var dict1 = UmengJsonParser.getMainParamsByKey ("video_ctrl");
 			if (dict1 != null && dict1.Count != 0) {
+				_VedioPos.Clear ();
 				var vungle = Utils.TryGetValue(dict1, "vungle_pos");
 				if(!string.IsNullOrEmpty(vungle)){
 					try{

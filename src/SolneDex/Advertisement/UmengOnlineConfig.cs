@@ -677,7 +677,7 @@ namespace SolneDex.Advertisement
 		/// "ngsOrder" has the form "word,N:a,b". While ngsTimes is below N, the result is true only
 		/// if word is "ahead". After that, it is true with chance a/(a+b). For example,
 		/// "ahead,3:1,2" gives true while ngsTimes is 0..2, then true one time in three. The result
-		/// is true when the key is missing or has nothing after ':'.
+		/// is true when the key is missing or has no pair of odds after ':'.
 		/// </summary>
 		public static bool GetNgsShowOrder ()
 		{
@@ -699,7 +699,7 @@ namespace SolneDex.Advertisement
 									result = false;
 								}
 							} else {
-								if (_t_order.Length > 1) {
+								if (_t_order.Length > 1 && _t_order [1].Contains (",")) {
 									string[] _t_odds = _t_order [1].Split (',');
 									int _t = Int32.Parse (_t_odds [0]);
 									int _t2 = Int32.Parse (_t_odds [1]);

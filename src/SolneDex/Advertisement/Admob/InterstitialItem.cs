@@ -41,5 +41,10 @@ namespace SolneDex.Advertisement.Admob {
             m_view.LoadAd((_ad as AdmobAdvertisement).createAdRequest());
         }
 
+        //销毁
+        public override void Destroy () {
+            m_view.Destroy ();
+        }
+
     }//class termi.
 }

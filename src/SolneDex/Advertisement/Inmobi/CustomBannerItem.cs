@@ -3,7 +3,6 @@ using UnityEngine;
 using SolneDex.Advertisement;
 using SolneDex.Advertisement.Inmobi.Android;
 
-#if UNITY_ANDROID || UNITY_EDITOR
 namespace SolneDex.Advertisement.Inmobi
 {
     public sealed class CustomBannerItem : AdsItem
@@ -56,4 +55,3 @@ namespace SolneDex.Advertisement.Inmobi
         }
     }
 }
-#endif // UNITY_ANDROID
