@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using SolneDex.Bubble.Play;
 using Xunit;
 
 namespace SolneDex.Bubble.Tests
@@ -71,6 +72,80 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(Vector3.zero, text.transform.localPosition);
             Assert.Equal(1f, text.color.a);
             Assert.NotSame(again, m_factory.SpawnEntity<ScoreEntity>(EntityType.Type.BubbleScore));
+        }
+
+        [Fact]
+        public void ScoreTextsOutliveTheirFadeOrRiseOnlyAsLongAsTheyAreSpawned()
+        {
+            BucketScoreEntity prefab = Prefab<BucketScoreEntity>();
+            Set(prefab, "textMesh", Make<TextMeshPro>("Text", prefab.transform));
+            Set(prefab, "scaleAnimation", prefab.gameObject.AddComponent<Animation>());
+            Set(prefab, "fadeOutDuration", 0.3f);
+            Set(prefab, "moveInDuration", 0.2f);
+            var bucket = m_factory.SpawnEntity<BucketScoreEntity>(EntityType.Type.BucketScore);
+            int gone = 0;
+            bucket.OnScoreDespawnEvent += () => gone++;
+            bucket.PlayAnim();
+            Run(2.1f);
+            Assert.True(bucket.IsInFadeOut());
+            // A new score while fading: the fade is undone and the countdown starts again.
+            bucket.PlayAnim();
+            Run(1.5f);
+            Assert.True(bucket.IsSpawn && gone == 0);
+            Assert.Equal(1f, bucket.GetComponentInChildren<TextMeshPro>().color.a);
+            Run(1f);
+            Assert.False(bucket.IsSpawn);
+            Assert.Equal(1, gone);
+
+            BubbleScoreEntity rise = Prefab<BubbleScoreEntity>();
+            Set(rise, "textMesh", Make<TextMeshPro>("Text", rise.transform));
+            Set(rise, "duration", 0.5f);
+            Set(rise, "delay", 0.2f);
+            Set(rise, "yDelta", 1f);
+            var score = m_factory.SpawnEntity<BubbleScoreEntity>(EntityType.Type.BubbleScore);
+            // The end of the score's animation (its animation event).
+            score.OnAnimOver();
+            Run(0.3f);
+            Assert.True(score.Despawn());
+            Run(0.1f);
+            Assert.Same(score, m_factory.SpawnEntity<BubbleScoreEntity>(EntityType.Type.BubbleScore));
+            Run(1f);
+            Assert.True(score.IsSpawn && score.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, score.GetComponentInChildren<TextMeshPro>().transform.localPosition);
+        }
+
+        [Fact]
+        public void PointForceAppliedAgainRunsItsLastTimeAndFinishesOnce()
+        {
+            Prefab<PointForceEntity>();
+            var force = m_factory.SpawnEntity<PointForceEntity>(EntityType.Type.PointForce);
+            int finished = 0;
+            force.m_onForceFinish += () => finished++;
+            force.ApplyForce(10f, 0.2f);
+            Run(0.1f);
+            force.ApplyForce(10f, 0.5f);
+            Run(0.3f);
+            Assert.True(force.IsSpawn && force.enabled && finished == 0);
+            Run(0.5f);
+            Assert.False(force.IsSpawn);
+            Assert.Equal(1, finished);
+        }
+
+        [Fact]
+        public void TheFlyingStarLetsGoOfTheStarOnceItLands()
+        {
+            var scene = PlayLevel(1);
+            scene.scoreManager.AddScore(100);
+            Run(1f);
+            var star = Object.FindObjectOfType<GetStarEntity>();
+            Run(2.5f);
+            NoErrors();
+            Assert.True(scene.playSceneUI.uiProgressBar.barStars[0].IsImageOn);
+            Assert.False(star.IsSpawn);
+            // No tween drives the pooled star any more.
+            star.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 30));
+            Run(0.5f);
+            Assert.Equal(30f, star.transform.localRotation.eulerAngles.z, 3);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace SolneDex.Bubble.Play
         float delay;
         [SerializeField]
         float targetAlpha;
+        Sequence sequence;
 
         public override EntityType.Type entityType{
         	get
@@ -35,7 +36,7 @@ namespace SolneDex.Bubble.Play
         		textMesh.color = new Color(color.r, color.g, color.b, value);
         	}).SetEase(Ease.OutSine);
         	var scaleTween = textMesh.transform.DOScale(new Vector3(.5f, .5f, 1), duration);
-			DOTween.Sequence()
+			sequence = DOTween.Sequence()
 				 .Append(moveTween)
 				 .Join(ginTween)
                  .Join(scaleTween)
@@ -47,8 +48,9 @@ namespace SolneDex.Bubble.Play
 
         public override void OnDespawn()
         {
-            // Stops tweens on the text transform so a pooled instance does not keep moving.
+            // Stops the rise and fade so a pooled instance does not keep moving or despawn again.
             textMesh.transform.DOKill();
+            sequence.Kill();
             base.OnDespawn();
         }
 

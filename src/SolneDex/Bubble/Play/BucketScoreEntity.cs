@@ -150,8 +150,8 @@ namespace SolneDex.Bubble.Play
                 }
                 if (tweenFadeOut != null && tweenFadeOut.IsPlaying())
                 {
-                    tweenFadeOut.Complete();
                     tweenFadeOut.Rewind(true);
+                    tweenFadeOut.Kill();
                     tweenFadeOut = null;
                 }
                 PlayScale();

@@ -48,7 +48,7 @@ namespace SolneDex.Bubble.Play
             m_targetStar.SetStarImageOn(true);
             // Kills the endless rotation loop before despawning, so no tween keeps driving a
             // pooled object.
-            _getStar.DOKill();
+            _getStar.transform.DOKill();
             _getStar.Despawn();
             Despawn(0.0f, 0.5f);
         }

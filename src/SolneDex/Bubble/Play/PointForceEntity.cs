@@ -41,9 +41,8 @@ namespace SolneDex.Bubble.Play
         {
             this._forceMagnitude = fm;
             base.enabled = true;
-            // StopCoroutine with a new enumerator does not match the running one, so an earlier
-            // timer keeps going alongside the new one.
-            base.StopCoroutine(this._Timer(time));
+            // The timer is the entity's only coroutine: an earlier one stops and the new time counts.
+            base.StopAllCoroutines();
             base.StartCoroutine(this._Timer(time));
         }
 

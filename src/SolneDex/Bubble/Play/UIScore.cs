@@ -89,7 +89,7 @@ namespace SolneDex.Bubble.Play
             isPlaying = true;
             while (_curDisplayScore != _score)
             {
-                if (Time.timeScale == 0)
+                while (Time.timeScale == 0)
                 {
                     yield return null;
                 }
@@ -100,7 +100,7 @@ namespace SolneDex.Bubble.Play
 
                 // When the step would overshoot or truncates to zero, it snaps to the target so
                 // the loop always ends.
-                if (Mathf.Abs(diff) <= dis || dis == 0)
+                if (Mathf.Abs(diff) <= Mathf.Abs(dis) || dis == 0)
                 {
                     dis = diff;
                 }
