@@ -131,6 +131,11 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(1, Profile.m_combatHistory.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None));
 
             lose.OnOkClicked();
+            // The restart's intro holds the walls' collisions off with the level's until play begins.
+            var levelBody = scene.levelTransform.bubblesObjectTr.GetComponent<Rigidbody2D>();
+            for (int i = 0; i < 60 && levelBody.simulated; i++)
+                Engine.Frame();
+            Assert.False(levelBody.simulated || scene.envCollider.enableCollision);
             Run(3f);
             Assert.Equal(4, Profile.GetHealthCount());
             Assert.Equal(GameState.Playing, scene.gameMode.m_curGameState);

@@ -142,12 +142,15 @@ namespace SolneDex.Bubble.Tests
             bubble.m_health = 2;
             Assert.True(bubble.m_killable.takeDamage(null, BubbleHitType.HitByTouch));
             Assert.True(bubble.m_isAlive);
+            // Another bubble's timer runs out the frame before: the new timer still counts at one speed.
+            At(scene, 3, 6).m_killable.kill(BubbleHitType.HitByMatch3, 0f);
+            Engine.Frame();
             bubble.m_killable.kill(BubbleHitType.HitByMatch3, 0.5f);
             Run(0.3f);
             Assert.True(bubble.m_isAttachedToGrid && bubble.m_killable.isDying);
             Run(0.5f);
             Assert.Null(At(scene, 3, 0));
-            Assert.Equal(10, scene.scoreManager.Score);
+            Assert.Equal(20, scene.scoreManager.Score);
             Run(0.5f);
             Assert.False(bubble.IsSpawn);
             Assert.Equal(BubbleState.None, bubble.m_currectState);
@@ -217,6 +220,7 @@ namespace SolneDex.Bubble.Tests
             Shoot(scene, FirstSlot(scene) + new Vector2(0f, 4f));
             Run(0.1f);
             Assert.Same(moving, slot.m_dropingBubble);
+            Assert.True(slot.IsBusy);
             At(scene, 0, 6).m_killable.kill(BubbleHitType.HitByMatch3);
             At(scene, 0, 7).m_killable.kill(BubbleHitType.HitByMatch3);
             Run(0.05f);
@@ -233,6 +237,18 @@ namespace SolneDex.Bubble.Tests
             Assert.Same(incoming, slot.m_bubble);
             Assert.Equal(BubbleColor.Color.Red, incoming.m_bubbleColor);
             NoErrors();
+        }
+
+        [Fact]
+        public void ARemovalThatAsksForNoRunOutEventPublishesNone()
+        {
+            var scene = PlayLevel(0, Level("R R B B R R B B"));
+            var events = new List<OnBubbleTypeRunOutEvent>();
+            scene.OnEvent<OnBubbleTypeRunOutEvent>().Subscribe(e => events.Add(e));
+            foreach (var x in new[] { 0, 1, 4, 5 })
+                scene.bubbleTracker.RemoveBubbleFromStockmap(At(scene, 0, x).m_bubbleDef, false);
+            Assert.Equal(0, scene.bubbleTracker.GetCount(new BubbleTypeColor(BubbleType.Type.RegularBubble, BubbleColor.Color.Red)));
+            Assert.Empty(events);
         }
 
         [Fact]

@@ -230,6 +230,20 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
+        public void ADragonHiddenOnItsWayToAShieldLeavesAndDoesNotLand()
+        {
+            PlayLevel(10, null, 1f);
+            var dragon = Object.FindObjectOfType<DragonActorEntity>();
+            var shield = (DragonShieldBubbleLogic)Get(dragon, "_targetBubble");
+            Assert.Null(shield.m_dragonActor);
+            dragon.Hide();
+            Run(5f);
+            NoErrors();
+            Assert.Null(shield.m_dragonActor);
+            Assert.False(dragon.IsSpawn);
+        }
+
+        [Fact]
         public void ThirdSlotUnlocks()
         {
             var scene = PlayLevel(1);
@@ -299,6 +313,9 @@ namespace SolneDex.Bubble.Tests
                 Run(0.1f);
                 Assert.Equal(100 * hit, scene.scoreManager.Score);
             }
+            // Sent away again on its way out, it goes once and takes no new flight when pooled.
+            fly.OnFlyAway();
+            Assert.Null(Get(fly, "moveToTween"));
             Run(2f);
             NoErrors();
             Assert.False(fly.IsSpawn);

@@ -88,6 +88,7 @@ namespace SolneDex.Bubble.Play
             _isSleep = true;
             _force = Vector2.zero;
             _velocity = Vector2.zero;
+            impulse = Vector2.zero;
             // Reset must run before Tick; CurTargetPosition needs the cached parent.
             _cachedParentTr = GamePlayScene.Instance.levelTransform.bubblesObjectTr;
         }

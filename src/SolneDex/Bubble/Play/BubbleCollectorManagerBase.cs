@@ -16,6 +16,7 @@ namespace SolneDex.Bubble.Play {
         public int scoreIndicatorMaxTimeout;
 
         private float Delay = 0f;
+        private bool _timerRunning = false;
 
         /// <summary>
         /// Get a size of Bound using for checking anything is inside in a collector
@@ -207,6 +208,7 @@ namespace SolneDex.Bubble.Play {
             // The last frame can take Delay below zero, so it is reset before the next showing
             // adds to it.
             this.Delay = 0f;
+            _timerRunning = false;
             this.OnTimeOut();
         }
 
@@ -233,9 +235,9 @@ namespace SolneDex.Bubble.Play {
                 this.Delay = Mathf.Clamp(this.Delay, 0f, (float) this.scoreIndicatorMaxTimeout);
             }
 
-            // Only the first call while visible starts the slide and the timer, so one Timer
-            // coroutine runs per showing; later calls only extend Delay.
-            if (ScoreIndicator.activeSelf) {
+            // Only the first call while the timer runs starts the slide and the timer, so one
+            // Timer coroutine runs per showing; later calls only extend Delay.
+            if (_timerRunning) {
                 return;
             }
 
@@ -251,6 +253,7 @@ namespace SolneDex.Bubble.Play {
             // depends on the distance.
             ScoreIndicator.transform.DOLocalMove(new Vector3(0f, 0f, -3.5f), SPEED_UP).SetSpeedBased();
 
+            _timerRunning = true;
             StartCoroutine(this.Timer());
         }
 
@@ -263,8 +266,8 @@ namespace SolneDex.Bubble.Play {
                 return;
             }
             ScoreIndicator.transform.DOKill();
-            // The indicator stays active until the slide down finishes, so a ShowScoreIndicator
-            // call during that slide sees it active, returns early and starts no timer.
+            // The indicator stays active until the slide down finishes; a ShowScoreIndicator
+            // call during that slide kills it and slides the indicator up again.
             ScoreIndicator.transform.DOLocalMove(new Vector3(0f, -1f, -0f), 3f).SetSpeedBased().OnComplete( () => { ScoreIndicator.SetActive( false ); } );
         }
 

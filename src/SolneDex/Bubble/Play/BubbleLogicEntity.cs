@@ -343,7 +343,7 @@ namespace SolneDex.Bubble.Play
 			// state is left and re-entered: the exit action runs and then the enter action runs
 			// again.
 			rb.mass = _bodyMass;
-			rb.velocity = new Vector2(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-0.5f, 0.5f));
+			rb.velocity = new Vector2(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-0.5f, 0.5f));
 			rb.gravityScale = 1.0f;
 			rb.constraints = RigidbodyConstraints2D.None;
 			rb.collisionDetectionMode = CollisionDetectionMode2D.None;

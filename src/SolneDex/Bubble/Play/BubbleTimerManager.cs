@@ -56,7 +56,10 @@ namespace SolneDex.Bubble.Play
 						timerList.Remove (curNode);
 					}
 				}
-				yield return null;
+				// Ends in the step that empties the list, so a timer added after it starts the next
+				// coroutine and only one counts down.
+				if (timerList.Count > 0)
+					yield return null;
 			}
 		}
 	}

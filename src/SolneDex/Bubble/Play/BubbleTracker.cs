@@ -102,7 +102,7 @@ namespace SolneDex.Bubble.Play
 			this._stockBubbleCount--;
 			bubbles.Remove(itemInfo.m_bubbleLogic.m_trackerNode);
 			//execute
-			if (_playScene.gameMode.m_curGameState == GameState.Playing && bubbles.Count <= 0) {
+			if (fireRunOutEvent && _playScene.gameMode.m_curGameState == GameState.Playing && bubbles.Count <= 0) {
 				Publish(new OnBubbleTypeRunOutEvent(){typeColor = itemInfo.m_bubbleLogic.m_typeColor});
 			}
 		}

@@ -153,6 +153,8 @@ namespace SolneDex.Bubble.Play
                 _targetBubble = null;
             }
             _curState = State.Hide;
+            // A flight toward a bubble stops here, so only the hide moves the dragon.
+            StopAllCoroutines();
             StartCoroutine(_HideBehavior());
         }
 

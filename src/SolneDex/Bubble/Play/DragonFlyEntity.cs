@@ -238,9 +238,8 @@ namespace SolneDex.Bubble.Play
                 return;
 
             // A bubble that rests on the creature with a speed under 2 (squared speed under 4)
-            // gets a random nudge. Random.Range(int, int) excludes its upper bound, so x is -1 or
-            // 0, and the bubble is always pushed upward.
-            if (coll.rigidbody.velocity.sqrMagnitude < 4) coll.rigidbody.AddForce(new Vector2(UnityEngine.Random.Range(-1, 1), 1) * 5f, ForceMode2D.Impulse);
+            // gets a random nudge: x between -1 and 1, and the bubble is always pushed upward.
+            if (coll.rigidbody.velocity.sqrMagnitude < 4) coll.rigidbody.AddForce(new Vector2(UnityEngine.Random.Range(-1f, 1f), 1) * 5f, ForceMode2D.Impulse);
         }
 
         /// <summary>
@@ -284,8 +283,13 @@ namespace SolneDex.Bubble.Play
             if (moveToTween != null)
             {
                 // The running tween is killed with complete set to true, so its OnComplete runs
-                // before the new tween is set up.
+                // before the new tween is set up; a flight away that completes so has despawned
+                // the creature already.
                 moveToTween.Kill(true);
+                if (currentState == State.Sleep)
+                {
+                    return;
+                }
             }
 
             if (scoreEntity != null)

@@ -104,6 +104,7 @@ namespace SolneDex.Bubble.Play
 			CacheList();
 			yield return null;
 			playScene.levelTransform.EnableCollision = false;
+			playScene.envCollider.enableCollision = false;
 			playScene.inventoryBar.lockInventory = true;
 			playScene.levelScroll.ScrollLevelOnGameStart();
 			Vector3 bubbleCollectorPosition = playScene.bubbleCollector.transform.localPosition;

@@ -108,6 +108,7 @@ namespace SolneDex.Bubble.Play
 				return;
 			}
 
+			m_isDroping = true;
 			StartCoroutine(_DropBubble());
         }
     }
