@@ -26,6 +26,51 @@ namespace SolneDex.Bubble.Tests
             Run(1f);
         }
 
+        // Where the page sits in the viewport (zero: in view).
+        static Vector2 Shown(UIScrollPageView view, int page)
+        {
+            return view.Content.anchoredPosition + view.getPages()[page].anchoredPosition;
+        }
+
+        // A page view of one viewport (720 by 1280, stretched over its frame) and the main camera.
+        static UIScrollPageView PageView(UIScrollPageView.Direction direction, Vector2 contentSize, int pages)
+        {
+            Make<Camera>("Camera").gameObject.tag = "MainCamera";
+            var view = Make<UIScrollPageView>();
+            view.gameObject.SetActive(false);
+            var frame = new GameObject("Frame", typeof(RectTransform)).transform as RectTransform;
+            frame.sizeDelta = new Vector2(720, 1280);
+            var viewport = new GameObject("Viewport", typeof(RectTransform)).transform as RectTransform;
+            viewport.SetParent(frame, false);
+            viewport.anchorMin = Vector2.zero;
+            viewport.anchorMax = Vector2.one;
+            viewport.sizeDelta = Vector2.zero;
+            var content = new GameObject("Content", typeof(RectTransform)).transform as RectTransform;
+            content.sizeDelta = contentSize;
+            Set(view, "_Viewport", viewport);
+            Set(view, "_Content", content);
+            Set(view, "direction", direction);
+            view.gameObject.SetActive(true);
+            for (int i = 0; i < pages; i++)
+            {
+                var page = new GameObject("Page" + i, typeof(RectTransform)).transform as RectTransform;
+                page.SetParent(content, false);
+                view.getPages().Add(page);
+            }
+            view.Init(0);
+            Run(0.1f);
+            return view;
+        }
+
+        static void Drag(UIScrollPageView view, Vector2 delta)
+        {
+            var drag = new PointerEventData(null) { delta = delta };
+            view.OnBeginDrag(drag);
+            view.OnDrag(drag);
+            view.OnEndDrag(drag);
+            Run(0.5f);
+        }
+
         [Fact]
         public void EnteringTheMapOpensTheLastPlayedStageAndShowsTheBarWhenNoDialogIsOpen()
         {
@@ -35,6 +80,7 @@ namespace SolneDex.Bubble.Tests
 
             Assert.False(scene.PageView.IsSubPageMap());
             Assert.Equal(1, scene.PageView.getCurPageIndex());
+            Assert.Equal(0f, Shown(scene.PageView, 1).x, 1);
             Assert.Null(Get(LoadingSceneService.Instance, "_loadingUI"));
             Assert.True(scene.GetComponentInChildren<TopbarAnim>(true).gameObject.activeSelf);
             Assert.Empty(Engine.Exceptions);
@@ -208,14 +254,15 @@ namespace SolneDex.Bubble.Tests
 
             UIPageView view = scene.PageView;
             view.OnBeginDrag(down);
-            view.OnDrag(new PointerEventData(null) { delta = new Vector2(-100, 0) });
-            view.OnEndDrag(down);
-            Run(0.5f);
-            Assert.Equal(0, view.getCurPageIndex());
             view.OnDrag(new PointerEventData(null) { delta = new Vector2(-300, 0) });
             view.OnEndDrag(down);
             Run(0.5f);
+            Assert.Equal(0, view.getCurPageIndex());
+            view.OnDrag(new PointerEventData(null) { delta = new Vector2(-500, 0) });
+            view.OnEndDrag(down);
+            Run(0.5f);
             Assert.Equal(1, view.getCurPageIndex());
+            Assert.Equal(0f, Shown(view, 1).x, 1);
             view.scrollToPage(0);
             Run(0.5f);
             Assert.Equal(0f, view.Content.anchoredPosition.x, 1);
@@ -226,26 +273,47 @@ namespace SolneDex.Bubble.Tests
         }
 
         [Fact]
+        public void AHorizontalMapFollowsTheFinger()
+        {
+            MapScroller scroller = LaunchMap().levelGame.mapScroller;
+            scroller.scrollDirection = MapScroller.Orientation.HORIZONTAL;
+            Transform container = scroller.container.transform;
+            float start = Camera.main.WorldToScreenPoint(container.position).x;
+
+            var drag = new PointerEventData(null) { delta = new Vector2(100, 0) };
+            scroller.OnBeginDrag(drag);
+            scroller.OnDrag(drag);
+            Assert.Equal(start + 100, Camera.main.WorldToScreenPoint(container.position).x, 1);
+        }
+
+        [Fact]
         public void VerticalPagingReachesItsPage()
         {
-            var view = Make<UIScrollPageView>();
-            view.gameObject.SetActive(false);
-            var viewport = new GameObject("Viewport", typeof(RectTransform)).transform as RectTransform;
-            viewport.sizeDelta = new Vector2(720, 1280);
-            var content = new GameObject("Content", typeof(RectTransform)).transform as RectTransform;
-            content.sizeDelta = new Vector2(720, 3840);
-            Set(view, "_Viewport", viewport);
-            Set(view, "_Content", content);
-            Set(view, "direction", UIScrollPageView.Direction.VERTICAL);
-            view.gameObject.SetActive(true);
-            for (int i = 0; i < 3; i++)
-                view.getPages().Add(new GameObject("Page" + i, typeof(RectTransform)).transform as RectTransform);
-            view.Init(0);
-            Run(0.1f);
+            UIScrollPageView view = PageView(UIScrollPageView.Direction.VERTICAL, new Vector2(720, 3840), 3);
 
             view.scrollToPage(2);
             Run(0.5f);
-            Assert.Equal(-2 * 1280f, content.anchoredPosition.y, 1);
+            Assert.Equal(-2 * 1280f, view.Content.anchoredPosition.y, 1);
+            Assert.Equal(0f, Shown(view, 2).y, 1);
+            Drag(view, new Vector2(0, 900));
+            Assert.Equal(1, view.getCurPageIndex());
+            Assert.Equal(0f, Shown(view, 1).y, 1);
+            Drag(view, new Vector2(0, 900));
+            Assert.Equal(0, view.getCurPageIndex());
+            Assert.Equal(0f, Shown(view, 0).y, 1);
+        }
+
+        [Fact]
+        public void AStretchedViewportKeepsItsSizeAndALastPageDraggedPastHalfSnapsBack()
+        {
+            UIScrollPageView view = PageView(UIScrollPageView.Direction.HORIZONTAL, new Vector2(1440, 1280), 1);
+            view.reset(0);
+            Run(0.1f);
+            Assert.Equal(new Vector2(720, 1280), view.getViewportSize());
+
+            Drag(view, new Vector2(-600, 0));
+            Assert.Equal(0, view.getCurPageIndex());
+            Assert.Equal(0f, Shown(view, 0).x, 1);
         }
 
         [Fact]
@@ -296,6 +364,24 @@ namespace SolneDex.Bubble.Tests
             Assert.Equal(coins + 100, Profile.m_inventory.GetItemCount(InventoryItemType.Name.Coin));
             Assert.True(Profile.IsReceivedChallengeStar(6));
             Assert.Equal(4, content.infoList.Count);
+        }
+
+        [Fact]
+        public void AnAlphaPlaneSpawnedAfterItsAwakeFitsTheCamera()
+        {
+            Camera camera = Make<Camera>("Camera");
+            camera.gameObject.tag = "MainCamera";
+            var go = new GameObject("AlphaPlane");
+            go.SetActive(false);
+            AlphaPlane plane = go.AddComponent<AlphaPlane>();
+            Set(plane, "_meshRender", go.AddComponent<MeshRenderer>());
+            Set(plane, "_meshFilter", go.AddComponent<MeshFilter>());
+            go.SetActive(true);
+
+            plane.OnSpawn();
+            Vector3 size = go.GetComponent<MeshRenderer>().bounds.size;
+            Assert.Equal(10f * camera.aspect, size.x, 3);
+            Assert.Equal(10f, size.y, 3);
         }
 
         [Fact]

@@ -126,16 +126,11 @@ namespace SolneDex.Bubble
         public void SetupPlane()
         {
             MeshFilter mf = _meshFilter;
-            // The mesh is built only once. If sharedMesh already exists, the method returns, so
-            // later size changes do not reshape it.
+            // The mesh is created only once; each call shapes it to the current width and height.
             if (mf.sharedMesh == null)
             {
                 //create a mesh
                 mf.sharedMesh = new Mesh();
-            }
-            else
-            {
-                return;
             }
             // Corners run bottom-left, top-left, top-right, bottom-right. Both triangles keep that
             // order so they face the same way.

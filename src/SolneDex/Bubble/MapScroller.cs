@@ -573,9 +573,8 @@ namespace SolneDex.Bubble
             var cam = Camera.main;
             if (this.scrollDirection == Orientation.HORIZONTAL)
             {
-                // Divides the full orthographic height by the pixel width, so horizontal drags
-                // keep the same scale as vertical ones.
-                float diff = cam.orthographicSize * 2.0f / cam.pixelWidth;
+                // The full orthographic width over the pixel width, the same scale as vertical drags.
+                float diff = cam.orthographicSize * 2.0f * cam.aspect / cam.pixelWidth;
 
                 float y = data.delta.x * diff;
                 offset = new Vector3(y, 0, 0);

@@ -670,14 +670,10 @@ namespace SolneDex.Bubble.Widget
         /// <param name="size">Size.</param>
         public void setViewportSize(Vector2 size)
         {
-            // Only the height comes from the argument and the current width is kept. A zero
-            // sizeDelta, as with stretched anchors, falls back to the rect size.
+            // Only the height comes from the argument and the current width is kept. sizeDelta adds
+            // to what stretched anchors take from the parent, so it changes by the height's change.
             Vector2 viewportSize = _Viewport.sizeDelta;
-            if (viewportSize == Vector2.zero)
-            {
-                viewportSize = _Viewport.rect.size;
-            }
-            _Viewport.sizeDelta = new Vector2(viewportSize.x, size.y);
+            _Viewport.sizeDelta = new Vector2(viewportSize.x, viewportSize.y + size.y - _Viewport.rect.height);
         }
         /// <summary>
         /// 獲取可視文本框尺寸
@@ -733,11 +729,11 @@ namespace SolneDex.Bubble.Widget
             {
                 if (moveDis <= -threShold)
                 { 
-                    // On the last or first page, a drag past the threshold scrolls by the target
-                    // cell offset instead of turning to a page that does not exist.
+                    // On the last or first page, a drag past the threshold scrolls back by the
+                    // target cell offset instead of turning to a page that does not exist.
                     if (_curPageIdx >= pageCount - 1)
                     {
-                        scrollPages(targetPageLocation);
+                        scrollPages(-targetPageLocation);
                     }
                     else
                     {
@@ -748,7 +744,7 @@ namespace SolneDex.Bubble.Widget
                 { 
                     if (_curPageIdx <= 0)
                     {
-                        scrollPages(targetPageLocation);
+                        scrollPages(-targetPageLocation);
                     }
                     else
                     {
@@ -763,24 +759,24 @@ namespace SolneDex.Bubble.Widget
             }
             else if (direction == Direction.VERTICAL)
             {
-                // The vertical signs are the reverse of the horizontal ones: a positive move goes
-                // to the next page.
-                if (moveDis >= threShold)
+                // The pages are stacked upward, so as horizontally a negative move goes to the
+                // next page.
+                if (moveDis <= -threShold)
                 {
                     if (_curPageIdx >= pageCount - 1)
                     {
-                        scrollPages(targetPageLocation);
+                        scrollPages(-targetPageLocation);
                     }
                     else
                     {
                         scrollToPage(_curPageIdx + 1);
                     }
                 }
-                else if (moveDis <= -threShold)
+                else if (moveDis >= threShold)
                 {
                     if (_curPageIdx <= 0)
                     {
-                        scrollPages(targetPageLocation);
+                        scrollPages(-targetPageLocation);
                     }
                     else
                     {
@@ -867,16 +863,16 @@ namespace SolneDex.Bubble.Widget
 
             if (direction == Direction.HORIZONTAL)
             {
-                float x = (this.cam.orthographicSize * 2) / this.cam.pixelWidth;
+                float x = (this.cam.orthographicSize * 2 * this.cam.aspect) / this.cam.pixelWidth;
                 float dx = evt.delta.x * (x);
-                // The horizontal delta is scaled by a further 100, and the vertical one is not.
+                // Both deltas are scaled by a further 100, from world units to the content's.
                 location = new Vector2(dx * 100, 0);
             }
             else
             {
                 float y = (this.cam.orthographicSize * 2) / this.cam.pixelHeight;
                 float dy = evt.delta.y * (y);
-                location = new Vector2(0, dy);
+                location = new Vector2(0, dy * 100);
             }
 
             return location;
@@ -909,7 +905,8 @@ namespace SolneDex.Bubble.Widget
 
         /// <summary>
         /// Moves by the offset unless that would carry the content past a boundary, with 40% of the
-        /// viewport as slack horizontally. Past the limit it moves by zero and returns false.
+        /// viewport as slack horizontally. Past the limit it returns false; horizontally it then moves
+        /// by zero, vertically (no slack) up to the boundary.
         /// </summary>
         private bool scrollPages(Vector2 touchOffset)
         {
@@ -947,7 +944,7 @@ namespace SolneDex.Bubble.Widget
                     Vector2 conPos3 = this.getContentPos(); 
                     if (conPos3.y + touchOffset.y >= (this._leftBoundary))
                     {
-                        realOffset.y = 0;
+                        realOffset.y = this._leftBoundary - conPos3.y;
                         realOffset.x = 0;
                         this.movePages(realOffset);
                         return false;
@@ -956,7 +953,7 @@ namespace SolneDex.Bubble.Widget
                 case TouchDirection.DOWN:
                     if (this.getContentPos().y + touchOffset.y <= (this._rightBoundary ))
                     {
-                        realOffset.y = 0;
+                        realOffset.y = this._rightBoundary - this.getContentPos().y;
                         realOffset.x = 0;
                         this.movePages(realOffset);
                         return false;
@@ -968,16 +965,10 @@ namespace SolneDex.Bubble.Widget
         }
 
         /// <summary>
-        /// Moves each page and also the content by the same offset, so a page's on-screen movement
-        /// is twice the offset.
+        /// Moves the content by the offset; the pages are its children, so they move with it.
         /// </summary>
         private void movePages(Vector2 offset)
         {
-            foreach (RectTransform child in getPages())
-            {
-                var c = child.anchoredPosition;
-                child.anchoredPosition = (c + offset);
-            }
             setContentOffset(offset);
             scrollViewDidScroll();
         }
@@ -1096,14 +1087,14 @@ namespace SolneDex.Bubble.Widget
                 {
                     viewpageSizeWidth = getViewportSize().x;
 
-                    pos = new Vector2((i - _curPageIdx) * viewpageSizeWidth, 0);
+                    pos = new Vector2(i * viewpageSizeWidth, 0);
                 }
                 else if (this.direction == Direction.VERTICAL)
                 {
                     viewpageSizeHeight = getViewportSize().y;
 
-                    // Vertical pages are stacked downward, so later pages get negative y.
-                    pos = new Vector2(0, (i - _curPageIdx) * viewpageSizeHeight * (-1));
+                    // Vertical pages are stacked upward, as getCellPosByIdx counts them.
+                    pos = new Vector2(0, i * viewpageSizeHeight);
                 }
 
                 if (child != null)
