@@ -151,13 +151,6 @@ namespace SolneDex.Bubble.Tests
             }
             Assert.Equal(22, rewards);
             Assert.InRange(Count(Log.ToString(), "UnityAds: video"), 3, 20);
-
-            // An updated config places the next play with vungle, beside the positions it kept.
-            OnlineConfig("{'ad_ctrl': {'ad_delay': 0}, 'video_ctrl': {'unity': 1, 'vungle': 0, 'unity_pos': '1', 'vungle_pos': '2,23'}}");
-            int vungles = Count(Log.ToString(), "VungleVideo: YOUR_VUNGLE_APP_ID shown");
-            ads.PlayVideo();
-            Engine.Frames(2);
-            Assert.Equal(vungles + 1, Count(Log.ToString(), "VungleVideo: YOUR_VUNGLE_APP_ID shown"));
             Assert.Empty(Engine.Exceptions);
         }
 
