@@ -17,12 +17,12 @@ public class TextUtils
 							int start = -1;
 							int end = -1;
 							while (((start = inputStr.IndexOf ('{')) >= 0) && (((end = inputStr.IndexOf ('}', start)) > 0))) {
-									string tmp = inputStr.Substring (start + 1, end - start - 1);
-									if (tmp != null) {
-						if (tmp.IndexOf ("=") > 0) {
-											int idx = tmp.IndexOf ("=");
-											string key = tmp.Substring (0, idx).Trim ();
-											string value = tmp.Substring (idx + 1).Trim ();
+									string pair = inputStr.Substring (start + 1, end - start - 1);
+									if (pair != null) {
+						if (pair.IndexOf ("=") > 0) {
+											int idx = pair.IndexOf ("=");
+											string key = pair.Substring (0, idx).Trim ();
+											string value = pair.Substring (idx + 1).Trim ();
 											map.Add (key, value);
 										}
 									}
