@@ -29,9 +29,9 @@ public class CameraResize : MonoBehaviour
 	}
 	public void UpdateCameraInfo (Camera camera)
 	{
-		float height = Screen.height * 1.0f / Screen.width;
+		float aspect = Screen.height * 1.0f / Screen.width;
 
-		float size = height * mFixedWidth;
+		float size = aspect * mFixedWidth;
 
 		// orthographicSize is half the visible height; e.g. 1080x1920 gives 1.778 * 6.4 = 11.38,
 		// so 5.69.
