@@ -75,8 +75,7 @@ public	void StartParser() {
 			if (dict.ContainsKey("tag")) {
 				// Splits a comma-separated string, for example "a,b" into ["a","b"]. Only the
 				// whole string is trimmed, not each part.
-				var list = Convert.ToString (dict ["tag"]).Trim().Split (new char[]{ ',' });
-				_splashitem.tag = list;
+				_splashitem.tag = Convert.ToString (dict ["tag"]).Trim().Split (new char[]{ ',' });
 			}	
 
 			if (dict.ContainsKey("name")) {
