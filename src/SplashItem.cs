@@ -31,8 +31,7 @@ public class SplashItem : IComparable {
 		if (obj == null) return 1;
 		SplashItem item = obj as SplashItem;
 		if (item != null) {
-			int diff = index - item.index;
-			return diff;
+			return index - item.index;
 		} else {
 			throw new ArgumentException("Object is not a Temperature");
 		}
