@@ -9,13 +9,13 @@ public class WrapChildrenElement : LayoutElement
         float minX = float.MaxValue, maxX = float.MinValue;
         foreach (var i in transform)
         {
-            var ii = i as RectTransform;
-            if (ii == null)
+            var child = i as RectTransform;
+            if (child == null)
                 continue;
 
             // Left edge from pivot: x 100, width 50, pivot 0.5 gives left 75, right 125.
-            float left = ii.anchoredPosition.x - ii.rect.size.x * ii.pivot.x;
-            float right = left + ii.rect.size.x;
+            float left = child.anchoredPosition.x - child.rect.size.x * child.pivot.x;
+            float right = left + child.rect.size.x;
 
             if (minX > left)
                 minX = left;
@@ -34,12 +34,12 @@ public class WrapChildrenElement : LayoutElement
         float minY = float.MaxValue, maxY = float.MinValue;
         foreach (var i in transform)
         {
-            var ii = i as RectTransform;
-            if (ii == null)
+            var child = i as RectTransform;
+            if (child == null)
                 continue;
 
-            float bottom = ii.anchoredPosition.y - ii.rect.size.y * ii.pivot.y;
-            float top = bottom + ii.rect.size.y;
+            float bottom = child.anchoredPosition.y - child.rect.size.y * child.pivot.y;
+            float top = bottom + child.rect.size.y;
 
             if (minY > bottom)
                 minY = bottom;
