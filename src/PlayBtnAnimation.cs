@@ -52,10 +52,9 @@ public class PlayBtnAnimation : MonoBehaviour {
         {
             return;
         }
-        var next = Random.Range(1, 1000);
         // Each frame plays with chance (rate-1)/999, about 0.1% at rate 2, so a rate of 1 or less
         // never plays; the rate depends on frame rate.
-        if (next < this.rate)
+        if (Random.Range(1, 1000) < this.rate)
         {
             this.play();
         }
