@@ -526,7 +526,7 @@ namespace SolneDex.Advertisement
 				return AdvertisersPlatform.Name.None;
 			}
 			int totalWeight = 0;
-			int[] threeWeight = new int[reallyItem.Count];
+			int[] cumulativeWeights = new int[reallyItem.Count];
 
 			int i = 0;
 			AdItem item;
@@ -536,14 +536,14 @@ namespace SolneDex.Advertisement
 					Debug.LogError("get selected ad name item is null!");
 				totalWeight += item.weight;
 
-				threeWeight [i] = totalWeight;
+				cumulativeWeights [i] = totalWeight;
 			}
 
 			// Range with int bounds excludes the maximum, so the roll is always below totalWeight.
 			int rand = totalWeight != 0 ? UnityEngine.Random.Range (0, totalWeight) : 0;
 			string selectedName = null;
-			for (int j = 0; j < threeWeight.Length; j++) {
-				if (threeWeight[j] > rand) {
+			for (int j = 0; j < cumulativeWeights.Length; j++) {
+				if (cumulativeWeights[j] > rand) {
 					selectedName = reallyItem [j].name;
 					break;
 				}
@@ -664,14 +664,14 @@ namespace SolneDex.Advertisement
 
 			_PlayCount++;
 			AdCtrDebug.Log ("vedio count="+_PlayCount,"VEDIO ADS");
-			var dict1 = UmengJsonParser.getMainParamsByKey ("video_ctrl");
-			if (dict1 != null && dict1.Count != 0) {
+			var videoCtrl = UmengJsonParser.getMainParamsByKey ("video_ctrl");
+			if (videoCtrl != null && videoCtrl.Count != 0) {
 				_VedioPos.Clear ();
-				var vungle = Utils.TryGetValue(dict1, "vungle_pos");
+				var vungle = Utils.TryGetValue(videoCtrl, "vungle_pos");
 				if(!string.IsNullOrEmpty(vungle)){
 					try{
-					string[] ss = vungle.Split(new char[]{','});
-					foreach (var mStr in ss) {
+					string[] positions = vungle.Split(new char[]{','});
+					foreach (var mStr in positions) {
 						int index = int.Parse(mStr);
 						_VedioPos.Add(index,AdvertisersPlatform.Name.vungle);
 					}
@@ -680,11 +680,11 @@ namespace SolneDex.Advertisement
 				}
 
 
-				var unity = Utils.TryGetValue(dict1, "unity_pos");
+				var unity = Utils.TryGetValue(videoCtrl, "unity_pos");
 				if(!string.IsNullOrEmpty(unity)){
 					try{
-						string[] ss = unity.Split(new char[]{','});
-						foreach (var mStr in ss) {
+						string[] positions = unity.Split(new char[]{','});
+						foreach (var mStr in positions) {
 							int index = int.Parse(mStr);
 							_VedioPos.Add(index,AdvertisersPlatform.Name.unity);
 						}
@@ -748,15 +748,15 @@ namespace SolneDex.Advertisement
 					}
 
 				try{
-					string value = Utils.TryGetValue (dict1, UmengOnlineConfig.VUNGLE);
-					int VUNGLE = value != null ? int.Parse (value) : 0;
-					value = Utils.TryGetValue (dict1, UmengOnlineConfig.UNITY);
-					int UNITY = value != null ? int.Parse (value) : 0;
+					string value = Utils.TryGetValue (videoCtrl, UmengOnlineConfig.VUNGLE);
+					int vungleWeight = value != null ? int.Parse (value) : 0;
+					value = Utils.TryGetValue (videoCtrl, UmengOnlineConfig.UNITY);
+					int unityWeight = value != null ? int.Parse (value) : 0;
 
-					int curWeigh = VUNGLE + UNITY;
+					int curWeigh = vungleWeight + unityWeight;
 
 					int random = UnityEngine.Random.Range (0, curWeigh);
-					if (random >= VUNGLE) {
+					if (random >= vungleWeight) {
 						Advertisement.Instance (AdvertisersPlatform.Name.unity).PlayVideoAd (isReward);
 					} else {
 						Advertisement.Instance (AdvertisersPlatform.Name.vungle).PlayVideoAd (isReward);
@@ -796,21 +796,21 @@ namespace SolneDex.Advertisement
 
 		internal bool CanPlayVideo ()
 		{
-			var dict1 = UmengJsonParser.getMainParamsByKey ("video_ctrl");
-			int VUNGLE = -1;
-			int UNITY = -1;
-			if (dict1 == null || dict1.Count == 0) {
+			var videoCtrl = UmengJsonParser.getMainParamsByKey ("video_ctrl");
+			int vungleWeight = -1;
+			int unityWeight = -1;
+			if (videoCtrl == null || videoCtrl.Count == 0) {
 				AdCtrDebug.Log ("can't play video ,it not exist params!", AdCtrDebug.AD_DEBUG);
 				return false;
 			} else {
 				try {
-					string value = Utils.TryGetValue (dict1, UmengOnlineConfig.VUNGLE);
+					string value = Utils.TryGetValue (videoCtrl, UmengOnlineConfig.VUNGLE);
 					if (!string.IsNullOrEmpty (value)) {
-						VUNGLE = int.Parse (value);
+						vungleWeight = int.Parse (value);
 					}
-					value = Utils.TryGetValue (dict1, UmengOnlineConfig.UNITY);
+					value = Utils.TryGetValue (videoCtrl, UmengOnlineConfig.UNITY);
 					if (!string.IsNullOrEmpty (value)) {
-						UNITY = int.Parse (value);
+						unityWeight = int.Parse (value);
 					}
 				}catch{
 				//nothing
@@ -819,10 +819,10 @@ namespace SolneDex.Advertisement
 			}
 
 			// Unity is checked first. A weight of -1, meaning missing, disables that network here.
-			if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.unity) && UNITY > -1) {
+			if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.unity) && unityWeight > -1) {
 				var unity = Advertisement.Instance (AdvertisersPlatform.Name.unity);
 				return unity.IsVideoAdAvailable ();
-			} else if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.vungle) && VUNGLE > -1) {
+			} else if (Utils.IsPlatformSdkIn (AdvertisersPlatform.Name.vungle) && vungleWeight > -1) {
 				var vungle = Advertisement.Instance (AdvertisersPlatform.Name.vungle);
 				return vungle.IsVideoAdAvailable();
 			}
@@ -852,12 +852,12 @@ namespace SolneDex.Advertisement
 		/// </summary>
 		private bool GenerateUnstallIconAd()
 		{
-			var dict1 =  UmengJsonParser.getMainParamsByKey("dev_ctrl");
+			var devCtrl =  UmengJsonParser.getMainParamsByKey("dev_ctrl");
 			// Cleared first, so that a failed lookup leaves no stale package for IconAdClicked.
 			_DevPkg = null;
-			if(dict1.Count > 0){
-				string exeKeyValue = Utils.TryGetValue(dict1,"exe"),
-					targetKV = Utils.TryGetValue(dict1,"dev");
+			if(devCtrl.Count > 0){
+				string exeKeyValue = Utils.TryGetValue(devCtrl,"exe"),
+					targetKV = Utils.TryGetValue(devCtrl,"dev");
 				if(!string.IsNullOrEmpty(exeKeyValue) && !string.IsNullOrEmpty(targetKV)){
 					exeKeyValue = exeKeyValue.ToLower();
 					if(exeKeyValue == "true" || exeKeyValue == "on" || 
