@@ -20,7 +20,7 @@ namespace SolneDex.Advertisement
 
 		private AdvertisersPlatform.Name _CurrentBannerAdName  = AdvertisersPlatform.Name.None;
 
-		private AdvertisersPlatform.Name _GameAdAction  = AdvertisersPlatform.Name.None;
+		private AdvertisersPlatform.Name _GameAdName  = AdvertisersPlatform.Name.None;
 
 		/// <summary>
 		/// Dev ad package name.
@@ -972,20 +972,20 @@ namespace SolneDex.Advertisement
 				// The chosen list is kept in staticGameAdList, because GetBackAd reads its weights
 				// during the fallback.
 				UmengOnlineConfig.staticGameAdList = GetGameAdList ();
-				_GameAdAction = GetSelectedAdName (UmengOnlineConfig.staticGameAdList);
+				_GameAdName = GetSelectedAdName (UmengOnlineConfig.staticGameAdList);
 			}catch{
 				UmengOnlineConfig.staticGameAdList = null;
-				_GameAdAction = AdvertisersPlatform.Name.None;
+				_GameAdName = AdvertisersPlatform.Name.None;
 			}
 
-			AdCtrDebug.Log ("CurrentGameAd=" + _GameAdAction,AdCtrDebug.AD_DEBUG);
-			if (_GameAdAction == AdvertisersPlatform.Name.None)
+			AdCtrDebug.Log ("CurrentGameAd=" + _GameAdName,AdCtrDebug.AD_DEBUG);
+			if (_GameAdName == AdvertisersPlatform.Name.None)
 				return;
 
 			Advertisement ad;
 
 			//for self ad. any platform not ready.
-			if(_GameAdAction == AdvertisersPlatform.Name.self){
+			if(_GameAdName == AdvertisersPlatform.Name.self){
 				ad = Advertisement.Instance(AdvertisersPlatform.Name.self);
 				if(!ad.IsReady(AdsType.Interstitial)){
 					ad.LoadAd(AdsType.Interstitial);
@@ -1001,16 +1001,16 @@ namespace SolneDex.Advertisement
 			List<AdvertisersPlatform.Name> adNameList = new List<AdvertisersPlatform.Name> ();
 			foreach( AdItem item in UmengOnlineConfig.staticGameAdList) {
 				AdvertisersPlatform.Name adName = AdvertisersPlatform.NameToType(item.name);
-				if (_GameAdAction != adName)
+				if (_GameAdName != adName)
 				{
 					adNameList.Add(adName);
 				}
 			}
 
-			if (_AdvList.ContainsKey (_GameAdAction) &&
-				_AdvList [_GameAdAction] != null &&
-				_AdvList [_GameAdAction].IsReady (AdsType.Interstitial)) {
-				_AdvList [_GameAdAction].ShowGameAd ();
+			if (_AdvList.ContainsKey (_GameAdName) &&
+				_AdvList [_GameAdName] != null &&
+				_AdvList [_GameAdName].IsReady (AdsType.Interstitial)) {
+				_AdvList [_GameAdName].ShowGameAd ();
 			} else {
 				HandleBackAd (adNameList);
 			}
