@@ -136,8 +136,8 @@ namespace SolneDex.Advertisement
 		{
 			// Android only. Calls the static Java method getUmengParams on the AdvSDK class of the
 			// ad library package; getMainParamsByKey parses the returned string as JSON.
-			AndroidJavaClass ContainerMap = new AndroidJavaClass (Utils.ADLIB_PKG_NAME + ".AdvSDK");
-			return ContainerMap.CallStatic<string> ("getUmengParams", new object[]{ key });
+			AndroidJavaClass advSdk = new AndroidJavaClass (Utils.ADLIB_PKG_NAME + ".AdvSDK");
+			return advSdk.CallStatic<string> ("getUmengParams", new object[]{ key });
 		}
 
 		/// <summary>
@@ -619,12 +619,12 @@ namespace SolneDex.Advertisement
 							// to VUNGLE. For example, "2,5,0" gives keys 2 and 5. Values of 0 or
 							// below are skipped, and a repeated number makes Add throw. The map is
 							// cleared only when this key is present.
-							string[] _ts = tmp.Split (',');
+							string[] showTimes = tmp.Split (',');
 							videoMap.Clear ();
-							foreach (string _t in _ts) {
-								int _tmp = int.Parse (_t);
-								if (_tmp > 0) {
-									videoMap.Add (_tmp, UmengOnlineConfig.VUNGLE);
+							foreach (string showTimeStr in showTimes) {
+								int showTime = int.Parse (showTimeStr);
+								if (showTime > 0) {
+									videoMap.Add (showTime, UmengOnlineConfig.VUNGLE);
 								}
 							}
 						}
@@ -686,28 +686,27 @@ namespace SolneDex.Advertisement
 			if (_params != null && _params.Count > 0) {
 				string ngsOrder = Utils.TryGetValue (_params, "ngsOrder");
 				if (!string.IsNullOrEmpty (ngsOrder)) {
-					string value = ngsOrder;
-					string[] _t_order = value.Split (':');
-					if (_t_order.Length > 0) {
-						string[] ap = _t_order [0].Split (',');
-						if (ap.Length > 1) {
-							int ahead_show = Int32.Parse (ap [1]);
+					string[] orderParts = ngsOrder.Split (':');
+					if (orderParts.Length > 0) {
+						string[] aheadParts = orderParts [0].Split (',');
+						if (aheadParts.Length > 1) {
+							int ahead_show = Int32.Parse (aheadParts [1]);
 							if (ngsTimes < ahead_show) {
-								if ("ahead" == ap [0].ToLower ()) {
+								if ("ahead" == aheadParts [0].ToLower ()) {
 									result = true;
 								} else {
 									result = false;
 								}
 							} else {
-								if (_t_order.Length > 1 && _t_order [1].Contains (",")) {
-									string[] _t_odds = _t_order [1].Split (',');
-									int _t = Int32.Parse (_t_odds [0]);
-									int _t2 = Int32.Parse (_t_odds [1]);
-									// Integer Range excludes the upper bound, so _v is in
-									// 0..a+b-1, and _v < a holds for exactly a of those a+b
+								if (orderParts.Length > 1 && orderParts [1].Contains (",")) {
+									string[] odds = orderParts [1].Split (',');
+									int showOdds = Int32.Parse (odds [0]);
+									int skipOdds = Int32.Parse (odds [1]);
+									// Integer Range excludes the upper bound, so roll is in
+									// 0..a+b-1, and roll < a holds for exactly a of those a+b
 									// values.
-									int _v = UnityEngine.Random.Range (0, _t + _t2);
-									if (_v < _t) {
+									int roll = UnityEngine.Random.Range (0, showOdds + skipOdds);
+									if (roll < showOdds) {
 										result = true;
 									} else {
 										result = false;
