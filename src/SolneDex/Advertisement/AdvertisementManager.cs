@@ -331,8 +331,8 @@ namespace SolneDex.Advertisement
         /// </summary>
         public void ShowRate()
         {
-            AndroidJavaClass cls_Unity = new AndroidJavaClass(ADVSDK_CLASS_NAME);
-            cls_Unity.CallStatic("showRate");
+            AndroidJavaClass advSdk = new AndroidJavaClass(ADVSDK_CLASS_NAME);
+            advSdk.CallStatic("showRate");
         }
 
         public void NativeAdHide()
@@ -517,8 +517,8 @@ namespace SolneDex.Advertisement
         /// </summary>
         public void AllowShowExitDialog(bool isRequest)
         {
-            AndroidJavaClass cls_Unity = new AndroidJavaClass(ADVSDK_CLASS_NAME);
-            cls_Unity.CallStatic("allowShowExitDialog",isRequest);
+            AndroidJavaClass advSdk = new AndroidJavaClass(ADVSDK_CLASS_NAME);
+            advSdk.CallStatic("allowShowExitDialog",isRequest);
         }
 
         #region serialized propertys
