@@ -157,7 +157,7 @@ namespace SolneDex.Advertisement
                 this.mAdAdapter.CacheGameAd();
                 this.mAdAdapter.InitBannerAd();
                 // Reads the refresh and type settings before the timer starts.
-                ShowBannerAd();
+                ReadBannerSettings();
                 this.mAdAdapter.NativeAdInit();
 
                 if (UmengOnlineConfig.GetBannerSwitch())
@@ -188,7 +188,7 @@ namespace SolneDex.Advertisement
         /// Reads the refresh seconds and type from remote params. A null or empty map returns early
         /// and leaves the earlier values untouched.
         /// </summary>
-        private void ShowBannerAd()
+        private void ReadBannerSettings()
         {
             Dictionary<string, string> param = UmengOnlineConfig.GetBannerParams();
 
