@@ -68,10 +68,10 @@ namespace SolneDex.Advertisement
                 // Covers ids 0 to 9. end and None are excluded.
                 for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
                 {
-                    AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                    if (Utils.IsPlatformSdkIn(tempName))
+                    AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                    if (Utils.IsPlatformSdkIn(platformName))
                     {
-                        Advertisement.Instance(tempName).OnResume();
+                        Advertisement.Instance(platformName).OnResume();
                     }
                 }
             }
@@ -83,10 +83,10 @@ namespace SolneDex.Advertisement
             {
                 for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
                 {
-                    AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                    if (Utils.IsPlatformSdkIn(tempName))
+                    AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                    if (Utils.IsPlatformSdkIn(platformName))
                     {
-                        Advertisement.Instance(tempName).OnPause();
+                        Advertisement.Instance(platformName).OnPause();
                     }
                 }
             }
@@ -96,10 +96,10 @@ namespace SolneDex.Advertisement
         {
             for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
             {
-                AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                if (Utils.IsPlatformSdkIn(tempName))
+                AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                if (Utils.IsPlatformSdkIn(platformName))
                 {
-                    Advertisement.Instance(tempName).OnDestroy();
+                    Advertisement.Instance(platformName).OnDestroy();
                 }
             }
         }
@@ -130,15 +130,15 @@ namespace SolneDex.Advertisement
         {
             for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
             {
-                AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
+                AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
 
-                if (Utils.IsPlatformSdkIn(tempName))
+                if (Utils.IsPlatformSdkIn(platformName))
                 {
 
-                    bool result = Advertisement.Instance(tempName).Init(this);
+                    bool result = Advertisement.Instance(platformName).Init(this);
                     if (!result)
                     {
-                        Debug.LogWarning("init " + tempName + " adv fail!");
+                        Debug.LogWarning("init " + platformName + " adv fail!");
                     }
                 }
             }
