@@ -56,8 +56,8 @@ namespace SolneDex.Advertisement
 				AdCtrDebug.Log ("get vungle app id fail!,use def Id!", AdCtrDebug.AD_DEBUG);
 				appId = "YOUR_VUNGLE_APP_ID";
 			}
-			AndroidJavaClass jcUp = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = jcUp.GetStatic<AndroidJavaObject> ("currentActivity");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 			mVideo = new AndroidJavaObject (Utils.ADLIB_PKG_NAME + ".video.VungleVideo", activity);
 			mVideo.Call ("init", appId, new VideoEndListenerProxy (this));
 			return true;

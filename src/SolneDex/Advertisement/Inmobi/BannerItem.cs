@@ -16,8 +16,8 @@ namespace SolneDex.Advertisement.Inmobi {
         //初始化
         public override void Init(AdsType t, string id, Advertisement ad){
             base.Init (t, id,ad);
-            AndroidJavaClass jcUp = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = jcUp.GetStatic<AndroidJavaObject> ("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
             // The Java InmobiBanner is bound to the current activity. This runs only on an Android
             // player with the ad library present.
             mBannerView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME + ".banner.InmobiBanner",activity);

@@ -38,8 +38,8 @@ namespace SolneDex.Advertisement.Inmobi {
         //初始化
         public override void Init(AdsType t, string id, Advertisement ad){
             base.Init(t, id,ad);
-            AndroidJavaClass jcUp = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = jcUp.GetStatic<AndroidJavaObject> ("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
             mInterstitialView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME + ".fullAd.FullImAd",activity);
             // didCloseEvent is read once here. Assign it before Init, because later changes do not
             // reach the proxy.

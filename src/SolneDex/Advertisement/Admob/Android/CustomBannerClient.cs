@@ -15,8 +15,8 @@ namespace SolneDex.Advertisement.Admob.Android {
         {
             // Runs only on an Android player with the ad library present. The Java view is bound
             // to the current activity.
-            AndroidJavaClass jcUp = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = jcUp.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             nativeAdView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME + ".nativead.AdmNative",activity);
         }
 

@@ -15,9 +15,9 @@ namespace SolneDex.Advertisement.AudienceNetwork.Android
         /// </summary>
         public CustomBannerClient()
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            nativeAdView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME+".banner.FbNative", jo);
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            nativeAdView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME+".banner.FbNative", activity);
         }
 
         public void CreateCustomBanner(string adUnitId, int nativeType, int color)

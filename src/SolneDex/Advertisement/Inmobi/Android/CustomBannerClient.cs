@@ -12,8 +12,8 @@ namespace SolneDex.Advertisement.Inmobi.Android {
         private AndroidJavaObject nativeAdView;
         //创建
         public CustomBannerClient(){
-            AndroidJavaClass jcUp = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = jcUp.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             // Bound to the current activity. The InmobNative class must exist in the ad library
             // package.
             nativeAdView = new AndroidJavaObject(Utils.ADLIB_PKG_NAME + ".nativead.InmobNative",activity);
