@@ -24,14 +24,14 @@ namespace SolneDex.Advertisement
 			Dictionary<string,string> par_map = new Dictionary<string,string> ();
 			string json_main_params = UmengOnlineConfig.GetUmengParams (key);
 			if (!string.IsNullOrEmpty (json_main_params)) {
-				Dictionary<string,object> tmpMap = ANMiniJSON.Json.Deserialize (json_main_params) as Dictionary<string,object>;
-				if (tmpMap == null || tmpMap.Count == 0) {
+				Dictionary<string,object> jsonMap = ANMiniJSON.Json.Deserialize (json_main_params) as Dictionary<string,object>;
+				if (jsonMap == null || jsonMap.Count == 0) {
 					AdCtrDebug.Log ("get umeng main params map fail!  tmp size invalid", AdCtrDebug.AD_DEBUG);
 				}
-				// Non-object JSON leaves tmpMap null. The loop then throws, the catch logs it, and
+				// Non-object JSON leaves jsonMap null. The loop then throws, the catch logs it, and
 				// an empty map is returned. Every value is flattened to a string.
 				try {
-					foreach (KeyValuePair<string,object> each in tmpMap) {
+					foreach (KeyValuePair<string,object> each in jsonMap) {
 						par_map.Add (each.Key, Convert.ToString (each.Value));
 					}
 				} catch (Exception e) {
