@@ -10,7 +10,7 @@ namespace SolneDex.Advertisement{
     public abstract class IOnlineConfigAgentBridge {
         public virtual void UpdateOnlineConfig () { } 
         public virtual void UpdateOnlineConfig(string appKey, string channelId) { } 
-        public virtual void SetDebugMode(bool paramBoolean) {  }
+        public virtual void SetDebugMode(bool isOpen) {  }
         public virtual string GetConfigParams(string key) { return string.Empty; }
         public virtual void setOnlineConfigListener(Action<String> paramUmengOnlineConfigureListener)  { } 
         public virtual void  removeOnlineConfigListener() { }
