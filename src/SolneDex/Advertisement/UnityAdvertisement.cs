@@ -54,9 +54,9 @@ namespace SolneDex.Advertisement
 
 		public override bool IsVideoAdAvailable ()
 		{
-			bool check = UnityEngine.Advertisements.Advertisement.isSupported;
-			bool check2 = UnityEngine.Advertisements.Advertisement.IsReady (rewardedZoneId);
-			return check && check2;
+			bool isSupported = UnityEngine.Advertisements.Advertisement.isSupported;
+			bool isReady = UnityEngine.Advertisements.Advertisement.IsReady (rewardedZoneId);
+			return isSupported && isReady;
 		}
 
 		void HandleShowResult (ShowResult result)
