@@ -233,9 +233,9 @@ namespace SolneDex.Advertisement.Admob{
         }
         //调试
         private void DebugPrintf(string str){
-            string _str = advertisersName.ToString() + ":";
+            string prefix = advertisersName.ToString() + ":";
             if(AdCtrDebug.IsOpenedDebug()) {
-                Debug.Log(_str+str);
+                Debug.Log(prefix+str);
             }
         }
 

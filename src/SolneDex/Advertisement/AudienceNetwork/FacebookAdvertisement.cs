@@ -206,9 +206,9 @@ namespace SolneDex.Advertisement.AudienceNetwork {
         private void DebugPrintf(string str){
             // The prefix is built on every call, but the message is written only when AdCtrDebug
             // output is on.
-            string _str = advertisersName.ToString() + ":";
+            string prefix = advertisersName.ToString() + ":";
             if(AdCtrDebug.IsOpenedDebug()) {
-                Debug.Log(_str+str);
+                Debug.Log(prefix+str);
             }
         }
     }//class termi.

@@ -71,9 +71,9 @@ namespace SolneDex.Advertisement.AudienceNetwork {
         }
         //调试
         private void DebugPrintf(string str) {
-            string _str = "facebookAd:facebook:";
+            string prefix = "facebookAd:facebook:";
             if(AdCtrDebug.IsOpenedDebug()) {
-                Debug.Log(_str+str);
+                Debug.Log(prefix+str);
             }
         }
 
