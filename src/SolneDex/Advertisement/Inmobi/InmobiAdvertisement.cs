@@ -109,9 +109,7 @@ namespace SolneDex.Advertisement.Inmobi
             // The native view receives its area as a Rect under the "rc" key, built as (x, y,
             // width, height); for example sw=300, sh=250, sx=10, sy=20 gives Rect(10, 20, 300,
             // 250).
-            Hashtable ht = null;
-            ht = new Hashtable() { { "rc", new Rect(sx, sy, sw, sh) } };
-            _nativeView.Show(ht);
+            _nativeView.Show(new Hashtable() { { "rc", new Rect(sx, sy, sw, sh) } });
         }
 
         /// <summary>
