@@ -68,10 +68,10 @@ namespace SolneDex.Advertisement
                 // Covers ids 0 to 9. end and None are excluded.
                 for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
                 {
-                    AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                    if (Utils.IsPlatformSdkIn(tempName))
+                    AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                    if (Utils.IsPlatformSdkIn(platformName))
                     {
-                        Advertisement.Instance(tempName).OnResume();
+                        Advertisement.Instance(platformName).OnResume();
                     }
                 }
             }
@@ -83,10 +83,10 @@ namespace SolneDex.Advertisement
             {
                 for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
                 {
-                    AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                    if (Utils.IsPlatformSdkIn(tempName))
+                    AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                    if (Utils.IsPlatformSdkIn(platformName))
                     {
-                        Advertisement.Instance(tempName).OnPause();
+                        Advertisement.Instance(platformName).OnPause();
                     }
                 }
             }
@@ -96,10 +96,10 @@ namespace SolneDex.Advertisement
         {
             for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
             {
-                AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
-                if (Utils.IsPlatformSdkIn(tempName))
+                AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
+                if (Utils.IsPlatformSdkIn(platformName))
                 {
-                    Advertisement.Instance(tempName).OnDestroy();
+                    Advertisement.Instance(platformName).OnDestroy();
                 }
             }
         }
@@ -130,15 +130,15 @@ namespace SolneDex.Advertisement
         {
             for (int id = (int)AdvertisersPlatform.Name.start; id < (int)AdvertisersPlatform.Name.end; ++id)
             {
-                AdvertisersPlatform.Name tempName = (AdvertisersPlatform.Name)id;
+                AdvertisersPlatform.Name platformName = (AdvertisersPlatform.Name)id;
 
-                if (Utils.IsPlatformSdkIn(tempName))
+                if (Utils.IsPlatformSdkIn(platformName))
                 {
 
-                    bool result = Advertisement.Instance(tempName).Init(this);
+                    bool result = Advertisement.Instance(platformName).Init(this);
                     if (!result)
                     {
-                        Debug.LogWarning("init " + tempName + " adv fail!");
+                        Debug.LogWarning("init " + platformName + " adv fail!");
                     }
                 }
             }
@@ -157,7 +157,7 @@ namespace SolneDex.Advertisement
                 this.mAdAdapter.CacheGameAd();
                 this.mAdAdapter.InitBannerAd();
                 // Reads the refresh and type settings before the timer starts.
-                ShowBannerAd();
+                ReadBannerSettings();
                 this.mAdAdapter.NativeAdInit();
 
                 if (UmengOnlineConfig.GetBannerSwitch())
@@ -188,7 +188,7 @@ namespace SolneDex.Advertisement
         /// Reads the refresh seconds and type from remote params. A null or empty map returns early
         /// and leaves the earlier values untouched.
         /// </summary>
-        private void ShowBannerAd()
+        private void ReadBannerSettings()
         {
             Dictionary<string, string> param = UmengOnlineConfig.GetBannerParams();
 
@@ -331,8 +331,8 @@ namespace SolneDex.Advertisement
         /// </summary>
         public void ShowRate()
         {
-            AndroidJavaClass cls_Unity = new AndroidJavaClass(ADVSDK_CLASS_NAME);
-            cls_Unity.CallStatic("showRate");
+            AndroidJavaClass advSdk = new AndroidJavaClass(ADVSDK_CLASS_NAME);
+            advSdk.CallStatic("showRate");
         }
 
         public void NativeAdHide()
@@ -517,8 +517,8 @@ namespace SolneDex.Advertisement
         /// </summary>
         public void AllowShowExitDialog(bool isRequest)
         {
-            AndroidJavaClass cls_Unity = new AndroidJavaClass(ADVSDK_CLASS_NAME);
-            cls_Unity.CallStatic("allowShowExitDialog",isRequest);
+            AndroidJavaClass advSdk = new AndroidJavaClass(ADVSDK_CLASS_NAME);
+            advSdk.CallStatic("allowShowExitDialog",isRequest);
         }
 
         #region serialized propertys
