@@ -89,11 +89,11 @@ namespace SolneDex.Bubble
             {
                 return;
             }
-            bool ignoreT = (feature & (int)StatusBarAnimEvent.Feature.FullPlay) != 0;
-            bool noOT = (feature & (int)StatusBarAnimEvent.Feature.ShowPanels) != 0;
+            bool isFullPlay = (feature & (int)StatusBarAnimEvent.Feature.FullPlay) != 0;
+            bool isShowPanels = (feature & (int)StatusBarAnimEvent.Feature.ShowPanels) != 0;
             
             // FullPlay and ShowPanels requests leave the top bar untouched.
-            if (ignoreT || noOT)
+            if (isFullPlay || isShowPanels)
             {
                 return;
             }
@@ -117,7 +117,7 @@ namespace SolneDex.Bubble
                 if (onCompleted != null)
                 {
                     // Fires once per clip, passing whether the bar ended hidden.
-                    onCompleted((int)directionMask, _isHid);
+                    onCompleted(directionMask, _isHid);
                 }
 
                 if (_isHid)
