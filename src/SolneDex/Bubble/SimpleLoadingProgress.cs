@@ -21,7 +21,7 @@ namespace SolneDex.Bubble
         
 		// Use this for initialization
 		void Start () {
-            StartCoroutine(_LoadingAnim2());
+            StartCoroutine(_LoadingSpinAnim());
 		}
 		
 		// Update is called once per frame
@@ -29,7 +29,7 @@ namespace SolneDex.Bubble
 		
 		}
 
-        private IEnumerator _LoadingAnim2()
+        private IEnumerator _LoadingSpinAnim()
         {
             // Counter-clockwise full fill so the image shows whole while it rotates.
             _loadingImage.fillClockwise = false;
@@ -55,15 +55,14 @@ namespace SolneDex.Bubble
         private IEnumerator _LoadingAnim()
         {
             float delay = _delay;
-            float fQuarter = 0.083333333333f;
+            float fTwelfth = 0.083333333333f;
 
             while (true)
             {
                 _loadingImage.fillClockwise = true;
                 for (int i = 1; i <= 12; ++i)
                 {
-                    float fi = i * fQuarter;
-                    _loadingImage.fillAmount = fi;
+                    _loadingImage.fillAmount = i * fTwelfth;
                     yield return new WaitForSeconds(delay);
                 }
 
@@ -73,8 +72,7 @@ namespace SolneDex.Bubble
                 _loadingImage.fillClockwise = false;
                 for (int i = 1; i <= 12; ++i)
                 {
-                    float fi = 1.0f - i * fQuarter;
-                    _loadingImage.fillAmount = fi;
+                    _loadingImage.fillAmount = 1.0f - i * fTwelfth;
                     yield return new WaitForSeconds(delay);
                 }
             }
