@@ -22,13 +22,12 @@ namespace SolneDex.Bubble.Dialog
 
         public float getHeigh()
         {
-            LayoutElement tElment = GetComponent<LayoutElement>();
-            return tElment.preferredHeight;
+            return GetComponent<LayoutElement>().preferredHeight;
         }
 
         public UIChallengeListItem Clone()
         {
-            UIChallengeListItem tClone = Instantiate(this, Vector3.zero, Quaternion.identity) as UIChallengeListItem;
+            UIChallengeListItem tClone = Instantiate(this, Vector3.zero, Quaternion.identity);
             tClone.gameObject.SetActive(false);
             // Keeps the clone beside the source row under the same parent, without keeping world
             // position.
@@ -67,8 +66,7 @@ namespace SolneDex.Bubble.Dialog
             // profile record.
             tProfile.SaveReceivedChallengeStar(mItemInfo.requestStars);
 
-            PlayerInventory tPlayerBag = tProfile.m_inventory;
-            tPlayerBag.AddItem(mItemInfo.rewardName, mItemInfo.rewardNumber);
+            tProfile.m_inventory.AddItem(mItemInfo.rewardName, mItemInfo.rewardNumber);
 
             GameAnalyticsManager tAnalyticsManager = SingletonMonoBehavior<GameAnalyticsManager>.Instance;
             if (mItemInfo.rewardName == InventoryItemType.Name.Coin)
@@ -77,8 +75,7 @@ namespace SolneDex.Bubble.Dialog
             }
             else if (mItemInfo.rewardName != InventoryItemType.Name.None)
             {
-                ReplenishmentPropsInfoList tpropsList = SingletonMonoBehavior<ResourceManager>.Instance.getSalePropsInfo();
-                ReplenishmentPropsInfo tPropsItem = tpropsList.getInfoByName(mItemInfo.rewardName);
+                ReplenishmentPropsInfo tPropsItem = SingletonMonoBehavior<ResourceManager>.Instance.getSalePropsInfo().getInfoByName(mItemInfo.rewardName);
                 // Price defaults to 1 when the prop has no sale entry.
                 int tPrice = 1;
                 if (tPropsItem != null)
@@ -100,11 +97,11 @@ namespace SolneDex.Bubble.Dialog
         {
 
             Vector3[] paths = new Vector3[2];
-            Vector3 tVect3 = mPropItem.position;
+            Vector3 tItemPos = mPropItem.position;
 
             // Fixed world x positions; y and z are kept so the item slides horizontally.
-            paths[0] = new Vector3(-2.80f, tVect3.y, tVect3.z);
-            paths[1] = new Vector3(5.29f, tVect3.y, tVect3.z);
+            paths[0] = new Vector3(-2.80f, tItemPos.y, tItemPos.z);
+            paths[1] = new Vector3(5.29f, tItemPos.y, tItemPos.z);
 
             mPropItem.DOPath(paths, 0.7f, DG.Tweening.PathType.CatmullRom, DG.Tweening.PathMode.Full3D).SetEase(DG.Tweening.Ease.OutQuart).OnComplete(OnDestory);
         }

@@ -26,19 +26,18 @@ namespace SolneDex.Bubble.Dialog
                 mOrgImage = mReceiveBtn.image.sprite;
             }
             mPropName.text = name;
-            int tCurStar = curStars;
-            bool tIsReceived = tCurStar >= maxStars;
-            mProcessBar.transform.parent.gameObject.SetActive(!tIsReceived);
+            bool tCanReceive = curStars >= maxStars;
+            mProcessBar.transform.parent.gameObject.SetActive(!tCanReceive);
             mReceiveBtn.gameObject.SetActive(true);
-            mReceiveBtn.image.overrideSprite = tIsReceived ? mOrgImage : mDisableImage;
-            mReceiveBtn.interactable = tIsReceived;
-            mReceiveBtn.transform.GetChild(0).gameObject.SetActive(tIsReceived);
+            mReceiveBtn.image.overrideSprite = tCanReceive ? mOrgImage : mDisableImage;
+            mReceiveBtn.interactable = tCanReceive;
+            mReceiveBtn.transform.GetChild(0).gameObject.SetActive(tCanReceive);
             // The progress bar is only filled while the target is unmet, since its parent is
             // hidden otherwise.
-            if(!tIsReceived)
+            if(!tCanReceive)
             {
                 mProcessBar.setupMax(maxStars);
-                mProcessBar.ProgressValue = tCurStar;
+                mProcessBar.ProgressValue = curStars;
             }
         }
     }
