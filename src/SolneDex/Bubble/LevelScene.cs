@@ -123,8 +123,7 @@ namespace SolneDex.Bubble
                         subLevelDataSource.EntrySubLevelSceneCallback();
                         _PageView.DataSource = subLevelDataSource;
                         _PageView.reset(subStageLevelIndex, true);
-                        int statusBarFlags = 1;
-                        Instance.Publish<OnStatusBarVisibleEvent>(new OnStatusBarVisibleEvent() { featureFlag = statusBarFlags }, false);
+                        Instance.Publish<OnStatusBarVisibleEvent>(new OnStatusBarVisibleEvent() { featureFlag = (int)StatusBarAnimEvent.Direction.Up }, false);
                         Debug.Log("setup pageView init sub stage index=" + subStageLevelIndex);
                     }
 
@@ -545,7 +544,7 @@ namespace SolneDex.Bubble
                 // Result -1 starts the round and result 0 clears the double-coins item. Boosters
                 // picked in the dialog are appended to the entry settings before the scene loads,
                 // and nothing loads while a transition is already running.
-                if (resultCode == -1)
+                if (resultCode == DialogResult.Result.OK)
                 {
                     SceneManagerService ssm = SceneManagerService.Instance;
                     if (ssm.IsInSceneTransition) return;
@@ -555,7 +554,7 @@ namespace SolneDex.Bubble
 
                     StartCoroutine(ShowLevelScene(0.5f, settings));
                 }
-                else if (resultCode == 0)
+                else if (resultCode == DialogResult.Result.CANCEL)
                 {
                     PlayerInventory inv = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer().m_inventory;
                     inv.SetItem(InventoryItemType.Name.DoubleCoins, 0);//only one times
@@ -565,7 +564,7 @@ namespace SolneDex.Bubble
             {
 
                 int resultCode = e.resultCode;
-                if (resultCode == 0 && _isFirstPassLuckyRollLevel)
+                if (resultCode == DialogResult.Result.CANCEL && _isFirstPassLuckyRollLevel)
                 {
 
                     _IsPassFirstLuckyRoll = true;

@@ -68,7 +68,7 @@ namespace SolneDex.Bubble.Dialog
             OnDialogResultEvent evt = default(OnDialogResultEvent);
             evt.type = this.dialogType;
             // The play button reports a result code of -1 with no data.
-            evt.resultCode = -1;
+            evt.resultCode = DialogResult.Result.OK;
             evt.data = null;
             Dialog.Message<OnDialogResultEvent>.obtain(evt).sendToTarget(false);
             // Dismissing here runs onDetachedFromWindow, which restores the status-bar element.
