@@ -79,8 +79,7 @@ namespace SolneDex.Bubble
             localPushManager = LocalPushManager.Instance;
             levelManager = LevelManagerService.Instance;
             playerProfile = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer();
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
-            advMsg.AllowShowExitDialog(true);
+            AdvertisementManager.Instance.AllowShowExitDialog(true);
             StartCoroutine(startLoadFacebookLevel());
             handlePlayResult();
             SetupPageView();
@@ -255,7 +254,6 @@ namespace SolneDex.Bubble
         public bool handlePushType()
         {
             int fromLauncherFlag = PlayerPrefs.GetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY, -1);
-            LocalPushManager pushMsg = localPushManager;
             bool isFromInterface = (_curSceneSetting == null);
             bool haveDiscountInfo = playerProfile.HaveDiscountInfo();
             bool isNewPlayerFirstGame = playerProfile.PlayerIsFirstGame();
@@ -274,7 +272,7 @@ namespace SolneDex.Bubble
             }
             else if (fromLauncherFlag == 1 && !isMatchEarlyLevel)
             {
-                if (!pushMsg.isLuckyRollCountDownning)
+                if (!localPushManager.isLuckyRollCountDownning)
                     AN_GamePushProxy.StartCountdown(fromLauncherFlag);
                 //after startCountDown,and dialog
                 LuckyRollDialogInfor info = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
@@ -313,11 +311,9 @@ namespace SolneDex.Bubble
 
         internal override void OnSceneReady(OnSceneReadyEvent e)
         {
-            LoadingSceneService LSS = SingletonMonoBehavior<LoadingSceneService>.Instance;
-            LSS.DestroyLoadingUI(0);
+            SingletonMonoBehavior<LoadingSceneService>.Instance.DestroyLoadingUI(0);
             mainCamera.gameObject.SetActive(true);
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
-            advMsg.ShowBanner();
+            AdvertisementManager.Instance.ShowBanner();
         }
 
         private void showDefaultStatusBar()
@@ -457,8 +453,7 @@ namespace SolneDex.Bubble
                         levelMg.unlockLevel(nextLevel);
                         levelMg.saveLevelData(nextLevel);
                     
-                        GameAnalyticsManager analMsg = GameAnalyticsManager.Instance;
-                        analMsg.SetPlayerLevel(nextLevel);
+                        GameAnalyticsManager.Instance.SetPlayerLevel(nextLevel);
                         facebookManager.SubmitScore(nextLevel);
 
                         UnlockPropInfoList unLuckProp = gameResourceManager.getUnluckPropsInfo();
@@ -593,8 +588,7 @@ namespace SolneDex.Bubble
             gamePlayerSettings.LevelDefinition.plotDialogId = 0;
             gamePlayerSettings.LevelDefinition.tutorialDialogId = 0;
 
-            SceneManagerService ssm = SceneManagerService.Instance;
-            ssm.LoadScene(SceneInfo.Type.GamePlay, settings, delay);
+            SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, delay);
             PlayerProfile playerProfile = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer();
             if (playerProfile.PlayerIsFirstGame() && gamePlayerSettings.LevelIndex == 1)
             {
@@ -605,10 +599,9 @@ namespace SolneDex.Bubble
             levelManager.m_RecordLastPlayLevel = gamePlayerSettings.LevelIndex;
             StatusBarManager.IsGameInterface = true;
 
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
             // The exit dialog stays off during gameplay and is turned back on when the map is set
             // up again.
-            advMsg.AllowShowExitDialog(false);
+            AdvertisementManager.Instance.AllowShowExitDialog(false);
             yield break;
         }
     }
