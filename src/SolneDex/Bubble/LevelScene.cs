@@ -195,9 +195,8 @@ namespace SolneDex.Bubble
                 if (!localPushManager.isLuckyRollCountDownning)
                     AN_GamePushProxy.StartCountdown(fromLauncherFlag);
                 //after startCountDown,and dialog
-                LuckyRollDialogInfor info = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                       playerProfile.m_LuckyRollCoinStart);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                       playerProfile.m_LuckyRollCoinStart));
             }
             if (fromLauncherFlag != -1)
             {
@@ -275,16 +274,14 @@ namespace SolneDex.Bubble
                 if (!localPushManager.isLuckyRollCountDownning)
                     AN_GamePushProxy.StartCountdown(fromLauncherFlag);
                 //after startCountDown,and dialog
-                LuckyRollDialogInfor info = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                    playerProfile.m_LuckyRollCoinStart);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                    playerProfile.m_LuckyRollCoinStart));
                 isHaveDialog = true;
 
             }
             else if (isConnectToNet && !facebookManager.IsLoggedIn)
             {
-                LoginFacebookDialogInfo info = new LoginFacebookDialogInfo(1000);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LoginFacebookDialogInfo(1000));
                 isHaveDialog = true;
             }
             // The flag is reset on every path except the early return above, so a launch flag
@@ -428,8 +425,7 @@ namespace SolneDex.Bubble
                             Debug.LogError("Bug!");
                         }
                         levelManager.StartUnlockStageCountDown();
-                        UnlockStageDialogInfo di = new UnlockStageDialogInfo(nextStageIdx);
-                        Instance.levelGame.showDialog(di);
+                        Instance.levelGame.showDialog(new UnlockStageDialogInfo(nextStageIdx));
                         _PageView.Enable = true;
                         showDefaultStatusBar();
                         yield break;
@@ -442,8 +438,7 @@ namespace SolneDex.Bubble
                         if (isLocked && playerProfile.IsNeedShowEvaluateDialog(playResult.levelName))
                         {
                             _IsEvalateRate = false;
-                            EvaluateRateDialogInfo di = new EvaluateRateDialogInfo();
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new EvaluateRateDialogInfo());
                             while (!_IsEvalateRate) yield return null;
                         }
                     }
@@ -461,8 +456,7 @@ namespace SolneDex.Bubble
                         if (info != null)
                         {
                             _IsUnlockProp = false;
-                            UnluckPropDialogInfo di = new UnluckPropDialogInfo(info);
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new UnluckPropDialogInfo(info));
                             while (!_IsUnlockProp) yield return null;
                         }
                         bool isFirstPassLuckyRoll = playerProfile.IsFirstPassLuckyRollLevel();
@@ -474,9 +468,8 @@ namespace SolneDex.Bubble
                                 AN_GamePushProxy.StartCountdown(1);
                             //after startCountDown
                             _IsPassFirstLuckyRoll = false;
-                            LuckyRollDialogInfor di = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                                playerProfile.m_LuckyRollCoinStart);
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                                playerProfile.m_LuckyRollCoinStart));
                             // The one-time mark is saved before the player answers, so the dialog
                             // is never offered again even if the scene unloads during the wait.
                             playerProfile.MarkFirstPassLuckyRollLevel();
