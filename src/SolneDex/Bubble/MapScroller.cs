@@ -162,8 +162,7 @@ namespace SolneDex.Bubble
             }
             // Moves the local position while the bounds checks use world space; the two agree only
             // while the container's parent has no rotation or scale.
-            var pos = this.containerLocalPos + delta;
-            this.containerLocalPos = pos;
+            this.containerLocalPos = this.containerLocalPos + delta;
 
             this.onScroll();
         }
@@ -419,8 +418,7 @@ namespace SolneDex.Bubble
                 axis = 0;
             }
             var restrictedLength = this._levelGame.pipiMap.getRestrictedLength();
-            var result = Mathf.Abs(offset[axis]) >= restrictedLength;
-            return result;
+            return Mathf.Abs(offset[axis]) >= restrictedLength;
         }
 
         int _enteredMapIndex = 1;
@@ -546,8 +544,7 @@ namespace SolneDex.Bubble
         /// </summary>
         bool isSwipeDragging()
         {
-            var val = this.swipeVelocity.y;
-            return val > this._velocityThreshold || this.swipeVelocity.y < -this._velocityThreshold;
+            return this.swipeVelocity.y > this._velocityThreshold || this.swipeVelocity.y < -this._velocityThreshold;
         }
 
         bool isDeviatedOutsid()
@@ -569,22 +566,19 @@ namespace SolneDex.Bubble
         Vector3 calculatePointerDataToLocalOffset(PointerEventData eventData)
         {
             var offset = Vector3.zero;
-            var data = eventData;
             var cam = Camera.main;
             if (this.scrollDirection == Orientation.HORIZONTAL)
             {
                 // The full orthographic width over the pixel width, the same scale as vertical drags.
-                float diff = cam.orthographicSize * 2.0f * cam.aspect / cam.pixelWidth;
+                float unitsPerPixel = cam.orthographicSize * 2.0f * cam.aspect / cam.pixelWidth;
 
-                float y = data.delta.x * diff;
-                offset = new Vector3(y, 0, 0);
+                offset = new Vector3(eventData.delta.x * unitsPerPixel, 0, 0);
             }
             else
             {
-                float diff = cam.orthographicSize * 2.0f / cam.pixelHeight;
+                float unitsPerPixel = cam.orthographicSize * 2.0f / cam.pixelHeight;
 
-                float y = data.delta.y * diff;
-                offset = new Vector3(0, y, 0);
+                offset = new Vector3(0, eventData.delta.y * unitsPerPixel, 0);
             }
 
 
@@ -593,13 +587,12 @@ namespace SolneDex.Bubble
 
         void calcVisibleAreaSize()
         {
-            var _target = this.boxCollider2D;
-            var center = this.transform.position + new Vector3(_target.offset.x, _target.offset.y, 0);
+            var center = this.transform.position + new Vector3(this.boxCollider2D.offset.x, this.boxCollider2D.offset.y, 0);
             // z is flattened so that Bounds.Intersects and the y comparisons work on the map plane
             // alone.
             center.z = 0;
 
-            this._visibleArea = new Bounds(center, _target.size);
+            this._visibleArea = new Bounds(center, this.boxCollider2D.size);
         }
 
         void registEvent()
