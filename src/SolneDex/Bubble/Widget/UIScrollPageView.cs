@@ -859,19 +859,18 @@ namespace SolneDex.Bubble.Widget
             // Converts screen pixels to world units through the orthographic camera. It needs cam
             // to be orthographic and set, which Init does.
             Vector2 location = Vector2.zero;
-            PointerEventData evt = eventData;
 
             if (direction == Direction.HORIZONTAL)
             {
-                float x = (this.cam.orthographicSize * 2 * this.cam.aspect) / this.cam.pixelWidth;
-                float dx = evt.delta.x * (x);
+                float unitsPerPixel = (this.cam.orthographicSize * 2 * this.cam.aspect) / this.cam.pixelWidth;
+                float dx = eventData.delta.x * unitsPerPixel;
                 // Both deltas are scaled by a further 100, from world units to the content's.
                 location = new Vector2(dx * 100, 0);
             }
             else
             {
-                float y = (this.cam.orthographicSize * 2) / this.cam.pixelHeight;
-                float dy = evt.delta.y * (y);
+                float unitsPerPixel = (this.cam.orthographicSize * 2) / this.cam.pixelHeight;
+                float dy = eventData.delta.y * unitsPerPixel;
                 location = new Vector2(0, dy * 100);
             }
 
@@ -887,9 +886,7 @@ namespace SolneDex.Bubble.Widget
         public void OnDrag(BaseEventData data)
         {
             if (!IsActive() || !Enable || IsFading){ return; } 
-            PointerEventData pData = data as PointerEventData;
-            Vector2 location = calculatePointerDataToLocalOffset(pData);
-            handleMoveLogic(location);
+            handleMoveLogic(calculatePointerDataToLocalOffset(data as PointerEventData));
         }
 
         /// <summary>
@@ -921,8 +918,7 @@ namespace SolneDex.Bubble.Widget
             switch (_touchMoveDirection)
             {
                 case TouchDirection.LEFT:
-                    Vector2 conPos1 = this.getContentPos();
-                    if (conPos1.x + touchOffset.x <= (this._rightBoundary - viewSize.x * 0.4))
+                    if (this.getContentPos().x + touchOffset.x <= (this._rightBoundary - viewSize.x * 0.4))
                     {
                         realOffset.x = 0;
                         realOffset.y = 0;
@@ -931,8 +927,7 @@ namespace SolneDex.Bubble.Widget
                     }
                     break;
                 case TouchDirection.RIGHT:
-                    Vector2 conPos2 = this.getContentPos(); 
-                    if (conPos2.x + touchOffset.x >= (this._leftBoundary + viewSize.x * 0.4))
+                    if (this.getContentPos().x + touchOffset.x >= (this._leftBoundary + viewSize.x * 0.4))
                     {
                         realOffset.x = 0;
                         realOffset.y = 0;
@@ -941,10 +936,10 @@ namespace SolneDex.Bubble.Widget
                     }
                     break;           
                 case TouchDirection.UP:
-                    Vector2 conPos3 = this.getContentPos(); 
-                    if (conPos3.y + touchOffset.y >= (this._leftBoundary))
+                    Vector2 contentPos = this.getContentPos(); 
+                    if (contentPos.y + touchOffset.y >= (this._leftBoundary))
                     {
-                        realOffset.y = this._leftBoundary - conPos3.y;
+                        realOffset.y = this._leftBoundary - contentPos.y;
                         realOffset.x = 0;
                         this.movePages(realOffset);
                         return false;
