@@ -145,10 +145,10 @@ namespace SolneDex.Bubble.Widget
             // Slides left by the right panel's width converted from pixels to world units at 100
             // per unit.
             var xDiff = this.m_RectTransform.position.x - this.rightRectTransform.rect.size.x / 100;
-            Vector3 orgPos = this.m_RectTransform.position;
+            Vector3 curPos = this.m_RectTransform.position;
             // The visible flag is set only when the tween completes, so a click during the 0.4 s
             // slide is rejected.
-            this.m_RectTransform.DOMove(new Vector3(xDiff , orgPos.y , orgPos.z), 0.4f).SetEase(Ease.Linear).OnComplete(() => {
+            this.m_RectTransform.DOMove(new Vector3(xDiff , curPos.y , curPos.z), 0.4f).SetEase(Ease.Linear).OnComplete(() => {
                 this.m_IsAnimming = false;
                 this.m_TableViewVisibled = true;                
             });
@@ -176,9 +176,8 @@ namespace SolneDex.Bubble.Widget
                 return;
             }
             m_IsAnimming = true;
-            var xPos = m_orgPos.x;
-            Vector3 orgPos = this.m_RectTransform.position;
-            this.m_RectTransform.DOMove(new Vector3(xPos, orgPos.y, orgPos.z), 0.4f).SetEase(Ease.Linear).OnComplete(() => {                
+            Vector3 curPos = this.m_RectTransform.position;
+            this.m_RectTransform.DOMove(new Vector3(m_orgPos.x, curPos.y, curPos.z), 0.4f).SetEase(Ease.Linear).OnComplete(() => {                
                 this.m_DimLayer.hidDim();
 
                 this.m_IsAnimming = false;
