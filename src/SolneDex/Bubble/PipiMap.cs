@@ -46,8 +46,7 @@ namespace SolneDex.Bubble
 
             for (var i = 0; i < objs.Length; i++)
             {
-                var tempObj = objs[i];
-                var levelEntity = tempObj as MonoBehaviour;
+                var levelEntity = objs[i] as MonoBehaviour;
                 if (levelEntity != null)
                 {
                     var curObj = levelEntity.gameObject;
@@ -78,8 +77,7 @@ namespace SolneDex.Bubble
         {
             var container = this.mMapScroller.container;
             var y = PlayerPrefs.GetFloat(RECORD_POS_KEY, container.transform.position.y);
-            Vector3 destPos = new Vector3(container.transform.position.x, y, container.transform.position.z);
-            return destPos;
+            return new Vector3(container.transform.position.x, y, container.transform.position.z);
         }
 
 
@@ -139,8 +137,7 @@ namespace SolneDex.Bubble
                 var map = v.Value;
                 var mapBounds = map.getBoundsWorld();
 
-                var intersected = b.Intersects(mapBounds);
-                if (intersected)
+                if (b.Intersects(mapBounds))
                 {
                     result.Add(v.Key);
                 }
