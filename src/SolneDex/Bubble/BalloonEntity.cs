@@ -87,15 +87,12 @@ namespace SolneDex.Bubble
         {
              string spriteName = ColorToSpriteName(c); 
 			 // Loads from a Resources folder under Sprites, e.g. "Sprites/BalloonBlue".
-			 Sprite sprite = Resources.Load<Sprite>("Sprites/" + spriteName);        
-        
-             return sprite;
+			 return Resources.Load<Sprite>("Sprites/" + spriteName);
         }
 
 		public void SetColor(Color c)
         {
-          var sprite = GetSpriteByColor(c);
-          _spriteRender.sprite = sprite;
+          _spriteRender.sprite = GetSpriteByColor(c);
         }
 
         void FixedUpdate()

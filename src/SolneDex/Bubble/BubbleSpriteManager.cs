@@ -29,9 +29,7 @@ namespace SolneDex.Bubble
 			// Sort by enum value so GetRegularSprite can index by colour directly instead of
 			// searching.
 			colorSpriteList.Sort ((ColorSprite a, ColorSprite b) => {
-				int i = (int)a.color;
-				int j = (int)b.color;
-				return i - j;
+				return (int)a.color - (int)b.color;
 			});
 		}
 
