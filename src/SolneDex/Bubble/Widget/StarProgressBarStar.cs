@@ -40,9 +40,9 @@ namespace SolneDex.Bubble.Widget
         /// <summary>
         /// Only records the flag; the image changes only through SetStarImageOn.
         /// </summary>
-        public void SetReached(bool r)
+        public void SetReached(bool reached)
         {
-            m_isReached = r;
+            m_isReached = reached;
         }
 
         public bool IsImageOn
