@@ -470,7 +470,6 @@ namespace SolneDex.Bubble
             }
 
          
-            var loader = this._levelGame.levelBgLoader;
         }
 
         void changeMapVisibleForIndex(int index, bool isShow)
