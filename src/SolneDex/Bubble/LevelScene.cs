@@ -451,8 +451,7 @@ namespace SolneDex.Bubble
                         GameAnalyticsManager.Instance.SetPlayerLevel(nextLevel);
                         facebookManager.SubmitScore(nextLevel);
 
-                        UnlockPropInfoList unLuckProp = gameResourceManager.getUnluckPropsInfo();
-                        UnlockPropInfo info = unLuckProp.existUnluckLevel(nextLevel);
+                        UnlockPropInfo info = gameResourceManager.getUnluckPropsInfo().existUnluckLevel(nextLevel);
                         if (info != null)
                         {
                             _IsUnlockProp = false;
@@ -544,8 +543,7 @@ namespace SolneDex.Bubble
                 }
                 else if (resultCode == DialogResult.Result.CANCEL)
                 {
-                    PlayerInventory inv = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer().m_inventory;
-                    inv.SetItem(InventoryItemType.Name.DoubleCoins, 0);//only one times
+                    SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer().m_inventory.SetItem(InventoryItemType.Name.DoubleCoins, 0);//only one times
                 }
             }
             else if (e.type == DialogType.Type.LuckyRollDialog)

@@ -11,8 +11,7 @@ namespace SolneDex.Bubble.Widget {
 
         public void OnRateClicked() {
             SingletonMonoBehavior<SolneDex.Bubble.Audio.AudioManager>.Instance.PlaySound(SolneDex.Bubble.Audio.SfxSoundType.Sfx_Generic_Button_1, null);
-            AdvertisementManager advMgr = SingletonMonoBehavior<AdvertisementManager>.Instance;
-            advMgr.ShowRate();
+            SingletonMonoBehavior<AdvertisementManager>.Instance.ShowRate();
         }
 
         void Update() {
