@@ -131,10 +131,10 @@ namespace SolneDex.Bubble.Audio
         {
             if (_sfxSoundTypeEventName != null)
                 return;
-            _sfxSoundTypeEventName = new string[64];
+            _sfxSoundTypeEventName = new string[(int)SfxSoundType.End];
 
             // SfxSoundType values must lie between 1 and 63 to have an entry.
-            for( int i = 1; i < 64; i++)
+            for( int i = 1; i < (int)SfxSoundType.End; i++)
             {
                 SfxSoundType soundType = (SfxSoundType)i;
                 // The enum member name is the Fabric event name. Renaming a member changes which
