@@ -79,8 +79,7 @@ namespace SolneDex.Bubble
             localPushManager = LocalPushManager.Instance;
             levelManager = LevelManagerService.Instance;
             playerProfile = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer();
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
-            advMsg.AllowShowExitDialog(true);
+            AdvertisementManager.Instance.AllowShowExitDialog(true);
             StartCoroutine(startLoadFacebookLevel());
             handlePlayResult();
             SetupPageView();
@@ -123,8 +122,7 @@ namespace SolneDex.Bubble
                         subLevelDataSource.EntrySubLevelSceneCallback();
                         _PageView.DataSource = subLevelDataSource;
                         _PageView.reset(subStageLevelIndex, true);
-                        int statusBarFlags = 1;
-                        Instance.Publish<OnStatusBarVisibleEvent>(new OnStatusBarVisibleEvent() { featureFlag = statusBarFlags }, false);
+                        Instance.Publish<OnStatusBarVisibleEvent>(new OnStatusBarVisibleEvent() { featureFlag = (int)StatusBarAnimEvent.Direction.Up }, false);
                         Debug.Log("setup pageView init sub stage index=" + subStageLevelIndex);
                     }
 
@@ -197,9 +195,8 @@ namespace SolneDex.Bubble
                 if (!localPushManager.isLuckyRollCountDownning)
                     AN_GamePushProxy.StartCountdown(fromLauncherFlag);
                 //after startCountDown,and dialog
-                LuckyRollDialogInfor info = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                       playerProfile.m_LuckyRollCoinStart);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                       playerProfile.m_LuckyRollCoinStart));
             }
             if (fromLauncherFlag != -1)
             {
@@ -256,7 +253,6 @@ namespace SolneDex.Bubble
         public bool handlePushType()
         {
             int fromLauncherFlag = PlayerPrefs.GetInt(PlayerPropertyKey.FROM_PUSH_LANCHER_KEY, -1);
-            LocalPushManager pushMsg = localPushManager;
             bool isFromInterface = (_curSceneSetting == null);
             bool haveDiscountInfo = playerProfile.HaveDiscountInfo();
             bool isNewPlayerFirstGame = playerProfile.PlayerIsFirstGame();
@@ -275,19 +271,17 @@ namespace SolneDex.Bubble
             }
             else if (fromLauncherFlag == 1 && !isMatchEarlyLevel)
             {
-                if (!pushMsg.isLuckyRollCountDownning)
+                if (!localPushManager.isLuckyRollCountDownning)
                     AN_GamePushProxy.StartCountdown(fromLauncherFlag);
                 //after startCountDown,and dialog
-                LuckyRollDialogInfor info = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                    playerProfile.m_LuckyRollCoinStart);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                    playerProfile.m_LuckyRollCoinStart));
                 isHaveDialog = true;
 
             }
             else if (isConnectToNet && !facebookManager.IsLoggedIn)
             {
-                LoginFacebookDialogInfo info = new LoginFacebookDialogInfo(1000);
-                levelGame.showDialog(info);
+                levelGame.showDialog(new LoginFacebookDialogInfo(1000));
                 isHaveDialog = true;
             }
             // The flag is reset on every path except the early return above, so a launch flag
@@ -314,11 +308,9 @@ namespace SolneDex.Bubble
 
         internal override void OnSceneReady(OnSceneReadyEvent e)
         {
-            LoadingSceneService LSS = SingletonMonoBehavior<LoadingSceneService>.Instance;
-            LSS.DestroyLoadingUI(0);
+            SingletonMonoBehavior<LoadingSceneService>.Instance.DestroyLoadingUI(0);
             mainCamera.gameObject.SetActive(true);
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
-            advMsg.ShowBanner();
+            AdvertisementManager.Instance.ShowBanner();
         }
 
         private void showDefaultStatusBar()
@@ -433,8 +425,7 @@ namespace SolneDex.Bubble
                             Debug.LogError("Bug!");
                         }
                         levelManager.StartUnlockStageCountDown();
-                        UnlockStageDialogInfo di = new UnlockStageDialogInfo(nextStageIdx);
-                        Instance.levelGame.showDialog(di);
+                        Instance.levelGame.showDialog(new UnlockStageDialogInfo(nextStageIdx));
                         _PageView.Enable = true;
                         showDefaultStatusBar();
                         yield break;
@@ -447,8 +438,7 @@ namespace SolneDex.Bubble
                         if (isLocked && playerProfile.IsNeedShowEvaluateDialog(playResult.levelName))
                         {
                             _IsEvalateRate = false;
-                            EvaluateRateDialogInfo di = new EvaluateRateDialogInfo();
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new EvaluateRateDialogInfo());
                             while (!_IsEvalateRate) yield return null;
                         }
                     }
@@ -458,17 +448,14 @@ namespace SolneDex.Bubble
                         levelMg.unlockLevel(nextLevel);
                         levelMg.saveLevelData(nextLevel);
                     
-                        GameAnalyticsManager analMsg = GameAnalyticsManager.Instance;
-                        analMsg.SetPlayerLevel(nextLevel);
+                        GameAnalyticsManager.Instance.SetPlayerLevel(nextLevel);
                         facebookManager.SubmitScore(nextLevel);
 
-                        UnlockPropInfoList unLuckProp = gameResourceManager.getUnluckPropsInfo();
-                        UnlockPropInfo info = unLuckProp.existUnluckLevel(nextLevel);
+                        UnlockPropInfo info = gameResourceManager.getUnluckPropsInfo().existUnluckLevel(nextLevel);
                         if (info != null)
                         {
                             _IsUnlockProp = false;
-                            UnluckPropDialogInfo di = new UnluckPropDialogInfo(info);
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new UnluckPropDialogInfo(info));
                             while (!_IsUnlockProp) yield return null;
                         }
                         bool isFirstPassLuckyRoll = playerProfile.IsFirstPassLuckyRollLevel();
@@ -480,9 +467,8 @@ namespace SolneDex.Bubble
                                 AN_GamePushProxy.StartCountdown(1);
                             //after startCountDown
                             _IsPassFirstLuckyRoll = false;
-                            LuckyRollDialogInfor di = new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
-                                playerProfile.m_LuckyRollCoinStart);
-                            levelGame.showDialog(di);
+                            levelGame.showDialog(new LuckyRollDialogInfor(levelGame.luckyRollManager, true,
+                                playerProfile.m_LuckyRollCoinStart));
                             // The one-time mark is saved before the player answers, so the dialog
                             // is never offered again even if the scene unloads during the wait.
                             playerProfile.MarkFirstPassLuckyRollLevel();
@@ -545,7 +531,7 @@ namespace SolneDex.Bubble
                 // Result -1 starts the round and result 0 clears the double-coins item. Boosters
                 // picked in the dialog are appended to the entry settings before the scene loads,
                 // and nothing loads while a transition is already running.
-                if (resultCode == -1)
+                if (resultCode == DialogResult.Result.OK)
                 {
                     SceneManagerService ssm = SceneManagerService.Instance;
                     if (ssm.IsInSceneTransition) return;
@@ -555,17 +541,16 @@ namespace SolneDex.Bubble
 
                     StartCoroutine(ShowLevelScene(0.5f, settings));
                 }
-                else if (resultCode == 0)
+                else if (resultCode == DialogResult.Result.CANCEL)
                 {
-                    PlayerInventory inv = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer().m_inventory;
-                    inv.SetItem(InventoryItemType.Name.DoubleCoins, 0);//only one times
+                    SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer().m_inventory.SetItem(InventoryItemType.Name.DoubleCoins, 0);//only one times
                 }
             }
             else if (e.type == DialogType.Type.LuckyRollDialog)
             {
 
                 int resultCode = e.resultCode;
-                if (resultCode == 0 && _isFirstPassLuckyRollLevel)
+                if (resultCode == DialogResult.Result.CANCEL && _isFirstPassLuckyRollLevel)
                 {
 
                     _IsPassFirstLuckyRoll = true;
@@ -594,8 +579,7 @@ namespace SolneDex.Bubble
             gamePlayerSettings.LevelDefinition.plotDialogId = 0;
             gamePlayerSettings.LevelDefinition.tutorialDialogId = 0;
 
-            SceneManagerService ssm = SceneManagerService.Instance;
-            ssm.LoadScene(SceneInfo.Type.GamePlay, settings, delay);
+            SceneManagerService.Instance.LoadScene(SceneInfo.Type.GamePlay, settings, delay);
             PlayerProfile playerProfile = SingletonMonoBehavior<UserProfileManager>.Instance.GetPlayer();
             if (playerProfile.PlayerIsFirstGame() && gamePlayerSettings.LevelIndex == 1)
             {
@@ -606,10 +590,9 @@ namespace SolneDex.Bubble
             levelManager.m_RecordLastPlayLevel = gamePlayerSettings.LevelIndex;
             StatusBarManager.IsGameInterface = true;
 
-            AdvertisementManager advMsg = AdvertisementManager.Instance;
             // The exit dialog stays off during gameplay and is turned back on when the map is set
             // up again.
-            advMsg.AllowShowExitDialog(false);
+            AdvertisementManager.Instance.AllowShowExitDialog(false);
             yield break;
         }
     }
