@@ -78,26 +78,22 @@ namespace SolneDex.Bubble.Play
             var bubblePos = (Vector2)transform.parent.InverseTransformPoint(bubble.m_playerBubbleAttachedPosition);
             bubble.transform.localPosition = bubblePos;
             var circleCenter = (Vector2)transform.localPosition;
-            var vector2 = bubblePos - circleCenter;
-            var dir1 = vector2.normalized;
+            var dir1 = (bubblePos - circleCenter).normalized;
             // Each step turns the direction with Mathfx.Cross and shrinks the radius: 0.9, 0.7,
             // 0.5, then 0.3 cell radii. This makes a spiral that the Catmull-Rom path smooths into
             // the centre.
             var vertical = Mathfx.Cross(1f, ref dir1);
             var pos1 = (vertical * cellRadius * 0.9f) + circleCenter;
 
-            var vector3 = pos1 - circleCenter;
-            var dir2 = vector3.normalized;
+            var dir2 = (pos1 - circleCenter).normalized;
             var vertical2 = Mathfx.Cross(1f, ref dir2);
             var pos2 = (vertical2 * cellRadius * 0.7f) + circleCenter;
 
-            var vector4 = pos2 - circleCenter;
-            var dir3 = vector4.normalized;
+            var dir3 = (pos2 - circleCenter).normalized;
             var vertical3 = Mathfx.Cross(1f, ref dir3);
             var pos3 = (vertical3 * cellRadius * 0.5f) + circleCenter;
 
-            var vector5 = pos3 - circleCenter;
-            var dir4 = vector5.normalized;
+            var dir4 = (pos3 - circleCenter).normalized;
             var vertical4 = Mathfx.Cross(1f, ref dir4);
             var pos4 = (vertical4 * cellRadius * 0.3f) + circleCenter;
 
@@ -111,8 +107,8 @@ namespace SolneDex.Bubble.Play
             pathPos[3] = pos3;
             pathPos[4] = pos4;
             pathPos[5] = circleCenter;
-            var tweenMove = bubble.transform.DOLocalPath(pathPos, 1 * duratin, PathType.CatmullRom, PathMode.Full3D, 10, null);
-            var tweenScale = bubble.transform.DOScale(0.1f, 1 * duratin);
+            var tweenMove = bubble.transform.DOLocalPath(pathPos, duratin, PathType.CatmullRom, PathMode.Full3D, 10, null);
+            var tweenScale = bubble.transform.DOScale(0.1f, duratin);
             DOTween.Sequence()
             .Append(tweenMove)
             .Join(tweenScale)
