@@ -135,7 +135,7 @@ namespace SolneDex.Bubble.Play
 
 
 		// Impls
-		protected System.Action[] _deathImpl = new System.Action[17];
+		protected System.Action[] _deathImpl = new System.Action[(int)BubbleHitType.End];
 		protected override void Awake()
 		{
 			base.Awake();
@@ -303,8 +303,7 @@ namespace SolneDex.Bubble.Play
         
 		protected virtual BubbleShootable CreateShootable()
 		{
-			var shootable = m_playScene.prefabFactory.SpawnEntity<BubbleShootable>(EntityType.Type.RegularBubbleShootable);
-			return shootable;
+			return m_playScene.prefabFactory.SpawnEntity<BubbleShootable>(EntityType.Type.RegularBubbleShootable);
 		}
 
 		#region State Management
@@ -491,8 +490,7 @@ namespace SolneDex.Bubble.Play
 
 		System.Action GetDeathActionImpl(BubbleHitType type)
 		{
-			var action = _deathImpl[(int)type];
-			return action;
+			return _deathImpl[(int)type];
 		}
 
 
@@ -713,20 +711,19 @@ namespace SolneDex.Bubble.Play
 
 		public virtual Vector2 GetHeightBounds()
 		{
-			var hexPoint = m_bubbleDef.hexPoint;
 			// A single-cell bubble spans one row, so the minimum and maximum are both its Y. For
 			// example, Y=5 gives (5,5).
-			return new Vector2(hexPoint.Y, m_bubbleDef.hexPoint.Y);
+			return new Vector2(m_bubbleDef.hexPoint.Y, m_bubbleDef.hexPoint.Y);
 		}
 
 		protected virtual void OnKilledByLava()
 		{
 			var lava = m_playScene.prefabFactory.SpawnEntity<LavaEffectEntity> (EntityType.Type.LavaEffect);
 			lava.transform.SetParent (m_playScene.levelTransform.bubblesObjectTr, false);
-			var localPos = this.transform.position;
+			var position = this.transform.position;
 			// The effect moves one unit toward the camera in z so it draws in front of the bubble.
-			localPos.z -= 1f;
-			lava.transform.position = localPos;
+			position.z -= 1f;
+			lava.transform.position = position;
 			lava.PlayAnim ();
 			m_playScene.bubbleMananger.DestroyBubble (this);
 
@@ -737,9 +734,9 @@ namespace SolneDex.Bubble.Play
 		{
 			var iceGO = m_playScene.prefabFactory.SpawnEntity<IceSkillEffectEntity>(EntityType.Type.IceSkillEffect);
 			iceGO.transform.SetParent(m_playScene.levelTransform.bubblesObjectTr, false);
-			var localPos = this.transform.position;
-			localPos.z -= 1f;
-			iceGO.transform.position = localPos;
+			var position = this.transform.position;
+			position.z -= 1f;
+			iceGO.transform.position = position;
 			iceGO.PlayAnimation();
 			// Destruction waits 1 second, through timer code 2, so the ice animation can play
 			// first. Lava and burn destroy at once.
@@ -749,15 +746,15 @@ namespace SolneDex.Bubble.Play
 
 		protected virtual void OnKilledByBurnSkill()
 		{
-			var lava = m_playScene.prefabFactory.SpawnEntity<BurnSkillEffectEntity>(EntityType.Type.BurnSkillEffect);
-			lava.transform.SetParent (m_playScene.levelTransform.bubblesObjectTr, false);
-			var localPos = this.transform.position;
-			localPos.z -= 1f;
-			lava.transform.position = localPos;
-            lava.PlayAnimation();
+			var burn = m_playScene.prefabFactory.SpawnEntity<BurnSkillEffectEntity>(EntityType.Type.BurnSkillEffect);
+			burn.transform.SetParent (m_playScene.levelTransform.bubblesObjectTr, false);
+			var position = this.transform.position;
+			position.z -= 1f;
+			burn.transform.position = position;
+            burn.PlayAnimation();
 			m_playScene.bubbleMananger.DestroyBubble (this);
 
-            AudioManager.Instance.PlaySound(SfxSoundType.Sfx_Skill_Burn, lava.gameObject);
+            AudioManager.Instance.PlaySound(SfxSoundType.Sfx_Skill_Burn, burn.gameObject);
         }
 
 
