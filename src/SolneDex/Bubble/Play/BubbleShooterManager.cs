@@ -287,9 +287,7 @@ namespace SolneDex.Bubble.Play
 		public void DoLayout ()
 		{
 			// 调整shooter位置
-			var cb = _playScene.bubbleCollector;
-			var bound1 = cb.getBoundsWorld ();
-			var collectorWorldTop = bound1.max.y;
+			var collectorWorldTop = _playScene.bubbleCollector.getBoundsWorld ().max.y;
 			var boundTurret = _bubbleTurret.GetLocalBounds ();
 			// The turret sits an eighth of its height above the collector top, and its centre a
 			// further half height up.
@@ -345,13 +343,12 @@ namespace SolneDex.Bubble.Play
 
 		public BubbleLogicEntity InstanceTopAmmoInQueue ()
 		{
-			var entityType = _ammoManager.PeekAmmo (0);
-			if (entityType == BubbleTypeColor.None) {
+			var typeColor = _ammoManager.PeekAmmo (0);
+			if (typeColor == BubbleTypeColor.None) {
 				return null;
 			}
 			_ammoManager.PopAmmo ();
-			var ammo = InstanceBubbleAmmo (entityType);
-			return ammo; 
+			return InstanceBubbleAmmo (typeColor);
 		}
 
 		public bool OnFinishFillFrontAmmo ()
@@ -361,15 +358,12 @@ namespace SolneDex.Bubble.Play
 
 		internal BaseAmmoSlot GetBubbleAmmoSlot (BubbleSlotName order)
 		{
-			int orderInt = (int)order; 
-			var ammoSlot = _ammoSlots [orderInt];
-			return ammoSlot;
+			return _ammoSlots [(int)order];
 		}
 
 		internal BubbleLogicEntity GetBubbleAmmoInSlot (BubbleSlotName order)
 		{
-			var slot = GetBubbleAmmoSlot (order);
-			return slot.m_bubble;
+			return GetBubbleAmmoSlot (order).m_bubble;
 		}
 
 		// 检查是否要补充炮弹
@@ -510,15 +504,15 @@ namespace SolneDex.Bubble.Play
 
 		void AutoFillTargetUpdate ()
 		{
-			BaseAmmoSlot firstSlot = GetBubbleAmmoSlot (BubbleSlotName.Second);
-			if (firstSlot.m_bubble == null) {
+			BaseAmmoSlot secondSlot = GetBubbleAmmoSlot (BubbleSlotName.Second);
+			if (secondSlot.m_bubble == null) {
 				return;
 			}
-			var targetSlot = firstSlot.m_targetBubbleSlot;
+			var targetSlot = secondSlot.m_targetBubbleSlot;
 			if (targetSlot.m_bubble != null || targetSlot.m_incomingBubble != null || targetSlot.IsBusy) {
 				return;
 			}
-			firstSlot.FillTargetSlot (null, -1);
+			secondSlot.FillTargetSlot (null, -1);
 		}
 
 		internal bool PushBackTopAmmo (BubbleTypeColor typeColor, BubbleSpawnReason reason)
@@ -600,8 +594,7 @@ namespace SolneDex.Bubble.Play
 			// Only inventory bubbles report that an item was used, and this happens once, when
 			// fired.
 			if (ammoLogic.m_spawnReason == BubbleSpawnReason.Inventory) {
-				var eve = new OnComsumeInventoryItemEvent {bubbleType = ammoLogic.m_bubbleType};
-				this._playScene.Publish (eve);
+				this._playScene.Publish (new OnComsumeInventoryItemEvent {bubbleType = ammoLogic.m_bubbleType});
 			}
 			DebugUtils.Log ("dir " + _bubbleTurret.m_shooterDir);
 			ammoLogic.Shoot (_bubbleTurret.m_shooterDir);
@@ -645,13 +638,12 @@ namespace SolneDex.Bubble.Play
 
 		void CollectBubbleSlot ()
 		{
-			var tmp = gameObject.GetComponentsInChildren<BaseAmmoSlot> ();
+			var slots = gameObject.GetComponentsInChildren<BaseAmmoSlot> ();
 			// Slots are indexed by their order value; each order must appear only once among the
 			// children.
 			_ammoSlots = new BaseAmmoSlot[(int)BubbleSlotName.Max];
-			foreach (var slot in tmp) {
-				int upperIdx = (int)slot.order;
-				_ammoSlots [upperIdx] = slot;
+			foreach (var slot in slots) {
+				_ammoSlots [(int)slot.order] = slot;
 				slot.m_moveDuration = ammoSwitchDuration;
 			}
 		}
@@ -681,11 +673,11 @@ namespace SolneDex.Bubble.Play
 			// with 5 queued and both slots full, the result is 7.
 			var count = _ammoManager.AmmoCount;
 			BaseAmmoSlot slot1 = GetBubbleAmmoSlot (BubbleSlotName.First);
-			BaseAmmoSlot slot3 = GetBubbleAmmoSlot (BubbleSlotName.Second);
+			BaseAmmoSlot slot2 = GetBubbleAmmoSlot (BubbleSlotName.Second);
 			if (slot1.m_bubble != null || slot1.m_dropingBubble != null) {
 				count++;
 			}
-			if (slot3.m_bubble != null || slot3.m_dropingBubble != null) {
+			if (slot2.m_bubble != null || slot2.m_dropingBubble != null) {
 				count++;
 			}
 			return count;
@@ -726,8 +718,7 @@ namespace SolneDex.Bubble.Play
 		// 更新弹药数量
 		public void UpdateQueueCountLabel ()
 		{
-			var cnt = GetBubbleQueueCount ();
-			_uiQueueCount.UpdateCount (cnt);
+			_uiQueueCount.UpdateCount (GetBubbleQueueCount ());
 		}
 
 		void UpdateIndicator ()
@@ -768,13 +759,13 @@ namespace SolneDex.Bubble.Play
 			});
 		}
 
-		internal void SetAmmoSwitchDuration (float d)
+		internal void SetAmmoSwitchDuration (float duration)
 		{
-			this._ammoSwitchDuration = d;
+			this._ammoSwitchDuration = duration;
 			for (int i = 0; i < _ammoSlots.Length; i++) {
 				var slot = _ammoSlots [i];
 				if (slot != null) {
-					slot.m_moveDuration = d;
+					slot.m_moveDuration = duration;
 				}
 			}
 		}
