@@ -16,7 +16,7 @@ namespace SolneDex.Bubble.Play
         /// <summary>
         /// Null when the owning entity is not a BubbleRender.
         /// </summary>
-        public BubbleRender magicBubble
+        public BubbleRender bubbleRender
         {
             get
             {

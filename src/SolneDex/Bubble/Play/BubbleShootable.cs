@@ -100,8 +100,7 @@ namespace SolneDex.Bubble.Play
 
         protected bool IsHitBottom()
         {
-            Vector2 velocity = this.m_velocity;
-            float yImpactVelocity = Vector2.Dot(velocity, Vector2.up);
+            float yImpactVelocity = Vector2.Dot(this.m_velocity, Vector2.up);
             // Only a bubble moving down or level can count as leaving through the bottom.
             if (yImpactVelocity > 0)
             {
@@ -130,8 +129,7 @@ namespace SolneDex.Bubble.Play
 
         protected virtual void UpdateCurrentHexPoint()
         {
-            Vector3 tran = this._bubbleLogic.m_cachedTransform.position;
-            HexPoint hex = this._playScene.gameLevel.WorldPositionToCubic(tran);
+            HexPoint hex = this._playScene.gameLevel.WorldPositionToCubic(this._bubbleLogic.m_cachedTransform.position);
             // Last hex only changes when the cell changes, so it stays the previous distinct cell
             // the bubble passed through.
             if (hex != this._curHextPoint)
@@ -195,10 +193,10 @@ namespace SolneDex.Bubble.Play
                 return false;
             }
  
-            BubbleItem bubbleLogicEntity = this._playScene.gameLevel.levelData.GetLevelItemInfo(this._lastHexPoint);
+            BubbleItem lastItem = this._playScene.gameLevel.levelData.GetLevelItemInfo(this._lastHexPoint);
             // Previous cell is occupied, so there is nowhere valid to place the bubble and the
             // shot counts as a miss.
-            if (bubbleLogicEntity != null)
+            if (lastItem != null)
             {
                 this.OnBubbleInInvalidPosition();
                 this.FinishShoot();
@@ -278,8 +276,8 @@ namespace SolneDex.Bubble.Play
             // taken and others ignored.
             for (int i = 0; i < this._collisonCount; i++)
             {
-                RaycastHit2D e = this._tmpHitBuffer[i];
-                EntityColliderProxy proxy = e.collider.GetComponent<EntityColliderProxy>();
+                RaycastHit2D hit = this._tmpHitBuffer[i];
+                EntityColliderProxy proxy = hit.collider.GetComponent<EntityColliderProxy>();
                 if (proxy == null)
                 {
                     continue;
@@ -296,14 +294,14 @@ namespace SolneDex.Bubble.Play
                 }
                 else if (proxy.entityType == EntityType.Type.BubbleRender)
                 {
-                    this._hitBubble = (proxy as BubbleColliderProxy).magicBubble.m_logicDef;
+                    this._hitBubble = (proxy as BubbleColliderProxy).bubbleRender.m_logicDef;
                 }
                 else
                 {
                     continue;
                 }
                 
-                this._hitRay = e;
+                this._hitRay = hit;
                 break;  // The first one;
             }
         }
@@ -325,7 +323,7 @@ namespace SolneDex.Bubble.Play
             AudioManager.Instance.PlaySound(this._hitWallEntity.bounceSoundType);
 
             Vector3 loc = this._bubbleLogic.m_cachedTransform.position;
-            int nativeCastCount = -1;
+            int hitIndex = -1;
             var collider = this._hitRay.collider;
             // Re-casts with the full radius to get the contact normal against the same collider
             // that was hit by the thinner cast.
@@ -336,18 +334,18 @@ namespace SolneDex.Bubble.Play
                 RaycastHit2D tmpHit = this._tmpHitBuffer[i];
                 if (tmpHit.collider == collider)
                 {
-                    nativeCastCount = i;
+                    hitIndex = i;
                     break;
                 }
             }
 
-            if (nativeCastCount != -1)
+            if (hitIndex != -1)
             {
-                RaycastHit2D dr = this._tmpHitBuffer[nativeCastCount];
-                loc = dr.centroid;
+                RaycastHit2D hit = this._tmpHitBuffer[hitIndex];
+                loc = hit.centroid;
                 // Reflection keeps speed and only turns direction; the position from the centroid
                 // is not applied.
-                this.m_direction = (Vector2)Vector3.Reflect(m_direction, dr.normal);
+                this.m_direction = (Vector2)Vector3.Reflect(m_direction, hit.normal);
                 this.m_velocity = m_direction * this.m_velocity.magnitude;
                 return true;
             }

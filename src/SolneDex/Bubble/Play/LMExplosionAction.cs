@@ -41,9 +41,9 @@ namespace SolneDex.Bubble.Play
             for (int i = 0; i < count; i++)
             {
                 var proxy = _hits[i].GetComponent<BubbleColliderProxy>();
-                if (proxy == null || proxy.magicBubble == null)
+                if (proxy == null || proxy.bubbleRender == null)
                     continue;
-                var logic = proxy.magicBubble.m_logicDef;
+                var logic = proxy.bubbleRender.m_logicDef;
                 if (logic != null && logic != _bubble && logic.m_isAttachedToGrid && !m_matchList.Contains(logic))
                     m_matchList.Add(logic);
             }
