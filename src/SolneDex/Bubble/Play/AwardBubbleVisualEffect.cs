@@ -77,10 +77,9 @@ namespace SolneDex.Bubble.Play
 
         private void PlayPathAnim(AwardEffectEntity entity, Vector3[] paths)
         {
-            AwardEffectEntity e = entity;
             // Speed is randomised per piece within plus or minus _speedVariant; SetSpeedBased
             // makes it units per second, not a duration.
-            DG.Tweening.ShortcutExtensions.DOPath(entity.transform, paths, _speed + Dest.Math.Rand.Instance.NextFloat(-_speedVariant, _speedVariant), DG.Tweening.PathType.CatmullRom, DG.Tweening.PathMode.Full3D).SetSpeedBased().OnComplete(() => { OnAwardReachPos(e); }).SetEase(DG.Tweening.Ease.InSine);
+            DG.Tweening.ShortcutExtensions.DOPath(entity.transform, paths, _speed + Dest.Math.Rand.Instance.NextFloat(-_speedVariant, _speedVariant), DG.Tweening.PathType.CatmullRom, DG.Tweening.PathMode.Full3D).SetSpeedBased().OnComplete(() => { OnAwardReachPos(entity); }).SetEase(DG.Tweening.Ease.InSine);
         }
 
         protected virtual IEnumerator Do()
@@ -112,27 +111,25 @@ namespace SolneDex.Bubble.Play
                 _awardEntityList.Add(entity);
             }
 
-            Vector3 tmpPos;
+            Vector3 controlPoint;
             // The control point sits a third of the way from destination to spawn height, e.g.
             // spawn y 6 and destination y 0 give y 2.
-            float tmpY = m_destinationPosition.y + (m_spawnPosition.y - m_destinationPosition.y) / 3.0f;
+            float controlY = m_destinationPosition.y + (m_spawnPosition.y - m_destinationPosition.y) / 3.0f;
             // When spawn is not at least 1.5 units right of the destination, the curve is pushed
             // to x = ±1.5 on the spawn side so the path still bends.
             if (m_spawnPosition.x  - m_destinationPosition.x < 1.5f)
             {
-                float tmpX = Mathf.Sign(m_spawnPosition.x) * 1.5f;
-                tmpPos = new Vector3(tmpX, tmpY, z);
+                controlPoint = new Vector3(Mathf.Sign(m_spawnPosition.x) * 1.5f, controlY, z);
             }
             else
             {
-                tmpPos = new Vector3(m_spawnPosition.x, tmpY, z);
+                controlPoint = new Vector3(m_spawnPosition.x, controlY, z);
             }
 
             for (int i = 0; i < _awardEntityList.Count; ++i)
             {
                 AwardEffectEntity entity = _awardEntityList[i];
-                Vector3 pos1 = entity.transform.position;
-                Vector3[] paths = new Vector3[] { pos1, tmpPos, m_destinationPosition};
+                Vector3[] paths = new Vector3[] { entity.transform.position, controlPoint, m_destinationPosition};
                 PlayPathAnim(entity, paths);
             }
 
