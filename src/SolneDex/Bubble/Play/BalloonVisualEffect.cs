@@ -58,9 +58,9 @@ namespace SolneDex.Bubble.Play
 
             // Directions are normalized, so each balloon gets an impulse of magnitude 1 regardless
             // of angle.
-            ballonBlue.m_rigidBody2d.AddRelativeForce(new Vector2(-2, 1).normalized * 1, ForceMode2D.Impulse);
-            ballonGreen.m_rigidBody2d.AddRelativeForce(new Vector2(0, 1).normalized * 1, ForceMode2D.Impulse);
-            ballonYellow.m_rigidBody2d.AddRelativeForce(new Vector2(2, 1).normalized * 1, ForceMode2D.Impulse);
+            ballonBlue.m_rigidBody2d.AddRelativeForce(new Vector2(-2, 1).normalized, ForceMode2D.Impulse);
+            ballonGreen.m_rigidBody2d.AddRelativeForce(new Vector2(0, 1).normalized, ForceMode2D.Impulse);
+            ballonYellow.m_rigidBody2d.AddRelativeForce(new Vector2(2, 1).normalized, ForceMode2D.Impulse);
 
             // Completion fires right after launch; the balloons move on their own physics and are
             // not tracked here.
