@@ -31,14 +31,14 @@ namespace SolneDex.Bubble.Play
         	// Move, fade and scale run together after delay. Despawn happens once the whole
         	// sequence ends. Only the fade eases OutSine.
         	var moveTween = textMesh.transform.DOLocalMoveY(textMesh.transform.localPosition.y + yDelta, duration);
-        	var ginTween = DOVirtual.Float(1, targetAlpha, duration, (value) => {
+        	var fadeTween = DOVirtual.Float(1, targetAlpha, duration, (value) => {
         		var color = textMesh.color;
         		textMesh.color = new Color(color.r, color.g, color.b, value);
         	}).SetEase(Ease.OutSine);
         	var scaleTween = textMesh.transform.DOScale(new Vector3(.5f, .5f, 1), duration);
 			sequence = DOTween.Sequence()
 				 .Append(moveTween)
-				 .Join(ginTween)
+				 .Join(fadeTween)
                  .Join(scaleTween)
 				 .OnComplete(()=>{
 				 	Despawn();
