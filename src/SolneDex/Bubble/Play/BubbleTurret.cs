@@ -95,9 +95,8 @@ namespace SolneDex.Bubble.Play
         // check if touch position is out the shootable range
         private bool IsTouchOutside()
         {
-            Vector2 pos = m_touchPos;
             // Above the play area or below world y = 0 counts as outside and cannot fire.
-            if( pos.y > this._playScene.gameLevel.m_playArea.yMax ||
+            if( m_touchPos.y > this._playScene.gameLevel.m_playArea.yMax ||
                 m_touchPos.y < 0f)
             {
                 return true;
@@ -292,9 +291,7 @@ namespace SolneDex.Bubble.Play
         
         public override Bounds GetWorldBounds()
         {
-            MeshRenderer mr = _turretSpine.GetComponent<MeshRenderer>();
-            Bounds spineMeshBounds = mr.bounds;
-            return spineMeshBounds;
+            return _turretSpine.GetComponent<MeshRenderer>().bounds;
         }
         
         /// <summary>
@@ -304,7 +301,7 @@ namespace SolneDex.Bubble.Play
         private void AddCollision()
         {
             // Uses the x scale for both axes, so this assumes uniform scale.
-            float yScale = this.transform.localScale.x;
+            float scale = this.transform.localScale.x;
             Rect playArea = _playScene.gameLevel.m_playArea;
             BubbleCollectorManagerBase collecter = _playScene.bubbleCollector;
             Bounds boundsLocal = collecter.getBounds();
@@ -312,12 +309,11 @@ namespace SolneDex.Bubble.Play
             // Converts the collector's local bounds to world space before its min y is taken.
             boundsLocal.size = collecter.transform.TransformVector(boundsLocal.size);
             
-            float lY = boundsLocal.min.y;
-            playArea.yMin = lY;
+            playArea.yMin = boundsLocal.min.y;
             
             // convert world bounds to local bounds
             playArea.position = transform.InverseTransformPoint(playArea.position);
-            playArea.size = playArea.size / yScale;
+            playArea.size = playArea.size / scale;
             
             
             BoxCollider2D collider = this.gameObject.GetComponent< BoxCollider2D >();
