@@ -38,13 +38,13 @@ namespace SolneDex.Bubble.Play
             {
                 // The render must be a MultiGridAnimBubbleRender, or the cast gives null and
                 // access throws.
-                var grayScaleBubble = (m_bubbleActor as MultiGridAnimBubbleRender);
-                return grayScaleBubble.ShowGridBubble;
+                var render = (m_bubbleActor as MultiGridAnimBubbleRender);
+                return render.ShowGridBubble;
             }
             set
             {
-                var grayScaleBubble = (m_bubbleActor as MultiGridAnimBubbleRender);
-                grayScaleBubble.ShowGridBubble = value;
+                var render = (m_bubbleActor as MultiGridAnimBubbleRender);
+                render.ShowGridBubble = value;
             }
         }
 
@@ -80,8 +80,8 @@ namespace SolneDex.Bubble.Play
         private IEnumerator GotoMama()
         {
             OnSave();
-            var bubbleGray = m_bubbleActor as MultiGridAnimBubbleRender;
-            bubbleGray.PlaySavedAnim();
+            var render = m_bubbleActor as MultiGridAnimBubbleRender;
+            render.PlaySavedAnim();
             SpawnEmptyGrid();
             ShowGridBubble = false;
             yield return new WaitForSeconds(0.2f);
