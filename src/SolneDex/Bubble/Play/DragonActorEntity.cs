@@ -51,11 +51,9 @@ namespace SolneDex.Bubble.Play
             {
                 // Faces the direction of travel by setting the sign of scale X. Travel straight up
                 // or down gives Sign(0) = 1, which faces positive X.
-                Vector3 direction = _targetBubble.transform.position - this.transform.position;
-                Vector3 normal = direction.normalized;
-                Vector3 lScale = transform.localScale;
-                float lScaleX = Mathf.Abs(lScale.x);
-                lScaleX = Mathf.Sign(normal.x) * lScaleX;
+                Vector3 direction = (_targetBubble.transform.position - this.transform.position).normalized;
+                float lScaleX = Mathf.Abs(transform.localScale.x);
+                lScaleX = Mathf.Sign(direction.x) * lScaleX;
                 transform.localScale = new Vector3(lScaleX, transform.localScale.y, 1);
             }
             while (true)
@@ -110,11 +108,9 @@ namespace SolneDex.Bubble.Play
             var targetPosition = GetHideTargetPosition();
             skeletonAnimation.state.SetAnimation(0, flyAnimationName, true);
             {
-                Vector3 direction = targetPosition - this.transform.position;
-                Vector3 normal = direction.normalized;
-                Vector3 lScale = transform.localScale;
-                float lScaleX = Mathf.Abs(lScale.x);
-                lScaleX = Mathf.Sign(normal.x) * lScaleX;
+                Vector3 direction = (targetPosition - this.transform.position).normalized;
+                float lScaleX = Mathf.Abs(transform.localScale.x);
+                lScaleX = Mathf.Sign(direction.x) * lScaleX;
                 transform.localScale = new Vector3(lScaleX, transform.localScale.y, 1);
             }
             while (true)
