@@ -184,8 +184,7 @@ namespace SolneDex.Bubble.Play
             else
             {
                 _sleepTime = 0;
-                var t = _velocity * dt;
-                _bubbleRender.m_logicDef.m_cachedTransform.position += (Vector3)t;
+                _bubbleRender.m_logicDef.m_cachedTransform.position += (Vector3)(_velocity * dt);
             }
 
             if (_sleepTime >= 0.5f)
