@@ -28,8 +28,7 @@ namespace SolneDex.Bubble.Play
                 return;
             }
             //Change the color
-            var color = m_playScene.randomBubbleManager.getRandomColor();
-            m_bubbleColor = color;
+            m_bubbleColor = m_playScene.randomBubbleManager.getRandomColor();
 
             //Show bubble
             if (m_bubbleActor != null)

@@ -46,9 +46,8 @@ namespace SolneDex.Bubble.Play
                 {
                     continue;
                 }
-                var logic = bubble;
                 {
-                    logic.RandomColor();
+                    bubble.RandomColor();
                 }
             }
 
