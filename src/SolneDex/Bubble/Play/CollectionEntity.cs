@@ -43,10 +43,10 @@ namespace SolneDex.Bubble.Play
 			Vector3 selfPos = this.transform.position;
 			// Taking the target's z keeps the path flat in depth.
 			selfPos.z = targetPos.z;
-            float targetScale = 2f;
+            float startScale = 2f;
 
 			this.transform.position = selfPos;
-			this.transform.localScale = new Vector3(targetScale, targetScale, 1f);
+			this.transform.localScale = new Vector3(startScale, startScale, 1f);
 
 			Vector3 midlePos = selfPos;
 			midlePos.y = midlePos.y - gamePlay.gameLevel.cellRadius * 2 * 2;
