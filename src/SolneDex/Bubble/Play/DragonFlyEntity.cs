@@ -196,12 +196,12 @@ namespace SolneDex.Bubble.Play
                 scoreEntity.OnTimeoutEvent += OnScoreTimeout;
 
 
-                var tmpPos = transform.position;
+                var position = transform.position;
 
                 // The pop-up is parented to this creature, so it follows it. It sits one unit
                 // nearer in z, so it draws in front.
                 scoreEntity.transform.SetParent(this.transform, false);
-                scoreEntity.transform.position = new Vector3(tmpPos.x, tmpPos.y, tmpPos.z - 1);
+                scoreEntity.transform.position = new Vector3(position.x, position.y, position.z - 1);
                 scoreEntity.Score = 100;
                 scoreEntity.PlayAnim();
             }
