@@ -85,19 +85,19 @@ namespace SolneDex.Bubble.Play
             }
         }
 
-        public bool takeDamage(BubbleLogicEntity fromObject, BubbleHitType reason, float delayToDie = 0, int num = 1)
+        public bool takeDamage(BubbleLogicEntity fromObject, BubbleHitType reason, float delayToDie = 0, int damageNum = 1)
         {
             // Ignores any hit once dying has started.
             if (_isDying || _isDead) return false;
             // Runs before the invincibility check, as it may change IsInvincible.
-            logicDef.OnPreTakeDamaged(fromObject, reason, num);  // May change IsInvincible;
+            logicDef.OnPreTakeDamaged(fromObject, reason, damageNum);  // May change IsInvincible;
             if (IsInvincible) return false;
 
             int prevHealth = logicDef.m_health;
-            num = logicDef.OnTakeDamaged(fromObject, reason, num);
+            damageNum = logicDef.OnTakeDamaged(fromObject, reason, damageNum);
             // Zero damage after adjustment skips the events; still reports true if OnTakeDamaged
             // changed health itself.
-            if (num == 0)
+            if (damageNum == 0)
             {
                 return (prevHealth != logicDef.m_health);
             }
@@ -106,11 +106,11 @@ namespace SolneDex.Bubble.Play
             {
                 // A damage subscriber replaces the default subtraction and must lower health
                 // itself.
-                onDamageEvent(fromObject, reason, num);
+                onDamageEvent(fromObject, reason, damageNum);
             }
             else
             {
-                logicDef.m_health -= num;
+                logicDef.m_health -= damageNum;
             }
             // Health is clamped so overkill never goes negative.
             logicDef.m_health = Mathf.Max(logicDef.m_health, 0);
