@@ -218,8 +218,8 @@ namespace SolneDex.Bubble.Play
             if (!_playScene.CanPlayerShoot()) {
                 return;
             }
-            BaseAmmoSlot bubbleAmmo = _playScene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.First);
-            if (bubbleAmmo.m_bubble == null) {
+            BaseAmmoSlot firstSlot = _playScene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.First);
+            if (firstSlot.m_bubble == null) {
                 return;
             }
             m_isTouchDown = true;
@@ -304,12 +304,12 @@ namespace SolneDex.Bubble.Play
             float scale = this.transform.localScale.x;
             Rect playArea = _playScene.gameLevel.m_playArea;
             BubbleCollectorManagerBase collecter = _playScene.bubbleCollector;
-            Bounds boundsLocal = collecter.getBounds();
-            boundsLocal.center = collecter.transform.TransformPoint(boundsLocal.center);
+            Bounds collectorBounds = collecter.getBounds();
+            collectorBounds.center = collecter.transform.TransformPoint(collectorBounds.center);
             // Converts the collector's local bounds to world space before its min y is taken.
-            boundsLocal.size = collecter.transform.TransformVector(boundsLocal.size);
+            collectorBounds.size = collecter.transform.TransformVector(collectorBounds.size);
             
-            playArea.yMin = boundsLocal.min.y;
+            playArea.yMin = collectorBounds.min.y;
             
             // convert world bounds to local bounds
             playArea.position = transform.InverseTransformPoint(playArea.position);
