@@ -41,10 +41,10 @@ namespace SolneDex.Bubble.Play
             m_spawnPosition = new Vector2(0f, top);
             transform.position = new Vector3(m_spawnPosition.x, m_spawnPosition.y, -3.2f);
             _spriteRender_10.transform.localScale = new Vector2(0.5f, 0.5f);
-            var tween1 = _spriteRender_10.transform.DOScale(1.4f, 1f);
-            var tween2 = _spriteRender_10.transform.DOScale(0f, 0.5f).SetEase(Ease.InSine);
+            var scaleUp = _spriteRender_10.transform.DOScale(1.4f, 1f);
+            var scaleDown = _spriteRender_10.transform.DOScale(0f, 0.5f).SetEase(Ease.InSine);
             // Scale runs 0.5 to 1.4 over 1s, holds 0.5s, then shrinks to 0 over 0.5s, 2s in total.
-            DOTween.Sequence().Append(tween1).AppendInterval(0.5f).Append(tween2);
+            DOTween.Sequence().Append(scaleUp).AppendInterval(0.5f).Append(scaleDown);
             // Base behaviour starts after 1s, while the pop-in is still holding and shrinking.
             yield return new WaitForSeconds(1f);
             yield return StartCoroutine(base.Do());
