@@ -362,12 +362,12 @@ namespace SolneDex.Bubble.Play
 
             // Two substeps per physics frame halve the travel per cast, lowering the chance of
             // tunnelling through thin colliders.
-            int tmpTimeStepCount = 2;
-            float tmpDeltaTime = Time.fixedDeltaTime / tmpTimeStepCount;
-            while(tmpTimeStepCount-- > 0)
+            int stepCount = 2;
+            float stepDeltaTime = Time.fixedDeltaTime / stepCount;
+            while(stepCount-- > 0)
             {
                 this.OnStartUpdate();
-                UpdateBubbleMove(tmpDeltaTime);
+                UpdateBubbleMove(stepDeltaTime);
                 // A substep may finish the shot and despawn it; the second substep must not run
                 // then.
                 if (this._bubbleLogic == null || !this.gameObject.activeSelf || this.despawnInfo.m_willBeDespawn)
