@@ -55,11 +55,10 @@ namespace SolneDex.Bubble.Play
         protected virtual void SpawnEmptyGrid()
         {
             var emptyGridRoot = m_playScene.levelTransform.hangRoot.transform;
-            var bubbleInfo = m_bubbleDef;
             var fixedBodyPoints = Data.getFixedBodyPoint();
             foreach (var point in fixedBodyPoints)
             {
-                var worldPos = m_playScene.gameLevel.CubicToWorldPosition(point + bubbleInfo.hexPoint);
+                var worldPos = m_playScene.gameLevel.CubicToWorldPosition(point + m_bubbleDef.hexPoint);
                 var emptyGridEntity = m_playScene.prefabFactory.SpawnEntity<EmptyGridEntity>(EntityType.Type.EmptyGrid);
                 emptyGridEntity.transform.SetParent(emptyGridRoot, false);
                 emptyGridEntity.transform.position = worldPos;
@@ -135,10 +134,9 @@ namespace SolneDex.Bubble.Play
 
         public override Vector2 GetHeightBounds()
         {
-            var bounds = Data.HeightBounds;
             // Shifts the data's relative height range by the head's row. For example, bounds (-1,
             // 2) at Y = 5 give (4, 7).
-            return new Vector2(bounds.x + m_bubbleDef.hexPoint.Y, Data.HeightBounds.y + m_bubbleDef.hexPoint.Y);
+            return new Vector2(Data.HeightBounds.x + m_bubbleDef.hexPoint.Y, Data.HeightBounds.y + m_bubbleDef.hexPoint.Y);
         }
     }
 }
