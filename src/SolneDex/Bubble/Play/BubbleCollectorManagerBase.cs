@@ -83,8 +83,7 @@ namespace SolneDex.Bubble.Play {
                 return;
             }
 
-            BubbleCollector[] colsArr = this.GetComponentsInChildren<BubbleCollector>();
-            foreach (BubbleCollector item in colsArr)
+            foreach (BubbleCollector item in this.GetComponentsInChildren<BubbleCollector>())
             {
                 collectors.Add(item);
             }
@@ -152,7 +151,7 @@ namespace SolneDex.Bubble.Play {
                 };
 
                 // Setting position and parent for a score entity
-                var bp = collector.scoreSpawnPoint.transform.position;
+                var spawnPos = collector.scoreSpawnPoint.transform.position;
                 // Passing false keeps the local transform, then the world position is set after
                 // parenting.
                 scoreObject.transform.SetParent(collector.scoreSpawnPoint.transform, false);
@@ -164,7 +163,7 @@ namespace SolneDex.Bubble.Play {
 
 
                 // Changing position of a score entity (Layout)
-                scoreObject.transform.position = new Vector3(bp.x, bp.y, bp.z - 1);
+                scoreObject.transform.position = new Vector3(spawnPos.x, spawnPos.y, spawnPos.z - 1);
 
                 // Start Animation
                 scoreObject.PlayAnim();
