@@ -276,10 +276,10 @@ namespace SolneDex.Bubble.Play
 
 		void KillTarget (Vector2 pos)
 		{
-			var cp = this._playScene.gameLevel.WorldPositionToCubic (pos);
-			BubbleRender br = _playScene.bubbleMananger.GetAttachedBubble (cp);
-			if (br != null) {
-				var action = LMKillAction.Create (br);
+			var point = this._playScene.gameLevel.WorldPositionToCubic (pos);
+			BubbleRender render = _playScene.bubbleMananger.GetAttachedBubble (point);
+			if (render != null) {
+				var action = LMKillAction.Create (render);
 				_playScene.levelModifyManager.PerformAction (action);
 			}
 		}
