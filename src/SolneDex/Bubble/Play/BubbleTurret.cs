@@ -95,9 +95,8 @@ namespace SolneDex.Bubble.Play
         // check if touch position is out the shootable range
         private bool IsTouchOutside()
         {
-            Vector2 pos = m_touchPos;
             // Above the play area or below world y = 0 counts as outside and cannot fire.
-            if( pos.y > this._playScene.gameLevel.m_playArea.yMax ||
+            if( m_touchPos.y > this._playScene.gameLevel.m_playArea.yMax ||
                 m_touchPos.y < 0f)
             {
                 return true;
@@ -219,8 +218,8 @@ namespace SolneDex.Bubble.Play
             if (!_playScene.CanPlayerShoot()) {
                 return;
             }
-            BaseAmmoSlot bubbleAmmo = _playScene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.First);
-            if (bubbleAmmo.m_bubble == null) {
+            BaseAmmoSlot firstSlot = _playScene.bubbleShooter.GetBubbleAmmoSlot(BubbleSlotName.First);
+            if (firstSlot.m_bubble == null) {
                 return;
             }
             m_isTouchDown = true;
@@ -292,9 +291,7 @@ namespace SolneDex.Bubble.Play
         
         public override Bounds GetWorldBounds()
         {
-            MeshRenderer mr = _turretSpine.GetComponent<MeshRenderer>();
-            Bounds spineMeshBounds = mr.bounds;
-            return spineMeshBounds;
+            return _turretSpine.GetComponent<MeshRenderer>().bounds;
         }
         
         /// <summary>
@@ -304,20 +301,19 @@ namespace SolneDex.Bubble.Play
         private void AddCollision()
         {
             // Uses the x scale for both axes, so this assumes uniform scale.
-            float yScale = this.transform.localScale.x;
+            float scale = this.transform.localScale.x;
             Rect playArea = _playScene.gameLevel.m_playArea;
             BubbleCollectorManagerBase collecter = _playScene.bubbleCollector;
-            Bounds boundsLocal = collecter.getBounds();
-            boundsLocal.center = collecter.transform.TransformPoint(boundsLocal.center);
+            Bounds collectorBounds = collecter.getBounds();
+            collectorBounds.center = collecter.transform.TransformPoint(collectorBounds.center);
             // Converts the collector's local bounds to world space before its min y is taken.
-            boundsLocal.size = collecter.transform.TransformVector(boundsLocal.size);
+            collectorBounds.size = collecter.transform.TransformVector(collectorBounds.size);
             
-            float lY = boundsLocal.min.y;
-            playArea.yMin = lY;
+            playArea.yMin = collectorBounds.min.y;
             
             // convert world bounds to local bounds
             playArea.position = transform.InverseTransformPoint(playArea.position);
-            playArea.size = playArea.size / yScale;
+            playArea.size = playArea.size / scale;
             
             
             BoxCollider2D collider = this.gameObject.GetComponent< BoxCollider2D >();
