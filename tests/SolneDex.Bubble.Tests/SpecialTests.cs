@@ -206,7 +206,7 @@ namespace SolneDex.Bubble.Tests
         {
             var scene = PlayLevel(10, null, 5f);
             var shield = (DragonShieldBubbleLogic)At(scene, 2, 4);
-            Assert.NotNull(shield.m_dragonActor);
+            Assert.NotNull(shield.m_dragonLogic);
             var color = shield.m_bubbleColor;
             bool red = color == BubbleColor.Color.Red;
             Load(scene, red ? BubbleColor.Color.Blue : BubbleColor.Color.Red);
@@ -220,7 +220,7 @@ namespace SolneDex.Bubble.Tests
             NoErrors();
             Assert.Null(At(scene, 2, 4));
             var top = new[] { At(scene, 0, 2), At(scene, 0, 5) }.Cast<DragonShieldBubbleLogic>();
-            Assert.Single(top, s => s.m_dragonActor != null);
+            Assert.Single(top, s => s.m_dragonLogic != null);
 
             // Leaving the game recycles the dragon.
             var dragon = Object.FindObjectOfType<DragonActorEntity>();
@@ -235,11 +235,11 @@ namespace SolneDex.Bubble.Tests
             PlayLevel(10, null, 1f);
             var dragon = Object.FindObjectOfType<DragonActorEntity>();
             var shield = (DragonShieldBubbleLogic)Get(dragon, "_targetBubble");
-            Assert.Null(shield.m_dragonActor);
+            Assert.Null(shield.m_dragonLogic);
             dragon.Hide();
             Run(5f);
             NoErrors();
-            Assert.Null(shield.m_dragonActor);
+            Assert.Null(shield.m_dragonLogic);
             Assert.False(dragon.IsSpawn);
         }
 

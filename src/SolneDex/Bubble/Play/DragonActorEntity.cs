@@ -147,7 +147,7 @@ namespace SolneDex.Bubble.Play
                 return;
             }
             // The bubble is released only if it still points at this dragon.
-            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
+            if(_targetBubble != null && _targetBubble.m_dragonLogic == m_logic)
             {
                 _targetBubble.OnDragonFlyAway();
                 _targetBubble = null;
@@ -160,7 +160,7 @@ namespace SolneDex.Bubble.Play
 
         internal void Recyle()
         {
-            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
+            if(_targetBubble != null && _targetBubble.m_dragonLogic == m_logic)
             {
                 _targetBubble.OnDragonFlyAway();
                 _targetBubble = null;
@@ -177,7 +177,7 @@ namespace SolneDex.Bubble.Play
                 return;
             }
             //when go Another position
-            if(_targetBubble != null && _targetBubble.m_dragonActor == m_logic)
+            if(_targetBubble != null && _targetBubble.m_dragonLogic == m_logic)
             {
                 // The previous bubble is released before _targetBubble is replaced.
                 _targetBubble.OnDragonFlyAway();

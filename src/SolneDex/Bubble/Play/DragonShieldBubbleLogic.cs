@@ -10,18 +10,18 @@ namespace SolneDex.Bubble.Play
 	/// </summary>
 	public class DragonShieldBubbleLogic : AnimalBaseBubbleLogic
 	{
-		private DragonLogic _dragonEntity;
+		private DragonLogic _dragonLogic;
 		/// <summary>
 		/// Remembers the last player shot handled, so a bubble that both hits and then attaches to
 		/// this shield is processed once, not twice.
 		/// </summary>
 		private int _lastHitPlayerBubbleId;
 
-		internal DragonLogic m_dragonActor
+		internal DragonLogic m_dragonLogic
 		{
 			get
 			{
-				return this._dragonEntity;
+				return this._dragonLogic;
 			}
 		}
 
@@ -37,7 +37,7 @@ namespace SolneDex.Bubble.Play
 		{
 			base.DoInit();
 			this.m_bubbleColor = BubbleColor.Color.None;
-			this._dragonEntity = null;
+			this._dragonLogic = null;
 			this._lastHitPlayerBubbleId = 0;
 		}
 
@@ -107,7 +107,7 @@ namespace SolneDex.Bubble.Play
 		public override void OnCreateRender()
 		{
 			base.OnCreateRender();
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
 				this.ShowDragonAnimation(true);
 			}
@@ -115,7 +115,7 @@ namespace SolneDex.Bubble.Play
 
 		public override void OnRemoveRender()
 		{
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
 				this.ShowDragonAnimation(false);
 			}
@@ -143,10 +143,10 @@ namespace SolneDex.Bubble.Play
 		{
 			// The dragon moves on before the shield is removed, so it is never left parented to a
 			// dying bubble.
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
-				this._dragonEntity.FlyToNextBubble(0.5f);
-				this._dragonEntity = null;
+				this._dragonLogic.FlyToNextBubble(0.5f);
+				this._dragonLogic = null;
 			}
 			this.m_playScene.bubbleFinder.removeSearchPoint(this.m_bubbleDef);
 			SingletonMonoBehavior<AudioManager>.Instance.PlaySound(SfxSoundType.Sfx_Shield_Break, base.gameObject);
@@ -189,7 +189,7 @@ namespace SolneDex.Bubble.Play
 			base.OnHitByPlayerBubble(bubble);
 			this._lastHitPlayerBubbleId = bubble.m_playerBubbleID;
 			// Without a dragon the shield neither changes colour nor breaks from a shot.
-			if (this._dragonEntity == null)
+			if (this._dragonLogic == null)
 			{
 				return;
 			}
@@ -225,24 +225,24 @@ namespace SolneDex.Bubble.Play
 		{
 			// Only one dragon may sit on a shield; a second arrival is rejected and the first is
 			// kept.
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
 				Debug.LogError("attach two dragon?");
 				return;
 			}
-			this._dragonEntity = dragon;
-			this._dragonEntity.m_dragonEntity.transform.SetParent(base.transform, false);
+			this._dragonLogic = dragon;
+			this._dragonLogic.m_dragonEntity.transform.SetParent(base.transform, false);
 			// z -0.99 places the dragon just in front of the bubble.
-			this._dragonEntity.m_dragonEntity.transform.localPosition = new Vector3(0f, 0f, -0.99f);
+			this._dragonLogic.m_dragonEntity.transform.localPosition = new Vector3(0f, 0f, -0.99f);
 			this.RandomColor();
 			this.ShowDragonAnimation(true);
 		}
 
 		internal virtual void OnDragonFlyAway()
 		{
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
-				this._dragonEntity = null;
+				this._dragonLogic = null;
 			}
 		}
 
@@ -250,10 +250,10 @@ namespace SolneDex.Bubble.Play
 		{
 			// Tells the dragon its shield is gone so it does not keep a reference to a destroyed
 			// bubble.
-			if (this._dragonEntity != null)
+			if (this._dragonLogic != null)
 			{
-				this._dragonEntity.OnShieldForceDestroy(this);
-				this._dragonEntity = null;
+				this._dragonLogic.OnShieldForceDestroy(this);
+				this._dragonLogic = null;
 			}
 			base.OnBubbleDestroy();
 		}
@@ -264,7 +264,7 @@ namespace SolneDex.Bubble.Play
 		/// </summary>
 		public override void OnPreTakeDamaged(BubbleLogicEntity fromBubble, BubbleHitType type, int numDamaged)
 		{
-			if (this._dragonEntity == null)
+			if (this._dragonLogic == null)
 			{
 				return;
 			}
