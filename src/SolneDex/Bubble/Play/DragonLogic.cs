@@ -60,10 +60,10 @@ namespace SolneDex.Bubble.Play
 	    void SetupState()
 	    {
 	        _fsm = new FiniteStateMachine("Dragon");
-	        var findBubbleState = _fsm.AddEmptyState(State.Hide.ToString());
-	        findBubbleState.OnEnter = Hide_OnEnter;
-	        findBubbleState = _fsm.AddEmptyState(State.FindBubble.ToString());
-	        findBubbleState.OnEnter = FindBubble_OnEnter;
+	        var state = _fsm.AddEmptyState(State.Hide.ToString());
+	        state.OnEnter = Hide_OnEnter;
+	        state = _fsm.AddEmptyState(State.FindBubble.ToString());
+	        state.OnEnter = FindBubble_OnEnter;
 	        // Idle and Unborn have no enter handler. They only record where the dragon is.
 	        _fsm.AddEmptyState(State.Idle.ToString());
 	        _fsm.AddEmptyState(State.Unborn.ToString());
@@ -150,8 +150,7 @@ namespace SolneDex.Bubble.Play
 	        float x = 0;
 	        if(Dest.Math.Rand.Instance.NextBool())
 	        {
-	            var frame = _playScene.playSceneUI.gameFrame;
-	            x = frame.xMin - 0.5f;
+	            x = _playScene.playSceneUI.gameFrame.xMin - 0.5f;
 	        }
 	        else
 	        {

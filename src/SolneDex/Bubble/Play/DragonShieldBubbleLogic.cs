@@ -268,8 +268,7 @@ namespace SolneDex.Bubble.Play
 			{
 				return;
 			}
-			BubbleHitType bubbleHitType = type;
-			switch (bubbleHitType)
+			switch (type)
 			{
 			case BubbleHitType.HitByLight:
 			case BubbleHitType.HitByFire:
