@@ -51,8 +51,8 @@ namespace SolneDex.Bubble.Play
 			{
 				return;
 			}
-			float x = this.match3Scale;
-			this.m_bubbleActor.transform.DOScale(new Vector3(x, x, 1f), this.match3Duration).OnComplete(delegate
+			float scale = this.match3Scale;
+			this.m_bubbleActor.transform.DOScale(new Vector3(scale, scale, 1f), this.match3Duration).OnComplete(delegate
 			{
 				this.m_playScene.bubbleMananger.DestroyBubble(this, 0f);
 			}).SetEase(Ease.OutCubic);
@@ -70,9 +70,8 @@ namespace SolneDex.Bubble.Play
 
 		public bool CanKillTarget(BubbleLogicEntity bubbleLogic)
 		{
-			BubbleType.Type bubbleType = bubbleLogic.m_bubbleType;
 			// Ghost bubbles are the only type fire cannot kill.
-			if (bubbleType == BubbleType.Type.GhostBubble)
+			if (bubbleLogic.m_bubbleType == BubbleType.Type.GhostBubble)
 			{
 				return false;
 			}

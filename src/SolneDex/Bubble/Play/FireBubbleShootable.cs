@@ -65,8 +65,7 @@ namespace SolneDex.Bubble.Play
             }
 
             FireBubbleLogic fireBubbleLogic = this._bubbleLogic as FireBubbleLogic;
-            bool canKillTarget = fireBubbleLogic.CanKillTarget(hitBubble);
-            if (canKillTarget)
+            if (fireBubbleLogic.CanKillTarget(hitBubble))
             {
                 this._killedBubbleID.Add(hash);
                 hitBubble.m_killable.kill(BubbleHitType.HitByFire);

@@ -28,8 +28,7 @@ namespace SolneDex.Bubble.Play
 			bool isTargetDamged = false;
 			for (int i = 0; i < results.Count; i++)
 			{
-				BubbleHitResult bubbleHitResult = results[i];
-				if (bubbleHitResult.IsDamgedByHit)
+				if (results[i].IsDamgedByHit)
 				{
 					isTargetDamged = true;
 					break;
@@ -37,8 +36,8 @@ namespace SolneDex.Bubble.Play
 			}
 			// The world attach point is converted into the parent's local space before the render
 			// is snapped onto it.
-			Vector2 vector = this.m_bubbleActor.transform.parent.InverseTransformPoint(this.m_playerBubbleAttachedPosition);
-			this.m_bubbleActor.transform.localPosition = vector;
+			Vector2 localAttachPosition = this.m_bubbleActor.transform.parent.InverseTransformPoint(this.m_playerBubbleAttachedPosition);
+			this.m_bubbleActor.transform.localPosition = localAttachPosition;
 			LMLavaAction action = LMLavaAction.Create(this, hitBubble, 3);
 			action.OnPreMatchEvent += delegate
 			{
@@ -69,12 +68,12 @@ namespace SolneDex.Bubble.Play
 						this.m_killable.kill(BubbleHitType.Any, 0.1f);
 					}
 				}
-				bool hasMatch2 = action.matchList.Count >= 1;
+				bool hasMatch = action.matchList.Count >= 1;
 				this.m_playScene.Publish<OnPlayerBubblePostMatchEvent>(new OnPlayerBubblePostMatchEvent
 				{
 					bubble = this,
 					hitResults = results,
-					hasMatch = hasMatch2,
+					hasMatch = hasMatch,
 					hasTargetDamaged = isTargetDamged,
 					matchResult = action.matchList
 				}, false, true);

@@ -30,8 +30,7 @@ namespace SolneDex.Bubble.Play
 			bool isTargetDamged = false;
 			for (int i = 0; i < results.Count; i++)
 			{
-				BubbleHitResult bubbleHitResult = results[i];
-				if (bubbleHitResult.IsDamgedByHit)
+				if (results[i].IsDamgedByHit)
 				{
 					isTargetDamged = true;
 					break;
@@ -60,12 +59,12 @@ namespace SolneDex.Bubble.Play
 				{
 					this.m_killable.kill(BubbleHitType.Any, 0.1f);
 				}
-				bool hasMatch2 = action.m_matchList.Count >= action.m_matchRequiredNum;
+				bool hasMatch = action.m_matchList.Count >= action.m_matchRequiredNum;
 				this.m_playScene.Publish<OnPlayerBubblePostMatchEvent>(new OnPlayerBubblePostMatchEvent
 				{
 					bubble = this,
 					hitResults = results,
-					hasMatch = hasMatch2,
+					hasMatch = hasMatch,
 					hasTargetDamaged = isTargetDamged,
 					matchResult = action.m_matchList
 				}, false, true);
@@ -94,8 +93,8 @@ namespace SolneDex.Bubble.Play
 			{
 				return;
 			}
-			float x = this.match3Scale;
-			this.m_bubbleActor.transform.DOScale(new Vector3(x, x, 1f), this.match3Duration).OnComplete(delegate
+			float scale = this.match3Scale;
+			this.m_bubbleActor.transform.DOScale(new Vector3(scale, scale, 1f), this.match3Duration).OnComplete(delegate
 			{
 				this.m_playScene.bubbleMananger.DestroyBubble(this, 0f);
 			}).SetEase(Ease.OutCubic);
