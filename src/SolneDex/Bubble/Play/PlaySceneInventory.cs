@@ -125,7 +125,7 @@ namespace SolneDex.Bubble.Play
             base.OnFinishSetup();
         }
 
-        public void OnInventoryCountChange(InventoryItemType.Name name,int c)
+        public void OnInventoryCountChange(InventoryItemType.Name name,int count)
         {
             UpdateItem();
         }
@@ -143,14 +143,14 @@ namespace SolneDex.Bubble.Play
         {
             for (int i = 0; i < _slotsList.Count; i++)
             {
-                var item = _slotsList[i];
-                var invetory = item.GetComponentInChildren<InventoryItem>();
-                if (invetory == null) continue;
+                var slot = _slotsList[i];
+                var item = slot.GetComponentInChildren<InventoryItem>();
+                if (item == null) continue;
                 if (clearBlock)
                 {
-                    invetory.SetBlock(false);
+                    item.SetBlock(false);
                 }
-                invetory.UpdateState();
+                item.UpdateState();
             }
         }
 
@@ -186,8 +186,7 @@ namespace SolneDex.Bubble.Play
                 // Integer division gives the unit price, e.g. 100 coins for 3 boosters reports 33.
                 int unitPrice = propInfo.spentCoin/ propInfo.replenishmentNumber;
 
-                Analytics.GameAnalyticsManager gamaAnalysticManager = Analytics.GameAnalyticsManager.Instance;
-                gamaAnalysticManager.UseProp(InventoryItemType.TypeToName(useItemType), 1, unitPrice);
+                Analytics.GameAnalyticsManager.Instance.UseProp(InventoryItemType.TypeToName(useItemType), 1, unitPrice);
             }
             UpdateItem();
         }
@@ -234,10 +233,10 @@ namespace SolneDex.Bubble.Play
                     return null;
                 }
 
-                _curHighlightSlot = _slotsList.FirstOrDefault((go) =>
+                _curHighlightSlot = _slotsList.FirstOrDefault((slot) =>
                 {
-                    var invetory = go.GetComponentInChildren<InventoryItem>();
-                    return invetory.type == type;
+                    var slotItem = slot.GetComponentInChildren<InventoryItem>();
+                    return slotItem.type == type;
                 });
                 var item = _curHighlightSlot.GetComponentInChildren<InventoryItem>();
 
