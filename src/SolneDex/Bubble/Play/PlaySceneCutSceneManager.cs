@@ -56,8 +56,7 @@ namespace SolneDex.Bubble.Play
 	        get
 	        {
 	            var cutScene = m_cutSceneList.FirstOrDefault(p => {
-	                var runningState = true;
-	                return p.IsRunning && p.CanBlockPlayerAction == runningState;
+	                return p.IsRunning && p.CanBlockPlayerAction;
 	            });
 	            return cutScene != null;
 	        }
@@ -82,14 +81,14 @@ namespace SolneDex.Bubble.Play
 	    /// </summary>
 	    public void RunCutScene(CutSceneType type)
 	    {
-	        var find = m_cutSceneList.FirstOrDefault(p => p.type == type);
-	        find.StartCutScene();
+	        var cutScene = m_cutSceneList.FirstOrDefault(p => p.type == type);
+	        cutScene.StartCutScene();
 	    }
 	
 	    public int GetCutSceneRunningCount(CutSceneType type)
 	    {
-	        var find = m_cutSceneList.FirstOrDefault(p => p.type == type);
-	        return find.RunningCount;
+	        var cutScene = m_cutSceneList.FirstOrDefault(p => p.type == type);
+	        return cutScene.RunningCount;
 	    }
 	}
 }
