@@ -37,9 +37,9 @@ namespace SolneDex.Bubble.Play
             this.cachedTransform = base.transform;
         }
 
-        public void ApplyForce(float fm, float time)
+        public void ApplyForce(float forceMagnitude, float time)
         {
-            this._forceMagnitude = fm;
+            this._forceMagnitude = forceMagnitude;
             base.enabled = true;
             // The timer is the entity's only coroutine: an earlier one stops and the new time counts.
             base.StopAllCoroutines();
@@ -52,13 +52,13 @@ namespace SolneDex.Bubble.Play
             for (int i = 0; i < count; i++)
             {
                 Collider2D collider = colliders[i];
-                EntityColliderProxy component = collider.GetComponent<EntityColliderProxy>();
-                if (component == null)
+                EntityColliderProxy proxy = collider.GetComponent<EntityColliderProxy>();
+                if (proxy == null)
                 {
                     continue;
                 }
 
-                BubbleRender entity = component.Entity as BubbleRender;
+                BubbleRender entity = proxy.Entity as BubbleRender;
                 if (entity == null)
                 {
                     continue;
@@ -66,14 +66,14 @@ namespace SolneDex.Bubble.Play
 
                 Vector2 position = entity.m_logicDef.m_cachedTransform.position;
                 // Bubbles exactly at the centre get a zero direction and so receive no force.
-                Vector2 normalized = (position - center).normalized;
+                Vector2 direction = (position - center).normalized;
                 float angleFactor = 1f;
                 if (this._hasAngleClamp)
                 {
                     // The dot product both filters bubbles to a cone around the clamp normal and
                     // scales the force, so a bubble at 60 degrees off the normal gets half
                     // strength.
-                    angleFactor = Vector2.Dot(normalized, this._angleClampNormal);
+                    angleFactor = Vector2.Dot(direction, this._angleClampNormal);
                     if (angleFactor < this._angleClampDotMin || angleFactor > this._angleClampDotMax)
                     {
                         continue;
@@ -84,7 +84,7 @@ namespace SolneDex.Bubble.Play
                 // Distance squared is floored at 1 to avoid huge forces near the centre; at
                 // distance 0.5 the divisor is 1, at distance 2 it is 4.
                 sqrDistance = Mathf.Clamp(sqrDistance, 1f, float.MaxValue);
-                Vector2 force = ((normalized * this._forceMagnitude) / sqrDistance) * angleFactor;
+                Vector2 force = ((direction * this._forceMagnitude) / sqrDistance) * angleFactor;
                 // Bubbles with a rigidbody get physics force; grid bubbles accumulate force on
                 // their anchor instead.
                 if (entity.m_logicDef.m_rigidBody2d != null)
