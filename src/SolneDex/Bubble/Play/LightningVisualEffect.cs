@@ -76,10 +76,9 @@ namespace SolneDex.Bubble.Play
                 if (pos.x < 0)
                 {
                     angle.z = -90;
-                    Rect area = playScene.gameLevel.m_playArea;
                     // pos.x is overwritten here, so later steps use the edge x, not the originator
                     // x.
-                    pos.x = area.xMin;
+                    pos.x = playScene.gameLevel.m_playArea.xMin;
                 }
                 else
                 {
