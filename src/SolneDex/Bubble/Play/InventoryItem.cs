@@ -17,10 +17,10 @@ namespace SolneDex.Bubble.Play
         [SerializeField]
         private GameObject _blockedMask;
 
-        public void SetBlock(bool b)
+        public void SetBlock(bool blocked)
         {
-            m_blocked = b;
-            _blockedMask.SetActive(b);
+            m_blocked = blocked;
+            _blockedMask.SetActive(blocked);
         }
 
         public void UpdateState()

@@ -14,8 +14,8 @@ namespace SolneDex.Bubble.Play
         }
         private void AttachBubble(BubbleLogicEntity hitBubble, Vector2 velocity)
         {
-            HexPoint tp = this._playScene.gameLevel.WorldPositionToCubic(this._bubbleLogic.transform.position);
-            if (!this._playScene.bubbleMananger.AttachPlayerBubbleToGrid(this._bubbleLogic, tp, hitBubble, velocity))
+            HexPoint attachPoint = this._playScene.gameLevel.WorldPositionToCubic(this._bubbleLogic.transform.position);
+            if (!this._playScene.bubbleMananger.AttachPlayerBubbleToGrid(this._bubbleLogic, attachPoint, hitBubble, velocity))
             {
                 // Failed attach schedules the bubble's destroy timer instead of leaving it
                 // stranded.

@@ -22,9 +22,9 @@ namespace SolneDex.Bubble.Play
 
         public void Update()
         {
-            float nt = _animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+            float normalizedTime = _animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
             // normalizedTime above 1 means one full pass of the state is done.
-            if(nt>1)
+            if(normalizedTime>1)
             {
                 Despawn();
             }

@@ -96,16 +96,16 @@ namespace SolneDex.Bubble.Play
                 int diff = _score - _curDisplayScore;
                 // Example: speed 500 at 60 fps gives 8 points per frame; the cast truncates toward
                 // zero.
-                int dis = (int)(_curSpeed * Time.deltaTime * Mathf.Sign(diff));
+                int step = (int)(_curSpeed * Time.deltaTime * Mathf.Sign(diff));
 
                 // When the step would overshoot or truncates to zero, it snaps to the target so
                 // the loop always ends.
-                if (Mathf.Abs(diff) <= Mathf.Abs(dis) || dis == 0)
+                if (Mathf.Abs(diff) <= Mathf.Abs(step) || step == 0)
                 {
-                    dis = diff;
+                    step = diff;
                 }
 
-                _curDisplayScore += dis;
+                _curDisplayScore += step;
                 scoreText.text = _curDisplayScore.ToString();
                 yield return null;
             }
