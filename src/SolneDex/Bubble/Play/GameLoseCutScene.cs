@@ -68,7 +68,7 @@ namespace SolneDex.Bubble.Play
 			// Counts recent losses plus revives already used this level; two or more qualifies for
 			// the free video offer.
 			int recentLostCount = history.GetContinueResult(CombatHistory.ResultType.Lose, 3, CombatHistory.ResultType.None) + playScene.gameMode.m_playerReviveCount;
-			bool loseMoreThan3 = recentLostCount>=2;
+			bool lostTwiceOrMore = recentLostCount>=2;
 
 			AdvertisementManager advMsg = SingletonMonoBehavior<AdvertisementManager>.Instance;
 			bool canPlayVideo = advMsg.IsVideoAdAvailable();
@@ -81,7 +81,7 @@ namespace SolneDex.Bubble.Play
 			// recorded showing.
 			if(curCount - lastShow >= 3)
 			{
-				if(loseMoreThan3)
+				if(lostTwiceOrMore)
 				{
 					if(canPlayVideo)
 					{
