@@ -93,14 +93,14 @@ namespace SolneDex.Bubble.Play
 	
 	        var profileManager = UserProfileManager.Instance;
 	        PlayerProfile player = profileManager.GetPlayer();
-	        CombatHistory ch = player.m_combatHistory;
+	        CombatHistory history = player.m_combatHistory;
 	        var levelSrv = LevelManagerService.Instance;
 	        int curLevel = levelSrv.getLastUnlockLevel();
 	        // Duration is stored in milliseconds, measured from the game mode's start time.
-	        ch.AddCombatInfo(PlaySceneSettings.Instance.levelIndex
+	        history.AddCombatInfo(PlaySceneSettings.Instance.levelIndex
 	            , CombatHistory.ResultType.Victory
 	            , (int)((Time.time - playScene.gameMode.m_startTime) * 1000));
-	        ch.WriteToFile();
+	        history.WriteToFile();
 	        // forcedNoAd keeps this first value. noAd may also become true below when the
 	        // interstitial is skipped.
 	        var noAd = player.m_IsNoneAdsPlayer || curLevel <= player.NONE_AD_LEVEL;
@@ -170,8 +170,8 @@ namespace SolneDex.Bubble.Play
 	        }
 	        
 	        
-	        var GameMusic = Audio.AudioManager.Instance;
-	        GameMusic.StopMusic();
+	        var audioMgr = Audio.AudioManager.Instance;
+	        audioMgr.StopMusic();
 	        player.RestoreHealth(1);
 	        while (!_nextLevel)
 	        {
