@@ -110,8 +110,7 @@ namespace SolneDex.Bubble.Play
 			Vector3 bubbleCollectorPosition = playScene.bubbleCollector.transform.localPosition;
 			// The collector is pushed 1 unit along z during the intro and put back once play
 			// begins.
-			Vector3 newBCPos = new Vector3(bubbleCollectorPosition.x, bubbleCollectorPosition.y, bubbleCollectorPosition.z+1.0f);
-			playScene.bubbleCollector.transform.localPosition = newBCPos;
+			playScene.bubbleCollector.transform.localPosition = new Vector3(bubbleCollectorPosition.x, bubbleCollectorPosition.y, bubbleCollectorPosition.z+1.0f);
 			while (playScene.levelScroll.isScrolling)
 			{
 				yield return null;

@@ -31,8 +31,7 @@ namespace SolneDex.Bubble.Play
         {
             // An empty track 0 means the one-shot happy animation has ended, so the looping idle
             // is restored.
-            bool loop = skeletonAnimation.state.GetCurrent(0)==null;
-            if(loop)
+            if(skeletonAnimation.state.GetCurrent(0)==null)
             {
                 skeletonAnimation.state.SetAnimation(0, _idleAnimationName, true);
             }

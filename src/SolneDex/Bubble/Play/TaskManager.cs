@@ -23,14 +23,14 @@ namespace SolneDex.Bubble.Play
 
             public bool Running { get; private set; }
 
-            public TaskState(IEnumerator c)
+            public TaskState(IEnumerator coroutine)
             {
-                _coroutine = c;
+                _coroutine = coroutine;
             }
 
-            public void SetCoroutine(IEnumerator c)
+            public void SetCoroutine(IEnumerator coroutine)
             {
-                _coroutine = c;
+                _coroutine = coroutine;
             }
 
             /// <summary>
