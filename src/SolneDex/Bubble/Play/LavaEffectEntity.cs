@@ -63,10 +63,9 @@ namespace SolneDex.Bubble.Play
         public void SetupMesh()
         {
             Texture2D exampleTex = lavaTexList[0];
-            // Texture width goes into "height" and height into "width". At 100 pixels per unit, a
-            // 200x100 texture gives a quad 2 units along x and 1 along y.
-            float height = exampleTex.width / 100f;
-            float width = exampleTex.height / 100f;
+            // At 100 pixels per unit, a 200x100 texture gives a quad 2 units along x and 1 along y.
+            float width = exampleTex.width / 100f;
+            float height = exampleTex.height / 100f;
             MeshFilter _meshFilter = GetComponent<MeshFilter>();
             // An existing shared mesh is kept, so the quad is built only once per MeshFilter.
             if (_meshFilter.sharedMesh != null)
@@ -78,10 +77,10 @@ namespace SolneDex.Bubble.Play
 
             Vector3[] vts = new Vector3[]
             {
-                new Vector3(-height/2.0f,-width/2.0f,0),
-                new Vector3(-height/2.0f,width/2.0f,0),
-                new Vector3(height / 2.0f, width / 2.0f, 0),
-                new Vector3(height / 2.0f, -width / 2.0f, 0)
+                new Vector3(-width/2.0f,-height/2.0f,0),
+                new Vector3(-width/2.0f,height/2.0f,0),
+                new Vector3(width / 2.0f, height / 2.0f, 0),
+                new Vector3(width / 2.0f, -height / 2.0f, 0)
             };
 
             // Two triangles cover the quad, from corners 0,1,2 and 0,2,3.
