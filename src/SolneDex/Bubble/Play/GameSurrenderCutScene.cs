@@ -23,19 +23,19 @@ namespace SolneDex.Bubble.Play
 		}
 
 		
-		bool _cancelQuit = false;
+		bool _confirmQuit = false;
 		bool _quitLevel = false;
 		bool _retryLevel = false;
 		bool _replenishmentDialogComplete = false;
 		private void OnDialogResult(OnDialogResultEvent e)
 		{
-			// In the quit dialog OK means leave the level (it sets _cancelQuit), and any other
+			// In the quit dialog OK means leave the level (it sets _confirmQuit), and any other
 			// result stays in the game (it sets _quitLevel).
 			if(e.type == DialogType.Type.QuitLevel)
 			{
 				if(e.resultCode == DialogResult.Result.OK)
 				{
-					_cancelQuit = true;
+					_confirmQuit = true;
 				}
 				else
 				{
@@ -79,7 +79,7 @@ namespace SolneDex.Bubble.Play
 		protected override void OnStart()
 		{
 			base.OnStart();
-			_cancelQuit = false;
+			_confirmQuit = false;
 			_quitLevel = false;
 			_retryLevel = false;
 			
@@ -115,11 +115,11 @@ namespace SolneDex.Bubble.Play
 			yield return new WaitForSeconds(0.1f);
 			_quitLevel = false;
 			Publish(new OnShowDialogUIEvent() {dialogInfo = new QuitLevelDialogInfo()});
-			while(!_quitLevel && !_cancelQuit)
+			while(!_quitLevel && !_confirmQuit)
 			{
 				yield return null;
 			}
-			if(!_cancelQuit)
+			if(!_confirmQuit)
 			{
 				yield break;
 			}
